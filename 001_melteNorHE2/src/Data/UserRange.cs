@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace melteNor.HE2.Data
+{
+  //
+  // диапазон вынесенной области на графике
+  //
+  public class UserRange
+  {
+    /// <summary>
+    /// Public fields with no validation.
+    /// </summary>
+    public Range Range;
+    public Color Color;
+    public string Name;
+    public bool Fixed;
+    
+    public UserRange(Range r, string n, Color c)
+    {
+      Range = r;
+      Color = c;
+      Name = n;
+    }
+    
+    public UserRange(double min, double max)
+    {
+      Range = new Range(min, max);
+      Color = Color.Blue;
+      Name = "Int";
+    }
+  }
+  
+  //
+  // Список вынесенных областей
+  //
+  public class UserRanges : List<UserRange>
+  {
+    /// <summary>
+    /// A shallow copy; the UserRange objects are shared with src, so editing one changes both
+    /// lists.
+    /// </summary>
+    public void Assign(UserRanges src)
+    {
+      Clear();
+      AddRange(src);
+    }
+    
+    // суммарный интервал по всем областям
+    public Range Range
+    {
+      // Union of all ranges; Range.Null when the list is empty.
+      get
+      {
+        Range r = Range.Null;
+        foreach (UserRange ur in this) r.Add(ur.Range);
+        return r;
+      }
+    }
+  }
+}

@@ -1,0 +1,25 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using melteNor.Collections;
+using Data = melteNor.HE2.Data;
+using melteNor.HE2.Data;
+
+namespace melteNor.HE2.UI
+{
+    /// <summary>
+    /// Режим отображения кривых
+    /// </summary>
+    public enum CurveViewMode
+    {
+        /// <summary>
+        /// No tool is active and curves are not drawn.
+        /// </summary>
+        Null,       // кривые не отображаются
+        Selection,  // инструмент 'Выделения'
+        Pen,        // инструмент 'Карандаш'(рисование)
+        Shift,      // инструмент 'Сдвиг кривых'
+        Zoom,       // инструмент 'Растяжение/сжатие'
+    }
+
+}

@@ -1,0 +1,48 @@
+using System.IO;
+
+namespace melteNor.IO
+{
+  /// <summary>
+  /// Потоковый ридер, который умеет читать строки с детектированием конца строки
+  /// </summary>
+  public class ComplexStreamReader : BinaryReader
+  {
+    /// <summary>
+    /// Characters are decoded with BinaryReader's default UTF-8 encoding.
+    /// </summary>
+    public ComplexStreamReader(Stream stm) : base(stm)
+    {
+    }
+
+
+    /// <summary>
+    /// Чтение строки
+    /// </summary>    
+    public string ReadLine()
+    {
+      string str = "";
+
+      bool eof = true;
+      while (eof)
+      {
+        char chr = ReadChar();
+        if (chr != '\r' && chr != '\n')
+          str += chr;
+        
+        eof = chr != '\n';
+      }
+
+      return str;
+    }
+
+
+    /// <summary>
+    /// Чтение числа в строковом формате
+    /// </summary>    
+    public int ReadIntAsString()
+    {
+      // Throws FormatException on an empty or non-numeric line.
+      return int.Parse(ReadLine());
+    }
+  }
+}
