@@ -1,7 +1,5 @@
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using melteNor.Core;
-using melteNor.Core.HtmlTable;
 using melteNor.HE2.Data;
 using melteNor.HE2.Lyth;
 

@@ -1,10 +1,5 @@
 namespace melteNor.HE2
 {
-  /// <summary>
-  /// Handler for document-level notifications; the sender is always the Document itself.
-  /// </summary>
-  public delegate void DocEventHandler(Document doc);
-  
   //
   // Документ
   //
@@ -128,7 +123,7 @@ namespace melteNor.HE2
     /// </summary>
     private void OnValuesChanged()
     {
-      Print.Page_UpdateValues.Execute(this);
+      Page_UpdateValues.Execute(this);
       if (ValuesChanged != null)
       {
         ValuesChanged(this);
@@ -138,7 +133,7 @@ namespace melteNor.HE2
     private void OnCurvesChanged()
     {
       // Pages are synced to the curve list before CurvesChanged is raised.
-      Print.Page_SyncCurves.Execute(Pages, Curves);
+      Page_SyncCurves.Execute(Pages, Curves);
       
       if (CurvesChanged != null)
       {

@@ -26,8 +26,8 @@ namespace melteNor.HE2
 		/// </summary>
 		static HEdit2()
 		{
-			ActionList.BeforeAction += new melteNor.HE2.ActionHandler(DoBeforeAction);
-			ActionList.Success += new melteNor.HE2.ActionHandler(DoDoneAction);
+			ActionList.BeforeAction += new melteNor.ActionHandler(DoBeforeAction);
+			ActionList.Success += new melteNor.ActionHandler(DoDoneAction);
 		}
 
 		public static double Version => Str.ToDouble(VersionString);

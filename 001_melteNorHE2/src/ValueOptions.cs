@@ -27,7 +27,7 @@ namespace melteNor.HE2
 
         public void ReadWrite(melteNor.IO.SimpleXml xml)
         {
-            if (xml.Mode == melteNor.IO.XmlMode.Load)
+            if (xml.Mode == melteNor.IO.XmlMode.Read)
             {
                 // On load, current values are cleared but history lists are not, so loaded list
                 // items are added to those already present.

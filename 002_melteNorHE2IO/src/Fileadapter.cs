@@ -235,10 +235,10 @@ namespace melteNor.HE2.IO
 
         public class LasExport
         {
-            public static string IDSTART = "SТRТ";
-            public static string IDSTEP = "SТЕP";
-            public static string IDSTOP = "ST0P";
-            public static string IDNULL = "";
+            public static string IDSTART = "STRT";
+            public static string IDSTEP = "STEP";
+            public static string IDSTOP = "STOP";
+            public static string IDNULL = "NULL";
 
             public Range Range;
             public double Step;

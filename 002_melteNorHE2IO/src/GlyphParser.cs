@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using melteNor;
-using melteNor.Drawing;
 using melteNor.IO;
 using System.Drawing;
 using melteNor.HE2.Print;

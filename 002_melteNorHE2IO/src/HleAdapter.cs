@@ -190,7 +190,7 @@ namespace melteNor.HE2.IO
                 case CurveStatus.Print: return Hle.Record.RecStatus.Print;
                 case CurveStatus.Control: return Hle.Record.RecStatus.Control;
                 case CurveStatus.Error: return Hle.Record.RecStatus.Error;
-                case CurveStatus.Calibr: return Hle.Record.RecStatus.Calibr;
+                case CurveStatus.Calibrate: return Hle.Record.RecStatus.Calibr;
                 // Any status with no counterpart maps to the format's unknown status.
                 default: return Hle.Record.RecStatus.Inknown;
             }
@@ -204,7 +204,7 @@ namespace melteNor.HE2.IO
                 case Hle.Record.RecStatus.Print: return CurveStatus.Print;
                 case Hle.Record.RecStatus.Control: return CurveStatus.Control;
                 case Hle.Record.RecStatus.Error: return CurveStatus.Error;
-                case Hle.Record.RecStatus.Calibr: return CurveStatus.Calibr;
+                case Hle.Record.RecStatus.Calibr: return CurveStatus.Calibrate;
                 // An unknown status read from a file becomes Main.
                 default: return CurveStatus.Main;
             }

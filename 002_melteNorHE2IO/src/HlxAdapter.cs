@@ -16,10 +16,10 @@ namespace melteNor.HE2.IO
     /// </summary>
     public class HlxAdapter : FileAdapter
     {
-        public static string IDVersion = "VERS";
-        public static string IDValues = "VALUE";
-        public static string IDCurves = "CURVЕS";
-        public static string IDPrint = "PRINT";
+        public static string IDVersion = "VERSION";
+        public static string IDValues = "VALUES";
+        public static string IDCurves = "CURVES";
+        public static string IDPrint = "PAGES";
 
         public HlxAdapter()
             : base("Hole editor 2 file", ".hlx", AdapterCaps.All)

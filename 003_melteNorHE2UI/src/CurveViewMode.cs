@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using melteNor.Collections;
 using Data = melteNor.HE2.Data;
 using melteNor.HE2.Data;
 

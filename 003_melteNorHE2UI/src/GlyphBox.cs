@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using melteNor.Plot;
-using melteNor.Print;
 using melteNor.HE2.Print;
 
 namespace melteNor.HE2.UI
@@ -79,7 +77,7 @@ public class GlyphBox : System.Windows.Forms.UserControl
         this.scaleVert.Location = new System.Drawing.Point(0, 25);
         this.scaleVert.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
         this.scaleVert.Name = "scaleVert";
-        this.scaleVert.Orientation = melteNor.UI.ScaleOrientation.Vert;
+        this.scaleVert.Orientation = melteNor.UI.ScaleOrientation.Vertical;
         this.scaleVert.Size = new System.Drawing.Size(34, 337);
         this.scaleVert.SmallMarkSize = 4;
         this.scaleVert.SmallStep = 1;
@@ -101,7 +99,7 @@ public class GlyphBox : System.Windows.Forms.UserControl
         this.scaleHorz.Location = new System.Drawing.Point(32, 0);
         this.scaleHorz.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
         this.scaleHorz.Name = "scaleHorz";
-        this.scaleHorz.Orientation = melteNor.UI.ScaleOrientation.Horz;
+        this.scaleHorz.Orientation = melteNor.UI.ScaleOrientation.Horizontal;
         this.scaleHorz.Size = new System.Drawing.Size(678, 24);
         this.scaleHorz.SmallMarkSize = 4;
         this.scaleHorz.SmallStep = 1;
@@ -131,7 +129,7 @@ public class GlyphBox : System.Windows.Forms.UserControl
         this.surface.Cursor = System.Windows.Forms.Cursors.Default;
         this.surface.Location = new System.Drawing.Point(32, 25);
         this.surface.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
-        this.surface.Mode = melteNor.HE2.UI.PageEditMode.Normal;
+        this.surface.Mode = melteNor.HE2.PageEditMode.Select;
         this.surface.Name = "surface";
         this.surface.Origin = ((System.Drawing.PointF)(resources.GetObject("surface.Origin")));
         this.surface.Page = null;
@@ -314,8 +312,8 @@ public class GlyphBox : System.Windows.Forms.UserControl
         // toolbar states follow.
         if(e.KeyCode == Keys.Space)
         {
-            Mode = Mode == PageEditMode.Scroll ?
-                PageEditMode.Normal : PageEditMode.Scroll;
+            Mode = Mode == PageEditMode.Hand ?
+                PageEditMode.Select : PageEditMode.Hand;
             melteNor.ActionList.Update();
         }
     }

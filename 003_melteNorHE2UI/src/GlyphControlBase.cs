@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using melteNor.Print;
 using melteNor.HE2.Print;
 
 namespace melteNor.HE2.UI

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using melteNor.Geom;
 using melteNor.HE2.Lyth;
 using melteNor.HE2.Data;
 

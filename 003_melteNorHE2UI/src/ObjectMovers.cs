@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Collections.Generic;
 
 using melteNor;
-using melteNor.Win;
 using melteNor.HE2.Data;
 using melteNor.HE2.Print;
 

@@ -61,7 +61,7 @@ namespace melteNor.HE2
             this.viewCurves.Lyth = null;
             this.viewCurves.Margin = new System.Windows.Forms.Padding(4);
             this.viewCurves.Marks = null;
-            this.viewCurves.Mode = melteNor.HE2.UI.CurveViewMode.Range;
+            this.viewCurves.Mode = melteNor.HE2.UI.CurveViewMode.Selection;
             this.viewCurves.Name = "viewCurves";
             this.viewCurves.Ranges = null;
             this.viewCurves.Size = new System.Drawing.Size(522, 252);
@@ -151,7 +151,7 @@ namespace melteNor.HE2
             }
             else
             {
-                Mode = CurveViewMode.Range;
+                Mode = CurveViewMode.Selection;
             }
         }
         /// <summary>

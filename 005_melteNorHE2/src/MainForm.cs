@@ -185,7 +185,7 @@ namespace melteNor.HE2
 			case HeMode.Page:
 				frame.CurrentControl = PanelPage.Instance;
 				break;
-			case HeMode.Info:
+			case HeMode.Summary:
 				frame.CurrentControl = PanelInfo.Instance;
 				break;
 			default:
@@ -279,9 +279,9 @@ namespace melteNor.HE2
 			else if (sender == btnSelectControl)
 				SelectCurves(CurveStatus.Control);
 			else if (sender == btnSelectCalibr)
-				SelectCurves(CurveStatus.Calibr);
+				SelectCurves(CurveStatus.Calibrate);
 			else if (sender == btnSelectDeleting)
-				SelectCurves(CurveStatus.Deleted);
+				SelectCurves(CurveStatus.Deleting);
 		}
 
 		//Выбор кривых по признаку

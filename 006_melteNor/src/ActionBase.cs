@@ -54,6 +54,11 @@ namespace melteNor
             _image = image;
         }
 
+        public ActionBase(string name, string text)
+            : this(name, text, null)
+        {
+        }
+
         public ActionBase(string name, string text, Image image, bool useundo)
         {
             _name = name;

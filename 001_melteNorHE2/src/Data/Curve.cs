@@ -3,6 +3,28 @@ using System.Drawing;
 
 namespace melteNor.HE2.Data
 {
+	/// <summary>
+	/// Статус кривой
+	/// </summary>
+	public enum CurveStatus
+	{
+		Undefined,    // Не определен
+		Print,       // распечатка
+		Control,      // контроль
+		Calibrate,    // калибровка
+		/// <summary>
+		/// Marks a curve being removed so handlers can skip it.
+		/// </summary>
+		Deleting,     // в процессе удаления
+		Main,         // основная
+		Error,        // ошибочная
+		Edited        // редактируемая
+	}
+	/// <summary>
+	/// Событие кривой
+	/// </summary>
+	public delegate void CurveEventHandler(Curve crv);
+
   //
   // кривая
   //

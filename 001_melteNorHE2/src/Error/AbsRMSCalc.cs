@@ -1,6 +1,5 @@
 using System;
 using melteNor.HE2.Data;
-using melteNor.Core;
 
 namespace melteNor.HE2.Error
 {

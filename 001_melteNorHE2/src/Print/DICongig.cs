@@ -1,7 +1,5 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using melteNor.Components;
-using melteNor.Core;
 
 namespace melteNor.HE2.Print
 {

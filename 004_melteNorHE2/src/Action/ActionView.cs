@@ -20,7 +20,7 @@ namespace melteNor.HE2.Action
 		{
 			get 
 			{
-				if( HEdit2.Mode != HeMode.Pages )
+				if( HEdit2.Mode != HeMode.Page )
 					return false;
 				
 				Print.PrintCurveList cur = PanelPage.Instance.SelectedItem as Print.PrintCurveList;				
@@ -33,7 +33,7 @@ namespace melteNor.HE2.Action
 		{
 			get 
 			{
-				return HEdit2.Mode == HeMode.Pages && PanelPage.Instance.SelectedItem is Print.PrintCurveList;
+				return HEdit2.Mode == HeMode.Page && PanelPage.Instance.SelectedItem is Print.PrintCurveList;
 			}
 		}
 		
@@ -97,7 +97,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Mode == HeMode.Pages;
+				return HEdit2.Mode == HeMode.Page;
 			}
 		}
 		protected override bool DoExecute()
@@ -119,7 +119,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Pages;
+				return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Page;
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Pages;
+				return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Page;
 			}
 		}
 		protected override bool DoExecute()
@@ -231,7 +231,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Document != null && HEdit2.Mode == HeMode.Pages;
+				return HEdit2.Document != null && HEdit2.Mode == HeMode.Page;
 			}
 		}
 		/// <summary>
@@ -284,7 +284,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Pages;
+				return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Page;
 			}
 		}
 		protected override bool DoExecute()

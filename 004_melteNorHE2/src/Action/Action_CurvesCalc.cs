@@ -45,6 +45,6 @@ namespace melteNor.HE2.Action
             HEdit2.Selected.Curves = newcurves;
         }
 
-        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode == HeMode.Edit; } }
     }
 }

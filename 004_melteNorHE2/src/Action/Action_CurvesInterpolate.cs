@@ -12,7 +12,7 @@ namespace melteNor.HE2.Action
 
         }
 
-        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode == HeMode.Edit; } }
 
         /// <summary>
         /// Smoothing preview works like recalculation: each change smooths a copy and shows it,

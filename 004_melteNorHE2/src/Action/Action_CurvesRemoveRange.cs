@@ -10,7 +10,7 @@ namespace melteNor.HE2.Action
             : base("Curves.RemoveRange", "Удалить интервал", Edit_Icons.Edit_Remove)
         { }
 
-        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode == HeMode.Edit; } }
         
         protected override bool DoExecute()
         {

@@ -10,7 +10,7 @@ namespace melteNor.HE2.Action
     /// </summary>
     public class Action_EditMode : ActionBase
     {
-        public static Action_EditMode Edit { get { return new Action_EditMode("Edit.Mode.Select", "Редактирование", Edit_Icons.Edit_View_Select, CurveViewMode.Edit); } }
+        public static Action_EditMode Edit { get { return new Action_EditMode("Edit.Mode.Select", "Редактирование", Edit_Icons.Edit_View_Select, CurveViewMode.Selection); } }
         public static Action_EditMode Pen { get { return new Action_EditMode("Edit.Mode.Pen", "Карандаш", Edit_Icons.Edit_View_Pen, CurveViewMode.Pen); } }
         public static Action_EditMode Shift { get { return new Action_EditMode("Edit.Mode.Shift", "Сдвиг", Edit_Icons.Edit_View_Drift, CurveViewMode.Shift); } }
         public static Action_EditMode Zoom { get { return new Action_EditMode("Edit.Mode.Zoom", "Масштаб", Edit_Icons.Edit_View_Zoom, CurveViewMode.Zoom); } }

@@ -20,7 +20,7 @@ namespace melteNor.HE2.Action
 
 		public override bool Enabled
 		{
-			get { return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Print; }
+			get { return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Page; }
 		}
 
 		protected override bool DoExecute()

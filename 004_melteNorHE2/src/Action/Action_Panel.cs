@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using melteNor.Functions;
 
 namespace melteNor.HE2.Action {
   public sealed class Action_Panel: ActionBase {
@@ -10,7 +9,7 @@ namespace melteNor.HE2.Action {
     /// Each property call creates a new instance; the instance added to the list is the one in use.
     /// </summary>
     public static Action_Panel Edit { get { return new Action_Panel("Panel.Edit", "Редактировать", Panel_Icons.Panel_Edit, HeMode.Edit); } }
-    public static Action_Panel Print { get { return new Action_Panel("Panel.Page", "Печать", Panel_Icons.Panel_Print, HeMode.Print); } }
+    public static Action_Panel Print { get { return new Action_Panel("Panel.Page", "Печать", Panel_Icons.Panel_Print, HeMode.Page); } }
     public static Action_Panel Summary { get { return new Action_Panel("Panel.Summary", "Инфо", Panel_Icons.Panel_Error, HeMode.Summary); } }
     public Action_Panel(string name,string text,System.Drawing.Image image,HeMode mode)
       : base(name,text,image,false) { _mode=mode; }

@@ -21,7 +21,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Print;
+				return HEdit2.Selected.Page != null && HEdit2.Mode == HeMode.Page;
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Mode == HeMode.Print && PanelPage.Instance.SelectedItem != null;
+				return HEdit2.Mode == HeMode.Page && PanelPage.Instance.SelectedItem != null;
 			}
 		}
 	}
@@ -219,7 +219,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Mode == HeMode.Print && PanelPage.Instance.SelectedItem is IGlyphFont;
+				return HEdit2.Mode == HeMode.Page && PanelPage.Instance.SelectedItem is IGlyphFont;
 			}
 		}
 
@@ -258,7 +258,7 @@ namespace melteNor.HE2.Action
 		{
 			get
 			{
-				return HEdit2.Mode == HeMode.Print && PanelPage.Instance.SelectedItem != null;
+				return HEdit2.Mode == HeMode.Page && PanelPage.Instance.SelectedItem != null;
 			}
 		}
 
@@ -291,7 +291,7 @@ namespace melteNor.HE2.Action
         {
             get
             {
-                if (HEdit2.Mode != HeMode.Print)
+                if (HEdit2.Mode != HeMode.Page)
                     return false;
 
                 PrintHead ph = PanelPage.Instance.SelectedItem as PrintHead;
@@ -306,7 +306,7 @@ namespace melteNor.HE2.Action
         {
             get
             {
-                return HEdit2.Mode == HeMode.Print && PanelPage.Instance.SelectedItem  is PrintHead;
+                return HEdit2.Mode == HeMode.Page && PanelPage.Instance.SelectedItem  is PrintHead;
             }
         }
 

@@ -60,7 +60,7 @@ namespace melteNor.HE2.Action
 
 		public override bool Enabled
 		{
-			get{ return HEdit2.Mode == HeMode.Curves; }
+			get{ return HEdit2.Mode == HeMode.Edit; }
 		}
 
 		public override bool Checked

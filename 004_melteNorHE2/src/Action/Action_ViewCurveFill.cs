@@ -12,7 +12,7 @@ namespace melteNor.HE2.Action
         public Action_ViewCurveFill()
             : base("View.Curve.Fill", "Показывать заливку", View_Icons.View_CurveFill, false) { }
 
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Edit; } }
         public override bool Checked { get { return HEdit2.Options.View.CurveFill; } }
 
         protected override bool DoExecute()
@@ -31,7 +31,7 @@ namespace melteNor.HE2.Action
         public Action_ViewMarkValues()
             : base("View.Marks.Values", "Метки", View_Icons.View_MarksValues, false) { }
 
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Edit; } }
         public override bool Checked { get { return HEdit2.Options.View.DepthMarkValues; } }
 
         protected override bool DoExecute()
@@ -50,7 +50,7 @@ namespace melteNor.HE2.Action
         public Action_ViewLinePoints()
             : base("View.Curve.Points", "Показывать точки", View_Icons.View_LinePoints, false) { }
 
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Edit; } }
         public override bool Checked { get { return HEdit2.Options.View.CurvePoints; } }
 
         protected override bool DoExecute()
@@ -67,7 +67,7 @@ namespace melteNor.HE2.Action
         public Action_ViewLineValue0()
             : base("View.Curve.Value0", "Вертикальная линия", View_Icons.View_LineValue0, false) { }
 
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Edit; } }
         public override bool Checked { get { return HEdit2.Options.View.CurveZeroValue; } }
 
         protected override bool DoExecute()
@@ -87,7 +87,7 @@ namespace melteNor.HE2.Action
         public Action_ViewLineDepth0()
             : base("View.Curve.Depth0", "Горизонтальная линия", View_Icons.View_LineDepth0, false) { }
 
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Edit; } }
         public override bool Checked { get { return HEdit2.Options.View.CurveZeroDepth; } }
 
         protected override bool DoExecute()
@@ -106,7 +106,7 @@ namespace melteNor.HE2.Action
         public Action_ViewDepthNet()
             : base("View.Curve.DepthNet", "Горизонтальная сетка", View_Icons.View_DepthNet, false) { }
 
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Edit; } }
         public override bool Checked { get { return HEdit2.Options.View.CurveDepthNet; } }
 
         protected override bool DoExecute()
@@ -126,7 +126,7 @@ namespace melteNor.HE2.Action
         public Action_ViewValueNet()
             : base("View.Curve.ValueNet", "вертикальная сетка", View_Icons.View_ValueNet, false) { }
 
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Edit; } }
         public override bool Checked { get { return HEdit2.Options.View.CurveValueNet; } }
 
         protected override bool DoExecute()

@@ -10,7 +10,7 @@ namespace melteNor.HE2.Action
     {
         public Action_ViewPageBreaks() : base("View.Page.Breaks", "Показать границы страниц", View_Icons.View_PageBreaks) { }
         
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Graphic; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Page; } }
         public override bool Checked { get { return HEdit2.Options.View.PageBreaks; } }
 
         protected override bool DoExecute()

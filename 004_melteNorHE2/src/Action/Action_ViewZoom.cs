@@ -13,7 +13,7 @@ namespace melteNor.HE2.Action
         /// All subclasses index or iterate the selection, so they require at least one selected
         /// curve.
         /// </summary>
-        public override bool Enabled { get { return HEdit2.Mode == HeMode.Curves && HEdit2.Selected.HasCurves; } }
+        public override bool Enabled { get { return HEdit2.Mode == HeMode.Edit && HEdit2.Selected.HasCurves; } }
 
         /// <summary>
         /// Uses the data extents over the curve's own depth range; if GetExtends fails, it keeps

@@ -97,7 +97,7 @@ namespace melteNor.HE2.Action
         /// </summary>
         public static Document Load()
         {
-            string filename = IOManager.OpenFileDialog(AdapterCaps.Import | AdapterCaps.Export, HEdit2.Options.Path.DocFolder);
+            string filename = IOManager.OpenFileDialog(AdapterCaps.All, HEdit2.Options.Path.DocFolder);
             if (filename == null) return null;
             HEdit2.Options.Path.DocFolder = Path.GetDirectoryName(filename);
             return Load(filename);
@@ -159,7 +159,7 @@ namespace melteNor.HE2.Action
 
     internal class Action_FileSave : ActionBase
     {
-        public static string IDSave = "File.Sаve ";
+        public static string IDSave = "File.Save";
         
         public Action_FileSave() : base(IDSave, "Сохранить", File_Icons.File_Save) { }
 
@@ -194,7 +194,7 @@ namespace melteNor.HE2.Action
         {
             if (HEdit2.LicOwner == "") return false;
             if (HEdit2.Document == null) throw new Exception("File not opened");
-            string filename = IOManager.SaveDialog(AdapterCaps.Import | AdapterCaps.Export, HEdit2.Options.Path.DocFolder, HEdit2.Document.FileName);
+            string filename = IOManager.SaveDialog(AdapterCaps.All, HEdit2.Options.Path.DocFolder, HEdit2.Document.FileName);
             if (filename == null) return false;
             HEdit2.Options.Path.DocFolder = Path.GetDirectoryName(filename);
             return Save(filename);
@@ -221,7 +221,7 @@ namespace melteNor.HE2.Action
 
     internal sealed class Action_FileSaveAs : Action_FileSave
     {
-        public static string IDSaveAs = "Filе.SаvеАs";
+        public static string IDSaveAs = "File.SaveAs";
 
         public Action_FileSaveAs() : base(IDSaveAs, "Сохранить как...", null) { }
 
@@ -251,7 +251,7 @@ namespace melteNor.HE2.Action
 
     internal sealed class Action_FileExport : ActionBase
     {
-        public static string IDExport = "Filе.Expоrt";
+        public static string IDExport = "File.Export";
 
         public Action_FileExport() : base(IDExport, "Экспорт") { }
 
@@ -264,7 +264,7 @@ namespace melteNor.HE2.Action
         protected override bool DoExecute()
         {
             if (HEdit2.LicOwner == "") return false;
-            string filename = IOManager.SaveDialog(AdapterCaps.Export, HEdit2.Options.Path.ExportFolder, HEdit2.Document.FileName);
+            string filename = IOManager.SaveDialog(AdapterCaps.Curves, HEdit2.Options.Path.ExportFolder, HEdit2.Document.FileName);
             if (filename == null) return false;
             ConvertCurvesForm frm1 = new ConvertCurvesForm();
             frm1.SourceCurves = HEdit2.Selected.Curves;

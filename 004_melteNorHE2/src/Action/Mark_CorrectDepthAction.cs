@@ -6,7 +6,7 @@ namespace melteNor.HE2.Action
     public class Mark_CorrectDepthAction : ActionBase
     {
         public Mark_CorrectDepthAction() : base("Marks.CorrectDepth", "Скорректировать глубину", null, true) { }
-        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode==HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode==HeMode.Edit; } }
 
         /// <summary>
         /// Returns true if at least one curve was corrected; failures are reported per curve and do

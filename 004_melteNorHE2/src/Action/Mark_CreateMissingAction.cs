@@ -7,7 +7,7 @@ namespace melteNor.HE2.Action
     public class Mark_CreateMissingAction : ActionBase
     {
         public Mark_CreateMissingAction() : base("Marks.CreateMissing", "Создать пропущенные", null, true) { }
-        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode==HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode==HeMode.Edit; } }
 
         protected override bool DoExecute()
         {

@@ -7,7 +7,7 @@ namespace melteNor.HE2.Action
     {
         public Mark_RemoveAction() : base("Marks.Remove", "Удалить метки", null, true) { }
 
-        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode==HeMode.Curves; } }
+        public override bool Enabled { get { return HEdit2.Selected.HasCurves && HEdit2.Mode==HeMode.Edit; } }
 
         /// <summary>
         /// Requires a selected depth interval and user confirmation; it returns false if either is

@@ -108,7 +108,7 @@ namespace melteNor.HE2.Action
 
 		public void DrawRectangle( Pen pen, RectangleF rect )
 		{
-			g.DrawRectangle( MakeXPen( pen ), rect );
+			g.DrawRectangle( MakeXPen( pen ), rect.X, rect.Y, rect.Width, rect.Height );
 		}
 
 		public void DrawLine( Pen pen, float x1, float y1, float x2, float y2 )
@@ -118,12 +118,12 @@ namespace melteNor.HE2.Action
 
 		public void DrawCurve( Pen pen, PointF[] points )
 		{
-			g.DrawCurve( MakeXPen( pen ), points, 0.0 );
+			g.DrawCurve( MakeXPen( pen ), Array.ConvertAll( points, p => new XPoint( p.X, p.Y ) ), 0.0 );
 		}
 
 		public void FillPolygon( Color color, PointF[] points )
 		{
-			g.DrawPolygon( MakeXBrush( color ), points, XFillMode.Winding );
+			g.DrawPolygon( MakeXBrush( color ), Array.ConvertAll( points, p => new XPoint( p.X, p.Y ) ), XFillMode.Winding );
 		}
 
 		public RectangleF GetBounds()
@@ -137,7 +137,7 @@ namespace melteNor.HE2.Action
 
 		XPen MakeXPen( Pen pen )
 		{
-			XColor xColor = XColor.FromArgb( pen.Color );
+			XColor xColor = XColor.FromArgb( pen.Color.ToArgb() );
 			XPen xPen = new XPen( xColor, pen.Width );
 			xPen.DashStyle = (XDashStyle)pen.DashStyle;
 
@@ -150,21 +150,21 @@ namespace melteNor.HE2.Action
 
 			// Создаем параметры шрифта
 			XPdfFontOptions options = new XPdfFontOptions( PdfFontEncoding.Unicode );
-			XFont xFont = new XFont( font.FontFamily, size, font.Style, options );
+			XFont xFont = new XFont( font.FontFamily.Name, size, (XFontStyleEx)font.Style, options );
 
 			return xFont;
 		}
 
 		XBrush MakeXBrush( Color color )
 		{
-			return new XSolidBrush( XColor.FromArgb( color ) );
+			return new XSolidBrush( XColor.FromArgb( color.ToArgb() ) );
 		}
 
 		XStringFormat MakeXFormat( StringFormat f )
 		{
 			XStringFormat fmt = new XStringFormat();
-			fmt.Alignment = f.Alignment;
-			fmt.LineAlignment = f.LineAlignment;
+			fmt.Alignment = (XStringAlignment)f.Alignment;
+			fmt.LineAlignment = (XLineAlignment)f.LineAlignment;
 
 			return fmt;
 		}
