@@ -20,7 +20,7 @@ namespace melteNor.HE2
 		protected override bool DoExecute()
 		{
 			string url = "http://vendor.example/update.php?app=he2&ver=" + HEdit2.VersionInt;
-			Process.Start( url );
+			melteNor.Utils.Shell.Open( url );
 			return true;
 		}
 	}

@@ -30,7 +30,7 @@ namespace melteNor.HE2
 
 		public static void OpenSite( string url )
 		{
-			Process.Start( url );
+			melteNor.Utils.Shell.Open( url );
 		}
 	}
 }

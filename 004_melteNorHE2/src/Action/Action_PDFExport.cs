@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using PdfSharp.Drawing;
 using PdfSharp.Drawing.Layout;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using melteNor.HE2.Print;
 using System.IO;
@@ -32,6 +33,10 @@ namespace melteNor.HE2.Action
 			if ( path == null )
 				return false;
 
+			// Вне Windows у PDFsharp нет системных шрифтов: шрифты даёт резервный распознаватель из пакета
+			if ( GlobalFontSettings.FontResolver == null && Environment.OSVersion.Platform != PlatformID.Win32NT )
+				GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+
 			// Создаем PDF-документ
 			PdfDocument doc = new PdfDocument();
 			doc.PageMode = PdfPageMode.UseNone;
@@ -50,7 +55,7 @@ namespace melteNor.HE2.Action
 
 			// Сохранение документа
 			doc.Save( path );
-			Process.Start( path );
+			melteNor.Utils.Shell.Open( path );
 			return true;
 		}
 
