@@ -11,6 +11,5 @@ namespace melteNor.HE2.UI {
  internal class UserRangeMenu : Selector { public UserRangeMenu(UserRange r) {} }
  public class UserMarkDialog : Form { public UserMarkDialog(UserMark m) {} }
  public class UserRangeDialog : Form { public UserRangeDialog(UserRange r) {} }
- public class Button_Icons { internal static Bitmap Color_Red, Color_Green, Color_Blue, Color_Brown, Color_Orange, Color_Violet, Color_Yellow; }
 }
 namespace melteNor.HE2.Render { public static class StatusRender { public static Image GetIcon(CurveStatus s) { return null; } public static string GetName(CurveStatus s) { return s.ToString(); } } }

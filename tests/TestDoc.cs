@@ -10,6 +10,15 @@ namespace HoleEditor2.Tests
     /// <summary>Documents that the tests load, made through the program's own classes.</summary>
     internal static class TestDoc
     {
+        /// <summary>
+        /// Registers the program's commands as MainForm does (ActionManager.CreateActions), once a
+        /// process: ActionList refuses a name twice. Tests run commands through ActionList.Execute.
+        /// </summary>
+        public static void Actions()
+        {
+            if (melteNor.ActionList.GetAction("File.New") == null) ActionManager.CreateActions();
+        }
+
         /// <summary>A curve sampled every 0.5 m from 100 to 110 m, values from the given start rising by one a sample.</summary>
         public static Curve MakeCurve(string name, float start)
         {

@@ -69,9 +69,7 @@ namespace melteNor.HE2 {
 		/// Загружает параметры из XML-файла
 		/// </summary>
 		private void Load() {
-			if (!System.IO.File.Exists(Path.Options)) return;
-			SimpleXml xml = SimpleXml.Load(Path.Options);
-			ReadWrite(xml);
+			if (System.IO.File.Exists(Path.Options)) ReadWrite(SimpleXml.Load(Path.Options));
 			// загружаем значения умолчаний, если их нет
 			if (DefaultValues.Count == 0) {
 				DefaultValues.ReadWrite(SimpleXml.LoadXml(Templates.defaultvalues));
