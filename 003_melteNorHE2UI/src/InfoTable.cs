@@ -60,7 +60,7 @@ namespace melteNor.HE2.UI
     /// </summary>
     internal class InfoTable
     {
-        public const int Margin = 2;
+        public const int Margin = 4;
 
         private Graphics g;
         private Font font;
