@@ -94,7 +94,9 @@ namespace melteNor.HE2.IO
             // of them are removed.
             foreach (Range r in crv.InvisibleZones)
             {
-                ret.Data.RemoveRange(r);
+                // Zone edges lie half a step outside the hidden points (see saving), where rounding to a
+                // point is ambiguous; a quarter step inwards keeps the neighbouring points.
+                ret.Data.RemoveRange(new Range(r.Min + crv.Marks.Step / 4, r.Max - crv.Marks.Step / 4));
             }
             ret.Data.Pack();
             return ret;

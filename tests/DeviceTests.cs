@@ -1,0 +1,211 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using melteNor;
+using melteNor.HE2;
+using melteNor.HE2.Data;
+using melteNor.HE2.IO;
+using melteNor.HE2.Print;
+using Xunit;
+
+namespace HoleEditor2.Tests
+{
+    /// <summary>
+    /// The jobs that reach outside programs and devices: the CUPS PDF printer, PDF export, the
+    /// hle_conv converter (stand-in stubs/libhle_conv.so), xdg-open and the help viewer (stand-ins
+    /// in stubs/, put first on PATH here as the README's start command does). Dialogs the commands
+    /// open are answered from a timer.
+    /// </summary>
+    public class DeviceTests : IDisposable
+    {
+        static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+        readonly string tmp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "he2-devices-" + Guid.NewGuid().ToString("N"))).FullName;
+        readonly string log;
+        System.Windows.Forms.Timer dialogs;
+        string unexpected = "";
+        Action<Form> fill;
+
+        public DeviceTests()
+        {
+            string path = Environment.GetEnvironmentVariable("PATH");
+            if (!path.StartsWith(Stubs + ":")) Environment.SetEnvironmentVariable("PATH", Stubs + ":" + path);
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", Path.Combine(Stubs, "help-viewer"));
+            log = Path.Combine(tmp, "stubs.log");
+            File.WriteAllText(log, "");
+            Environment.SetEnvironmentVariable("HE2_STUB_LOG", log);
+            TestDoc.Actions();
+            AnswerDialogs();
+        }
+
+        /// <summary>The current document gets a page from the default header with both curves on it.</summary>
+        static Document PageWithCurves(string well)
+        {
+            Document doc = TestDoc.TwoCurves();
+            doc.Values.SetValue("Скважина", well);
+            HEdit2.Options.Print.HeadTemplate = "";
+            HEdit2.Mode = HeMode.Page;
+            Assert.True(ActionList.Execute("Page.Add"));
+            HEdit2.Selected.Curves = doc.Curves.ToArray();
+            Assert.True(ActionList.Execute("Page.AddCurves"));
+            return doc;
+        }
+
+        /// <summary>
+        /// Answers modal dialogs from a timer: the next one gets fill (set by the test) and its
+        /// accept button is pressed. Any other modal window (an error message) is closed and its
+        /// text kept in unexpected, so that a test fails instead of waiting.
+        /// </summary>
+        void AnswerDialogs()
+        {
+            Form answered = null;
+            dialogs = new System.Windows.Forms.Timer { Interval = 200 };
+            dialogs.Tick += delegate
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x != answered);
+                if (f == null) return;
+                if (fill == null)
+                {
+                    unexpected += f.Text + ": " + string.Join(" ", Controls(f).Select(c => c.Text)) + "\n";
+                    f.Close();
+                    return;
+                }
+                answered = f;
+                fill(f);
+                fill = null;
+                f.AcceptButton.PerformClick();
+            };
+            dialogs.Start();
+        }
+
+        public void Dispose()
+        {
+            if (dialogs != null) dialogs.Dispose();
+            Directory.Delete(tmp, true);
+        }
+
+        /// <summary>Waits until the condition holds, at most the given seconds.</summary>
+        static bool Wait(Func<bool> done, int seconds)
+        {
+            for (int i = 0; i < seconds * 10 && !done(); i++) Thread.Sleep(100);
+            return done();
+        }
+
+        string Log()
+        {
+            Wait(() => new FileInfo(log).Length > 0, 10);
+            return File.ReadAllText(log);
+        }
+
+        static string PdfText(string pdf)
+        {
+            Process p = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text;
+        }
+
+        static float[] Values(Curve c)
+        {
+            return Enumerable.Range(0, c.Data.Count).Select(i => c.Data[i]).ToArray();
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Controls(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (Control x in Controls(k)) yield return x;
+            }
+        }
+
+        [Fact]
+        public void PrintPrintLeavesPdfOfThePageInPrinterQueue()
+        {
+            string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            string[] before = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
+            PageWithCurves("П-3");
+            fill = f => { };
+            Assert.True(ActionList.Execute("Print.Print"), unexpected);
+            Assert.Equal("", unexpected);
+            Assert.True(Wait(() => Directory.Exists(dir) && Directory.GetFiles(dir, "*.pdf").Except(before).Any(p => PdfText(p).Contains("Скважина П-3")), 60),
+                "no PDF of the page from the printer queue in " + dir);
+        }
+
+        [Fact]
+        public void PrintSetupTurnsTheSheetThatPagesAreCutInto()
+        {
+            SizeF portrait = Printer.PageSize;
+            Assert.True(portrait.Width > 200 && portrait.Height > portrait.Width, portrait.ToString());
+            fill = f => Controls(f).OfType<RadioButton>().Single(r => r.Name == "rbLandscape").Checked = true;
+            Assert.True(ActionList.Execute("Print.Setup"), unexpected);
+            // The printer's own A4 in the list may differ from the default by 1/100 inch.
+            Assert.Equal(portrait.Height, Printer.PageSize.Width, 0);
+            Assert.Equal(portrait.Width, Printer.PageSize.Height, 0);
+            fill = f => Controls(f).OfType<RadioButton>().Single(r => r.Name == "rbPortrait").Checked = true;
+            Assert.True(ActionList.Execute("Print.Setup"), unexpected);
+            Assert.Equal(portrait.Height, Printer.PageSize.Height, 0);
+            Assert.Equal("", unexpected);
+        }
+
+        [Fact]
+        public void PageExportPdfWritesHeaderTextAndOpensTheFile()
+        {
+            PageWithCurves("Р-17");
+            string pdf = Path.Combine(tmp, "page.pdf");
+            fill = f => Controls(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = pdf;
+            Assert.True(ActionList.Execute("Page.Export.PDF"), unexpected);
+
+            string text = PdfText(pdf);
+            Assert.Contains("Скважина Р-17", text);
+            Assert.Contains("gk", text);
+            Assert.Equal("xdg-open " + pdf, Log().Trim());
+            Assert.Equal("", unexpected);
+        }
+
+        [Fact]
+        public void HleMadeHereOpensWithItsCurvesAndSavesAgain()
+        {
+            Document doc = TestDoc.TwoCurves();
+            doc.Curves[1].Data[3] = float.NaN;
+            string first = Path.Combine(tmp, "first.hle"), second = Path.Combine(tmp, "second.hle");
+            HleAdapter hle = new HleAdapter();
+            hle.SaveFile(first, doc);
+
+            Document opened = hle.OpenFile(first);
+            Assert.Equal(new[] { "GK", "NGK" }, opened.Curves.ToArray().Select(c => c.Name));
+            Assert.Equal(100, opened.Curves[0].Data.Range.Min);
+            // Samples come back as saved; the gap, stored as the format's null value -999, as a gap.
+            Assert.Equal(Values(doc.Curves[0]), Values(opened.Curves[0]));
+            Assert.Equal(Values(doc.Curves[1]), Values(opened.Curves[1]));
+
+            hle.SaveFile(second, opened);
+            Assert.Equal(Values(opened.Curves[1]), Values(hle.OpenFile(second).Curves[1]));
+
+            // The converter's nonzero result for a file it cannot read becomes an exception.
+            Exception e = Assert.ThrowsAny<Exception>(() => hle.OpenFile(first + ".missing.hle"));
+            Assert.Contains("Не удалось Сконверитровать файл", e.Message);
+        }
+
+        [Fact]
+        public void WebCommandsOpenTheVendorAddressesThroughXdgOpen()
+        {
+            Assert.True(ActionList.Execute("Web.OpenSite"), unexpected);
+            Assert.Equal("xdg-open " + HEdit2.URLzgsoft, Log().Trim());
+            File.WriteAllText(log, "");
+            Assert.True(ActionList.Execute("Web.Download"), unexpected);
+            Assert.Equal("xdg-open http://vendor.example/update.php?app=he2&ver=" + HEdit2.VersionInt, Log().Trim());
+        }
+
+        [Fact]
+        public void HelpHelpShowsIndexPageOfHelpFileBesideTheProgram()
+        {
+            Assert.True(ActionList.Execute("Help.Help"), unexpected);
+            string help = HEdit2.Options.Path.Help.Replace('\\', '/');
+            Assert.Equal("help-viewer " + help + "::/index.html", Log().Trim());
+        }
+    }
+}
