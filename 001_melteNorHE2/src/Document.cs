@@ -41,7 +41,8 @@ namespace melteNor.HE2
     #region Methods
     /// <summary>
     /// Copies into the existing collections instead of replacing them, which keeps the Changed
-    /// subscriptions made in the constructor. Lyth is not copied.
+    /// subscriptions made in the constructor. An image lithology column is copied, since
+    /// Lyth.Properties changes its range in place.
     /// </summary>
     public void Assign(Document source)
     {
@@ -54,6 +55,8 @@ namespace melteNor.HE2
       Pages.Assign(source.Pages);
       Ranges.Assign(source.Ranges);
       Marks.Assign(source.Marks);
+      HE2.Lyth.LythColImage img = source.Lyth as HE2.Lyth.LythColImage;
+      Lyth = img != null ? new HE2.Lyth.LythColImage(img.Image, img.Range) : source.Lyth;
     }
     #endregion
     

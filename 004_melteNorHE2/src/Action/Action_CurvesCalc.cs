@@ -11,7 +11,7 @@ namespace melteNor.HE2.Action
     sealed class Action_CurvesCalc : ActionBase
     {
         public Action_CurvesCalc()
-            : base("Curves.Calc", "Пересчитать")
+            : base("Curves.Calc", "Пересчитать", null, true)
         {
 
         }

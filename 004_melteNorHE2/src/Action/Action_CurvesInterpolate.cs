@@ -7,7 +7,7 @@ namespace melteNor.HE2.Action
     sealed class Action_CurvesInterpolate : ActionBase
     {
         public Action_CurvesInterpolate()
-            : base("Curves.Interpolate", "Сглаживание")
+            : base("Curves.Interpolate", "Сглаживание", null, true)
         {
 
         }

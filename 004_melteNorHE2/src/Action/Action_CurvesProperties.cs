@@ -7,7 +7,7 @@ namespace melteNor.HE2.Action
     sealed class Action_CurvesProperties : ActionBase
     {
         public Action_CurvesProperties()
-            : base("Curves.Properties", "Свойства")
+            : base("Curves.Properties", "Свойства", null, true)
         {
             
         }

@@ -6,7 +6,7 @@ namespace melteNor.HE2.Action
     sealed class LythAction_Delete : ActionBase
     {
         public LythAction_Delete()
-            :base("Lyth.Delete", "Удалить")
+            :base("Lyth.Delete", "Удалить", null, true)
         { }
 
         public override bool Enabled {  get { if (HEdit2.Document == null) return false; return HEdit2.Document.Lyth is LythColImage; } }

@@ -8,7 +8,7 @@ namespace melteNor.HE2.Action
     sealed class LythAction_Import : ActionBase
     {
         public LythAction_Import()
-            :base("Lyth.Import", "Импорт")
+            :base("Lyth.Import", "Импорт", null, true)
         { }
 
         public override bool Enabled { get { return HEdit2.Document != null; } }

@@ -7,7 +7,7 @@ namespace melteNor.HE2.Action
     sealed class LythAction_Properties : ActionBase
     {
         public LythAction_Properties()
-            :base("Lyth.Properties", "Изменить")
+            :base("Lyth.Properties", "Изменить", null, true)
         { }
 
         public override bool Enabled { get { if (HEdit2.Document == null) return false; return HEdit2.Document.Lyth is LythColImage; } }
