@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using melteNor;
+using melteNor.HE2;
+using melteNor.HE2.Data;
+using melteNor.HE2.Forms;
+using melteNor.HE2.IO;
+using melteNor.HE2.Lyth;
+using melteNor.HE2.UI;
+using Xunit;
+
+namespace HoleEditor2.Tests
+{
+    /// <summary>
+    /// The dialogs of the curve, lithology, values and export commands, each run through its command
+    /// as ActionManager registers it: cancel leaves the document, OK changes it, Edit.Undo restores it.
+    /// </summary>
+    public class DialogTests
+    {
+        /// <summary>Drives the next modal form of type T (by name, for the file dialog) from a timer; left open, it is cancelled.</summary>
+        static void Answer<T>(Action<T> drive, string typeName = null) where T : Form
+        {
+            Timer t = new Timer();
+            t.Interval = 50;
+            t.Tick += delegate
+            {
+                T f = null;
+                foreach (Form o in Application.OpenForms)
+                    if (o is T && (typeName == null || o.GetType().Name == typeName)) f = (T)o;
+                if (f == null || !f.Visible) return;
+                t.Stop();
+                try { drive(f); }
+                finally { if (f.Visible && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel; }
+            };
+            t.Start();
+        }
+
+        static void Ok(Form f) { ((Button)f.AcceptButton).PerformClick(); }
+
+        static void Cancel(Form f) { ((Button)f.CancelButton).PerformClick(); }
+
+        static bool Run(string name) { return ActionList.Execute(name); }
+
+        static Document Doc()
+        {
+            TestDoc.Actions();
+            Document doc = TestDoc.TwoCurves();
+            HEdit2.Selected.Curves = doc.Curves.ToArray();
+            return doc;
+        }
+
+        [Fact]
+        public void CurvesPropertiesWriteChangedFieldsToAllCurves()
+        {
+            Document doc = Doc();
+            Curve gk = doc.Curves[0], ngk = doc.Curves[1];
+            gk.Data.CreateMarks();
+            gk.Marks.Add(new int[] { 2, 6 });
+            gk.Marks.Ly = 0;
+            gk.Marks.Cpm = 101;
+            Color ngkColor = ngk.Color;
+
+            Answer<PropertiesForm>(f => { f.cbStatus.SelectedStatus = CurveStatus.Error; Cancel(f); });
+            Assert.False(Run("Curves.Properties"));
+            Assert.Equal(CurveStatus.Undefined, gk.Status);
+
+            Answer<PropertiesForm>(f =>
+            {
+                Assert.False(f.tbName.Enabled);
+                Assert.Equal(2, f.listMarks.Items.Count);
+                f.cbStatus.SelectedStatus = CurveStatus.Main;
+                f.tbWidth.Text = "2";
+                f.tbCpm.Text = "103";
+                Ok(f);
+            });
+            Assert.True(Run("Curves.Properties"));
+            Assert.Equal(CurveStatus.Main, gk.Status);
+            Assert.Equal(CurveStatus.Main, ngk.Status);
+            Assert.Equal(2f, ngk.Pen.Width);
+            Assert.Equal(ngkColor, ngk.Color);
+            Assert.Equal("GK", gk.Name);
+            Assert.Equal(102, gk.Data.Range.Min, 6);
+
+            Assert.True(Run("Edit.Undo"));
+            Assert.Equal(CurveStatus.Undefined, gk.Status);
+            Assert.Equal(1f, ngk.Pen.Width);
+            Assert.Equal(100, gk.Data.Range.Min, 6);
+        }
+
+        [Fact]
+        public void CurvesCalcRecalculatesValuesInDepthAndValueRange()
+        {
+            Document doc = Doc();
+            Curve gk = doc.Curves[0], ngk = doc.Curves[1];
+            HEdit2.Selected.Depth = new Range(102, 104);
+
+            Curve shown = null;
+            Answer<CalcForm>(f => { f.tbK.Text = "2"; shown = HEdit2.Selected.Curves[0]; Cancel(f); });
+            Assert.False(Run("Curves.Calc"));
+            Assert.NotSame(gk, shown);
+            Assert.Equal(10f, shown.Data.GetValue(102));
+            Assert.Equal(5f, gk.Data.GetValue(102));
+            Assert.Same(gk, HEdit2.Selected.Curves[0]);
+
+            // The value limits start at the extents in the depth range (GK 5..9, NGK 14..18).
+            Answer<CalcForm>(f =>
+            {
+                Assert.Equal("18", f.tbVMax.Text);
+                f.tbK.Text = "2";
+                f.tbB.Text = "1";
+                f.chValues.Checked = true;
+                f.tbVMin.Text = "6";
+                Ok(f);
+            });
+            Assert.True(Run("Curves.Calc"));
+            Assert.Equal(5f, gk.Data.GetValue(102));
+            Assert.Equal(15f, gk.Data.GetValue(103));
+            Assert.Equal(19f, gk.Data.GetValue(104));
+            Assert.Equal(11f, gk.Data.GetValue(105));
+            Assert.Equal(29f, ngk.Data.GetValue(102));
+
+            Assert.True(Run("Edit.Undo"));
+            Assert.Equal(7f, gk.Data.GetValue(103));
+            Assert.Equal(14f, ngk.Data.GetValue(102));
+        }
+
+        [Fact]
+        public void CurvesInterpolateSmoothsInDepthRange()
+        {
+            Document doc = Doc();
+            Curve gk = doc.Curves[0], ngk = doc.Curves[1];
+            gk.Data[10] = 100;   // 105 m
+            HEdit2.Selected.Depth = new Range(104, 106);
+
+            Answer<InterpolateForm>(f => { f.nWindow.Value = 7; Cancel(f); });
+            Assert.False(Run("Curves.Interpolate"));
+            Assert.Equal(100f, gk.Data[10]);
+
+            Answer<InterpolateForm>(f => { f.nWindow.Value = 3; Ok(f); });
+            Assert.True(Run("Curves.Interpolate"));
+            Assert.Equal((10 + 100 + 12) / 3f, gk.Data[10], 4);
+            Assert.Equal((9 + 10 + 100) / 3f, gk.Data[9], 4);
+            Assert.Equal(9f, gk.Data[8], 4);
+            Assert.Equal(14f, gk.Data[13]);
+            Assert.Equal(18f, ngk.Data[8], 4);
+
+            Assert.True(Run("Edit.Undo"));
+            Assert.Equal(100f, gk.Data[10]);
+            Assert.Equal(10f, gk.Data[9]);
+        }
+
+        [Fact]
+        public void LythImagePropertiesAndDeleteAreUndone()
+        {
+            Document doc = Doc();
+            string png = Path.Combine(Path.GetTempPath(), "dialogtests-lyth.png");
+            using (Bitmap b = new Bitmap(4, 8)) b.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            // Mono's file dialog starts in the desktop folder and stops with a message if it is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+            Action<Form> pick = f =>
+            {
+                foreach (Control c in f.Controls)
+                    if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = png;
+                Ok(f);
+            };
+
+            Answer(pick, "DialogForm");
+            Answer<LythImageForm>(f => { Assert.Equal(new Range(0, 100), f.Range); Cancel(f); });
+            Assert.False(Run("Lyth.Import"));
+            Assert.Null(doc.Lyth);
+
+            Answer(pick, "DialogForm");
+            Answer<LythImageForm>(f => { f.tbTop.Text = "100"; f.tbBottom.Text = "110"; Ok(f); });
+            Assert.True(Run("Lyth.Import"));
+            Assert.Equal(new Range(100, 110), Assert.IsType<LythColImage>(doc.Lyth).Range);
+
+            Answer<LythImageForm>(f => { f.tbTop.Text = "1"; Cancel(f); });
+            Assert.False(Run("Lyth.Properties"));
+            Answer<LythImageForm>(f => { f.tbTop.Text = "108"; f.tbBottom.Text = "102"; Ok(f); });
+            Assert.True(Run("Lyth.Properties"));
+            Assert.Equal(new Range(102, 108), doc.Lyth.Range);
+
+            Assert.True(Run("Lyth.Delete"));
+            Assert.Null(doc.Lyth);
+
+            Assert.True(Run("Edit.Undo"));
+            Assert.Equal(new Range(102, 108), doc.Lyth.Range);
+            Assert.True(Run("Edit.Undo"));
+            Assert.Equal(new Range(100, 110), doc.Lyth.Range);
+            Assert.True(Run("Edit.Undo"));
+            Assert.Null(doc.Lyth);
+        }
+
+        static List<string> HeadTexts(Document doc)
+        {
+            var texts = new List<string>();
+            foreach (melteNor.HE2.Print.Glyph head in doc.Pages[0].GetChilds())
+                foreach (melteNor.HE2.Print.Glyph g in head.GetChilds())
+                    texts.Add(((melteNor.HE2.Print.PrintTextBox)g).VisibleText);
+            return texts;
+        }
+
+        [Fact]
+        public void EditValuesShowsNewValueInPageHeader()
+        {
+            Document doc = Doc();
+            HEdit2.Options.Print.HeadTemplate = "";
+            HEdit2.Mode = HeMode.Page;
+            Assert.True(Run("Page.Add"));
+            Action<ValuesForm, string> set = (f, value) =>
+            {
+                foreach (ListViewItem item in f.listValues.Items) item.Selected = item.Text == "Скважина";
+                Assert.Equal("Скважина", f.tbKey.Text);
+                f.cbValue.Text = value;
+            };
+
+            Answer<ValuesForm>(f => { set(f, "1-Х"); Cancel(f); });
+            Assert.False(Run("Edit.Values"));
+            Assert.Equal("", doc.Values.GetValue("Скважина"));
+
+            Answer<ValuesForm>(f => { set(f, "7-Б"); Ok(f); });
+            Assert.True(Run("Edit.Values"));
+            Assert.Contains("Скважина 7-Б", HeadTexts(doc));
+            // The entered value joins the history offered for that key next time.
+            Assert.Contains("7-Б", HEdit2.Options.DefaultValues.GetList("скважина"));
+
+            Assert.True(Run("Edit.Undo"));
+            Assert.Equal("", doc.Values.GetValue("Скважина"));
+            Assert.Contains("Скважина ", HeadTexts(doc));
+        }
+
+        /// <summary>File.Export is registered only with a licence: this runs what it runs, from the form on.</summary>
+        [Fact]
+        public void ExportResamplesSmoothedCurvesToLas()
+        {
+            Document doc = Doc();
+            doc.Curves[0].Data[6] = 100;   // 103 m
+            ConvertCurvesForm frm = new ConvertCurvesForm();
+            frm.SourceCurves = HEdit2.Selected.Curves;
+            Assert.Equal(new Range(100, 110), frm.Range);
+            frm.Range = new Range(101, 109);
+            frm.Step = 1;
+            frm.Smooth = true;
+            Answer<ConvertCurvesForm>(Cancel);
+            Assert.False(frm.Execute());
+
+            Answer<ConvertCurvesForm>(Ok);
+            Assert.True(frm.Execute());
+            Curve gk = frm.ConvertedCurves[0];
+            Assert.Equal(2, frm.ConvertedCurves.Length);
+            Assert.Equal(9, gk.Data.Count);
+            Assert.Equal(3f, gk.Data.GetValue(101));
+            Assert.Equal((6 + 100 + 8) / 3f, gk.Data.GetValue(103));
+            Assert.Equal(28f, frm.ConvertedCurves[1].Data.GetValue(109));
+
+            Document exp = new Document();
+            exp.Curves.AddRange(frm.ConvertedCurves);
+            string las = Path.Combine(Path.GetTempPath(), "dialogtests-export.las");
+            Assert.True(IOManager.SaveFile(las, exp));
+            string[] rows = Array.FindAll(File.ReadAllLines(las), l => l.Trim().StartsWith("10"));
+            Assert.Equal(9, rows.Length);
+            Assert.Equal(new[] { "103.000", "38.000", "16.000" }, rows[2].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+            File.Delete(las);
+        }
+    }
+}
