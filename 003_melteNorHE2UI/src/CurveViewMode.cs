@@ -12,9 +12,9 @@ namespace melteNor.HE2.UI
     public enum CurveViewMode
     {
         /// <summary>
-        /// No tool is active and curves are not drawn.
+        /// No editing tool is active; the curves are only shown.
         /// </summary>
-        Null,       // кривые не отображаются
+        Null,       // только просмотр кривых
         Selection,  // инструмент 'Выделения'
         Pen,        // инструмент 'Карандаш'(рисование)
         Shift,      // инструмент 'Сдвиг кривых'
