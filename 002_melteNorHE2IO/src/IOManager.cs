@@ -110,7 +110,7 @@ namespace melteNor.HE2.IO
             return null;
         }
 
-        private static string[] GetExtensions(AdapterCaps caps)
+        public static string[] GetExtensions(AdapterCaps caps)
         {
             List<string> ext = new List<string>();
             foreach (FileAdapter fa in _adapters)
