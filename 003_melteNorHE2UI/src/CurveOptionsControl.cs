@@ -97,11 +97,11 @@ namespace melteNor.HE2.UI
 		}
 
 		/// <summary>
-		/// Ставит подпись и поле в строку row колонки col (две колонки по 235 точек).
+		/// Ставит подпись и поле в строку row колонки col (две колонки по 240 точек).
 		/// </summary>
 		T Add<T>(T ctl, string name, string label, int col, int row) where T : Control
 		{
-			int x = 8 + col * 235, y = 8 + row * 27;
+			int x = 8 + col * 240, y = 8 + row * 27;
 			if (label != null)
 			{
 				Label l = new Label();
@@ -109,11 +109,11 @@ namespace melteNor.HE2.UI
 				l.Location = new Point(x, y + 3);
 				l.Text = label;
 				Controls.Add(l);
-				x += 120;
+				x += col == 0 ? 105 : 128;
 			}
 			ctl.Name = name;
 			ctl.Location = new Point(x, y);
-			ctl.Size = new Size(label != null ? 105 : 225, 21);
+			ctl.Size = new Size(label != null ? 100 : 225, 21);
 			Controls.Add(ctl);
 			return ctl;
 		}
@@ -136,7 +136,7 @@ namespace melteNor.HE2.UI
 			Label print = new Label();
 			print.AutoSize = true;
 			print.Font = new Font(Font, FontStyle.Bold);
-			print.Location = new Point(243, 11);
+			print.Location = new Point(248, 11);
 			print.Text = "Печать";
 			Controls.Add(print);
 			textValuesPerCm = Add(new TextBoxFloat(), "textValuesPerCm", "Значений на см", 1, 1);
