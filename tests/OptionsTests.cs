@@ -68,7 +68,7 @@ namespace HoleEditor2.Tests
         {
             TestDoc.Actions();
             Exception error = null;
-            bool done = false;
+            bool done = false, result;
             using (Timer timer = new Timer())
             {
                 timer.Interval = 20;
@@ -90,10 +90,10 @@ namespace HoleEditor2.Tests
                     }
                 };
                 timer.Start();
-                Assert.True(ActionList.Execute("Options"));
+                result = ActionList.Execute("Options");
             }
             if (error != null) throw new Exception("Options dialog", error);
-            Assert.True(done);
+            Assert.True(done && result);
         }
 
         /// <summary>Two curve option files, so the Curves page lists them (only curves marked for loading).</summary>
