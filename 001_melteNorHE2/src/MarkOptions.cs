@@ -57,7 +57,6 @@ namespace melteNor.HE2 {
 		public bool AutocorrectCPM = false;
 
 		internal void ReadWrite(SimpleXml xml) {
-			// Ly is not read here, so it stays NaN after loading.
 			xml.VerifyName("Marks");
 			Step = xml.InnerDouble("Step", Step);
 			StepError = xml.InnerDouble("StepError", StepError);
@@ -67,6 +66,7 @@ namespace melteNor.HE2 {
 			ImportValue = xml.InnerFloat("ImportValue", ImportValue);
 			ImportMarks = xml.InnerBool("ImportMarks", ImportMarks);
 			AutocorrectCPM = xml.InnerBool("AutoCorrectCPM", AutocorrectCPM);
+			Ly = xml.InnerDouble("Ly", Ly);
 		}
 	}
 }

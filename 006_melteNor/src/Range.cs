@@ -179,12 +179,10 @@ namespace melteNor
             return new Range(Math.Min(r1.Min, r2.Min), Math.Max(r1.Max, r2.Max));
         }
 
-        /// <summary>
-        /// Has no empty check: a NaN bound is dropped by Math.Min/Max, and Null(0,-1) | 5 gives (0,
-        /// 5), not (5, 5).
-        /// </summary>
         public static Range operator |(Range range, double depth) // Объединение
         {
+            if (range.IsNull)
+                return new Range(depth, depth);
             return new Range(Math.Min(range.Min, depth), Math.Max(range.Max, depth));
         }
 

@@ -605,8 +605,8 @@ namespace melteNor.HE2.Data
 			foreach (int i in GetIndexes(range))
 			{
 				float val = values[i];
-				// NaN values are not skipped; a NaN after the first point leaves min and max but
-				// makes avg NaN, and a NaN first point restarts the minimum.
+				if (float.IsNaN(val))
+					continue;
 				if (float.IsNaN(min))
 				{
 					min = val;

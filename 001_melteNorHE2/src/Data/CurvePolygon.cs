@@ -96,6 +96,7 @@ namespace melteNor.HE2.Data
           if (current == null)
           {
             current = AddPolygon(val, depth);
+            current.Add(val, depth);
           }
           else
           {

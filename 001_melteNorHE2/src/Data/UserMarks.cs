@@ -28,11 +28,11 @@ namespace melteNor.HE2.Data {
 	}
 	public class UserMarks :List<UserMark> {
 		/// <summary>
-		/// Copies references to the same mark objects, not copies of the marks.
+		/// Copies the marks, so the two lists share no mark objects.
 		/// </summary>
 		public void Assign(UserMarks s) {
 			Clear();
-			AddRange(s);
+			AddRange(s.ConvertAll(m => new UserMark(m)));
 		}
 
 		public Range Range {

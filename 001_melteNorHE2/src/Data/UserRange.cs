@@ -38,13 +38,12 @@ namespace melteNor.HE2.Data
   public class UserRanges : List<UserRange>
   {
     /// <summary>
-    /// A shallow copy; the UserRange objects are shared with src, so editing one changes both
-    /// lists.
+    /// Copies the ranges, so the two lists share no UserRange objects.
     /// </summary>
     public void Assign(UserRanges src)
     {
       Clear();
-      AddRange(src);
+      AddRange(src.ConvertAll(r => new UserRange(r.Range, r.Name, r.Color) { Fixed = r.Fixed }));
     }
     
     // суммарный интервал по всем областям

@@ -134,8 +134,9 @@ namespace melteNor.HE2.Print
 				else if (glyph is PrintCurve)
 				{
 					int _id = (glyph as PrintCurve).ID;
-					// A curve is rebuilt against the source's document with the same ID.
-					target = Add(new PrintCurve(source.Document, _id));
+					// A curve is rebuilt with the same ID against this glyph's document (PageList binds
+					// the page to it before Assign).
+					target = Add(new PrintCurve(Document, _id));
 				}
 				if (target != null)
 					target.Assign(glyph);

@@ -44,6 +44,8 @@ namespace melteNor.HE2.Print {
 		public override void Assign(Glyph source) {
 			PrintCurve crv = source as PrintCurve;
 			_dimension = crv._dimension;
+			_logbase = crv._logbase;
+			_range = crv._range;
 			base.Assign(source);
 		}
 

@@ -43,8 +43,8 @@ namespace melteNor.HE2.Print {
 
 		public override void Assign(Glyph source) {
 			PrintCurveScale scale = source as PrintCurveScale;
-			// NoZero is not copied here.
 			MarkStep = scale.MarkStep;
+			NoZero = scale.NoZero;
 			Font = (System.Drawing.Font)scale.Font.Clone();
 			base.Assign(source);
 		}

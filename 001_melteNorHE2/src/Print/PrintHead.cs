@@ -12,6 +12,11 @@ namespace melteNor.HE2.Print {
 			set { _locked = value; }
 		}
 
+		public override void Assign(Glyph source) {
+			Locked = ((PrintHead)source).Locked;
+			base.Assign(source);
+		}
+
 		public override void Accept(GlyphVisitor visitor) {
 			visitor.VisitHead(this);
 		}

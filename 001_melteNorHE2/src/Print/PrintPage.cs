@@ -22,6 +22,8 @@ namespace melteNor.HE2.Print
 			// The source must be a PrintPage, or src is null and reading Name throws.
 			PrintPage src = source as PrintPage;
 			this.Name = src.Name;
+			_rullers.Clear();
+			_rullers.AddRange(src._rullers.ConvertAll(r => new PrintRuller(r.Position)));
 			base.Assign(source);
 		}
 

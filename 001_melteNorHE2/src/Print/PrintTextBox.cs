@@ -144,9 +144,8 @@ namespace melteNor.HE2.Print
       
       if (AutoSize)
       {
-        // Size is measured from the source text, not the substituted text, and is given in
-        // millimetres.
-        _bounds.Size = Draw.GetTextSizeMm(_sourcetext, Font);
+        // Size is measured from the substituted text that is drawn, in millimetres.
+        _bounds.Size = Draw.GetTextSizeMm(_visibletext, Font);
       }
     }
     #endregion

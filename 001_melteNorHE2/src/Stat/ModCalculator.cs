@@ -38,7 +38,7 @@ namespace melteNor.HE2.Stat {
 
 		public float[] GetMods() {
 			List<float> list = new List<float>();
-			int maxindex = 0;
+			int maxindex = 1;
 			for (int i = 0; i < m_weights.Count; i++) {
 				int weight = m_weights[i];
 

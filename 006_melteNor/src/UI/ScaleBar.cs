@@ -22,8 +22,7 @@ namespace melteNor.UI
 				// mark steps and pixel mapping never divide by a near-zero size.
 				if (_range.Size < .01)
 				{
-					_range.Min = _range.Center - .005;
-					_range.Max = _range.Center + .005;
+					_range = new Range(_range.Center - .005, _range.Center + .005);
 				}
 				AutoScale();
 				OnRangeChanged();
