@@ -9,6 +9,7 @@ using melteNor.HE2.Data;
 using melteNor.HE2.IO;
 using melteNor.HE2.Print;
 using melteNor.HE2.UI;
+using melteNor.UI;
 using Xunit;
 
 namespace HoleEditor2.Tests
@@ -24,7 +25,8 @@ namespace HoleEditor2.Tests
         /// <summary>
         /// Runs a file job that may show a dialog. A timer in the dialog's loop presses OK on the
         /// ImportForm (the curves to import are checked by its LoadDefaults, from the curve options)
-        /// and closes anything else (IOManager's error message box), so no test can hang.
+        /// and on CsvAdapter's RadioForm (its first choice, the comma), and closes anything else
+        /// (IOManager's error message box), so no test can hang.
         /// </summary>
         static T Modal<T>(Func<T> run, string[] load)
         {
@@ -38,7 +40,7 @@ namespace HoleEditor2.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    if (f is ImportForm && ticks++ < 20) f.AcceptButton.PerformClick();
+                    if ((f is ImportForm || f is RadioForm) && ticks++ < 20) f.AcceptButton.PerformClick();
                     else f.Close();
                 }
             };
@@ -95,7 +97,7 @@ namespace HoleEditor2.Tests
         [Theory]
         [InlineData(".las")]
         [InlineData(".txt")]
-        [InlineData(".csv", Skip = "CsvAdapter.SaveFile asks the delimiter through RadioForm (lead; the skeleton returns false)")]
+        [InlineData(".csv")]
         public void CurveFileImportsAgainThroughImportForm(string ext)
         {
             Document doc = TestDoc.TwoCurves();
