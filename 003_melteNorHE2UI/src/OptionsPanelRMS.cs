@@ -48,10 +48,8 @@ public class OptionsPanelRMS : System.Windows.Forms.UserControl, melteNor.UI.IOp
         opt.UseRefRMS = bRefRMS.Checked;
         opt.UseGradientRMS = bGradientRMS.Checked;
         opt.UseAbsRMS = bAbsRMS.Checked;
-        // ErrorCalc divides by the interval, so unparsable text or a non-positive interval keeps
-        // the previous one.
-        double interval = Str.ToDouble(textInterval.Text, opt.Interval);
-        if (interval > 0) opt.Interval = interval;
+        // Unparsable text keeps the previous interval.
+        opt.Interval = Str.ToDouble(textInterval.Text, opt.Interval);
     }
 
     private void InitializeComponent()
