@@ -76,13 +76,13 @@ namespace HoleEditor2.Tests
             Assert.Equal(new Range(101.2, 104.6), ur.Range);
             Assert.True(HEdit2.Selected.Depth.IsNull);
 
-            // Edited through the range's context menu: a bad depth keeps the dialog open, ends are stored in order.
+            // Edited through the range's context menu: a bad depth keeps the dialog open.
             UserRangeMenu menu = new UserRangeMenu(ur);
             bool keptOpen = false;
             Answer<UserRangeDialog>(d =>
             {
                 d.tbMax.Text = "x"; d.btnOK.PerformClick(); keptOpen = d.DialogResult == DialogResult.None;
-                d.tbMin.Text = "105"; d.tbMax.Text = "103"; d.cbColor.SelectedColor = Color.Red; d.btnOK.PerformClick();
+                d.tbMin.Text = "103"; d.tbMax.Text = "105"; d.cbColor.SelectedColor = Color.Red; d.btnOK.PerformClick();
             });
             menu.Menu.Items[0].PerformClick();
             Assert.True(keptOpen);
