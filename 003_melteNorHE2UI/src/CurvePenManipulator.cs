@@ -41,26 +41,47 @@ namespace melteNor.HE2.UI
 	}
 
 	/// <summary>
-	/// Рисует значения кривой по отрезкам между соседними положениями указателя; _temp хранит
-	/// исходные значения для Cancel.
+	/// Правка значений кривой в интервале _range; _temp хранит исходные значения для Cancel.
+	/// Общее у карандаша и растяжения.
 	/// </summary>
-	internal class CurvePen : Selector
+	internal abstract class CurveDataEditor : Selector
 	{
-		private Curve _curve;
-		private CurveData _temp;
-		private Range _range;
+		protected Curve _curve;
+		protected CurveData _temp;
+		protected Range _range;
 
-		private double _depth;
-		private float _value;
-
-		public CurvePen(CurveViewSurface s, Curve c, Range r, Point pos)
+		protected CurveDataEditor(Curve c, Range r, string undo)
 		{
 			_curve = c;
 			_range = r;
 			_temp = new CurveData(c.Data.Step, r);
 			_temp.CopyFrom(c.Data, r);
-			HEdit2.Undo.CreateFullUndo("Карандаш");
+			HEdit2.Undo.CreateFullUndo(undo);
+		}
 
+		public override Selector Commit()
+		{
+			HEdit2.Undo.Commit();
+			return base.Commit();
+		}
+
+		public override void Cancel()
+		{
+			_curve.Data.CopyFrom(_temp, _range);
+		}
+	}
+
+	/// <summary>
+	/// Рисует значения кривой по отрезкам между соседними положениями указателя.
+	/// </summary>
+	internal class CurvePen : CurveDataEditor
+	{
+		private double _depth;
+		private float _value;
+
+		public CurvePen(CurveViewSurface s, Curve c, Range r, Point pos)
+			: base(c, r, "Карандаш")
+		{
 			_depth = r.Clamp(s.Y2Depth(pos.Y));
 			_value = s.X2Value(pos.X, c.ValueRange);
 			_curve.Data.SetValue(_depth, _value, false);
@@ -80,17 +101,6 @@ namespace melteNor.HE2.UI
 			}
 			_depth = depth;
 			_value = value;
-		}
-
-		public override Selector Commit()
-		{
-			HEdit2.Undo.Commit();
-			return base.Commit();
-		}
-
-		public override void Cancel()
-		{
-			_curve.Data.CopyFrom(_temp, _range);
 		}
 	}
 }

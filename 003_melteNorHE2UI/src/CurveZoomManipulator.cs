@@ -47,23 +47,16 @@ namespace melteNor.HE2.UI
 
 	/// <summary>
 	/// Растягивает/сжимает кривую по глубине в интервале _range: глубина _start переносится в
-	/// _end. _temp хранит исходные значения, каждое перетаскивание считается от них.
+	/// _end; каждое перетаскивание считается от исходных значений (_temp).
 	/// </summary>
-	internal class CurveStretcher : Selector
+	internal class CurveStretcher : CurveDataEditor
 	{
-		private Curve _curve;
-		private CurveData _temp;
-		private Range _range;
 		private double _start;
 
 		public CurveStretcher(Curve c, Range r, double depth)
+			: base(c, r, "Растяжение кривой")
 		{
-			_curve = c;
-			_range = r;
 			_start = depth;
-			_temp = new CurveData(c.Data.Step, r);
-			_temp.CopyFrom(c.Data, r);
-			HEdit2.Undo.CreateFullUndo("Растяжение кривой");
 		}
 
 		public override void Drag(CurveViewSurface s, Point pos)
@@ -71,17 +64,6 @@ namespace melteNor.HE2.UI
 			double end = _range.Clamp(s.Y2Depth(pos.Y));
 			_curve.Data.CopyFrom(_temp, new Range(_range.Min, _start), new Range(_range.Min, end));
 			_curve.Data.CopyFrom(_temp, new Range(_start, _range.Max), new Range(end, _range.Max));
-		}
-
-		public override Selector Commit()
-		{
-			HEdit2.Undo.Commit();
-			return base.Commit();
-		}
-
-		public override void Cancel()
-		{
-			_curve.Data.CopyFrom(_temp, _range);
 		}
 
 		public override void Draw(CurveGraphics g)
