@@ -63,7 +63,7 @@ namespace melteNor.HE2.UI
 			cHiColor.SelectedColor = _curve.HiColor;
 			textMin.Value = _curve.ValueRange.Min;
 			textMax.Value = _curve.ValueRange.Max;
-			nLogBase.Value = Math.Max(nLogBase.Minimum, Math.Min(nLogBase.Maximum, _curve.LogBase));
+			nLogBase.Value = _curve.LogBase;
 			textValuesPerCm.ValueF = _curve.PrintValuesPerCm;
 			textPosition.ValueF = _curve.PrintPosition;
 			textScaleWidth.ValueF = _curve.PrintScaleWidth;
@@ -144,7 +144,6 @@ namespace melteNor.HE2.UI
 			textScaleWidth = Add(new TextBoxFloat(), "textScaleWidth", "Ширина шкалы, мм", 1, 3);
 			textMarkStep = Add(new TextBoxFloat(), "textMarkStep", "Шаг меток, мм", 1, 4);
 			nLogBase = Add(new NumericUpDown(), "nLogBase", "Основание лог.", 1, 5);
-			nLogBase.Maximum = 100;
 			bNoZero = Add(new CheckBox(), "bNoZero", null, 1, 6);
 			bNoZero.Text = "Без нуля на шкале";
 

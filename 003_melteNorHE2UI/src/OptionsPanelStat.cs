@@ -34,7 +34,7 @@ public class OptionsPanelStat : System.Windows.Forms.UserControl, melteNor.UI.IO
         bMod.Checked = opt.Mod;
         bAvgSquare.Checked = opt.AvgSquare;
         bCommon.Checked = opt.Common;
-        nModCount.Value = Math.Max(nModCount.Minimum, Math.Min(nModCount.Maximum, opt.ModCount));
+        nModCount.Value = opt.ModCount;
         bModCountAuto.Checked = opt.ModCountAuto;
         DoModCountAuto_Changed(null, EventArgs.Empty);
     }
