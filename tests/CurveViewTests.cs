@@ -36,36 +36,37 @@ namespace HoleEditor2.Tests
 
         /// <summary>
         /// Two curves (GK 1.., NGK 10.., 100-110 m, values 0-40 over the width) selected in PanelEdit
-        /// on a shown form; the action of the tool's name is executed as its toolbar button would.
+        /// on a shown form; the action of the tool's name is executed as its toolbar button would,
+        /// then the test runs on the curve surface and the form is closed.
         /// </summary>
-        static CurveViewSurface Open(string mode, out Form form, out Document doc)
+        static void WithTool(string mode, Action<CurveViewSurface, Document> test)
         {
             if (ActionList.GetAction("Edit.Mode.Select") == null) ActionManager.CreateActions();
-            doc = TestDoc.TwoCurves();
+            Document doc = TestDoc.TwoCurves();
             foreach (Curve c in doc.Curves) c.ValueRange = new Range(0, 40);
-            form = new Form { ClientSize = new Size(700, 500) };
+            Form form = new Form { ClientSize = new Size(700, 500) };
             PanelEdit.Instance.Dock = DockStyle.Fill;
             form.Controls.Add(PanelEdit.Instance);
             form.Show();
-            HEdit2.Selected.Curves = doc.Curves.ToArray();
-            ((CurveViewBox)Field(PanelEdit.Instance, "viewCurves")).VisibleDepth = new Range(100, 110);
-            Assert.True(ActionList.Execute(mode));
-            return (CurveViewSurface)Field(Field(PanelEdit.Instance, "viewCurves"), "viewCurves");
-        }
-
-        static void Close(Form form)
-        {
-            form.Controls.Remove(PanelEdit.Instance);
-            form.Dispose();
-            HEdit2.Document = null;
+            try
+            {
+                HEdit2.Selected.Curves = doc.Curves.ToArray();
+                ((CurveViewBox)Field(PanelEdit.Instance, "viewCurves")).VisibleDepth = new Range(100, 110);
+                Assert.True(ActionList.Execute(mode));
+                test((CurveViewSurface)Field(Field(PanelEdit.Instance, "viewCurves"), "viewCurves"), doc);
+            }
+            finally
+            {
+                form.Controls.Remove(PanelEdit.Instance);
+                form.Dispose();
+                HEdit2.Document = null;
+            }
         }
 
         [Fact]
         public void SelectToolSetsSelectedDepth()
         {
-            Form form; Document doc;
-            CurveViewSurface s = Open("Edit.Mode.Select", out form, out doc);
-            try
+            WithTool("Edit.Mode.Select", (s, doc) =>
             {
                 Assert.Equal(CurveViewMode.Selection, PanelEdit.Instance.Mode);
                 int raised = 0;
@@ -74,16 +75,13 @@ namespace HoleEditor2.Tests
                 Assert.Equal(102, HEdit2.Selected.Depth.Min, 1);
                 Assert.Equal(106, HEdit2.Selected.Depth.Max, 1);
                 Assert.True(raised > 0);
-            }
-            finally { Close(form); }
+            });
         }
 
         [Fact]
         public void PenDrawsValuesUnderPointer()
         {
-            Form form; Document doc;
-            CurveViewSurface s = Open("Edit.Mode.Pen", out form, out doc);
-            try
+            WithTool("Edit.Mode.Pen", (s, doc) =>
             {
                 Curve gk = doc.Curves[0];
                 Range vr = gk.ValueRange;
@@ -94,16 +92,13 @@ namespace HoleEditor2.Tests
                 Assert.Equal(19, gk.Data.GetValue(109), 3);      // below the stroke: untouched
                 Assert.Equal(19, doc.Curves[1].Data.GetValue(104.5), 3);
                 Assert.True(HEdit2.Undo.HasUndos);
-            }
-            finally { Close(form); }
+            });
         }
 
         [Fact]
         public void ShiftMovesValuesOverSelection()
         {
-            Form form; Document doc;
-            CurveViewSurface s = Open("Edit.Mode.Shift", out form, out doc);
-            try
+            WithTool("Edit.Mode.Shift", (s, doc) =>
             {
                 HEdit2.Selected.Depth = new Range(102, 108);
                 Curve gk = doc.Curves[0];
@@ -121,16 +116,13 @@ namespace HoleEditor2.Tests
                 Drag(s, x1, 102.5, x1 - 50, 102.5);
                 Assert.Equal(17 + dv, gk.Data.GetValue(108), 3);
                 Assert.Equal(5, gk.Data.GetValue(102), 2);
-            }
-            finally { Close(form); }
+            });
         }
 
         [Fact]
         public void ZoomStretchesCurveInDepthNotView()
         {
-            Form form; Document doc;
-            CurveViewSurface s = Open("Edit.Mode.Zoom", out form, out doc);
-            try
+            WithTool("Edit.Mode.Zoom", (s, doc) =>
             {
                 Range visible = s.VisibleDepth;
                 Curve gk = doc.Curves[0];
@@ -142,16 +134,13 @@ namespace HoleEditor2.Tests
                 Assert.Equal(21, gk.Data.GetValue(110), 3);
                 Assert.Equal(visible, s.VisibleDepth);
                 Assert.True(HEdit2.Undo.HasUndos);
-            }
-            finally { Close(form); }
+            });
         }
 
         [Fact]
         public void ViewFollowsVisibleDepthAndPaints()
         {
-            Form form; Document doc;
-            CurveViewSurface s = Open("Edit.Mode.Select", out form, out doc);
-            try
+            WithTool("Edit.Mode.Select", (s, doc) =>
             {
                 CurveViewBox box = (CurveViewBox)Field(PanelEdit.Instance, "viewCurves");
                 // Curves set the full depth; depth grows downward over the client height
@@ -184,8 +173,7 @@ namespace HoleEditor2.Tests
                     Assert.True(dark > 0);
                     Assert.True(bmp.GetPixel(s.Value2X(33, doc.Curves[0].ValueRange), y).GetBrightness() > 0.9);
                 }
-            }
-            finally { Close(form); }
+            });
         }
     }
 }
