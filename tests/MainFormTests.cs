@@ -76,6 +76,7 @@ namespace HoleEditor2.Tests
             // registers its own.
             ((System.Collections.IDictionary)typeof(ActionList).GetField("_items",
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+            HEdit2.Mode = HeMode.Edit; // as at the program's start: other tests may leave the Page panel's mode
             _w = Dialogs.Run(() => new Window());
             StartDialogs = Dialogs.Seen.ToList();
             return _w;
