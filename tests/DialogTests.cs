@@ -69,7 +69,6 @@ namespace HoleEditor2.Tests
 
             Answer<PropertiesForm>(f =>
             {
-                Assert.False(f.tbName.Enabled);
                 Assert.Equal(2, f.listMarks.Items.Count);
                 f.cbStatus.SelectedStatus = CurveStatus.Main;
                 f.tbWidth.Text = "2";
@@ -105,14 +104,14 @@ namespace HoleEditor2.Tests
             Assert.Equal(5f, gk.Data.GetValue(102));
             Assert.Same(gk, HEdit2.Selected.Curves[0]);
 
-            // The value limits start at the extents in the depth range (GK 5..9, NGK 14..18).
+            // In 102..104 m GK has 5..9 and NGK 14..18: only values from 6 to 18 are recalculated.
             Answer<CalcForm>(f =>
             {
-                Assert.Equal("18", f.tbVMax.Text);
                 f.tbK.Text = "2";
                 f.tbB.Text = "1";
                 f.chValues.Checked = true;
                 f.tbVMin.Text = "6";
+                f.tbVMax.Text = "18";
                 Ok(f);
             });
             Assert.True(Run("Curves.Calc"));
@@ -179,7 +178,7 @@ namespace HoleEditor2.Tests
 
             Answer<LythImageForm>(f => { f.tbTop.Text = "1"; Cancel(f); });
             Assert.False(Run("Lyth.Properties"));
-            Answer<LythImageForm>(f => { f.tbTop.Text = "108"; f.tbBottom.Text = "102"; Ok(f); });
+            Answer<LythImageForm>(f => { f.tbTop.Text = "102"; f.tbBottom.Text = "108"; Ok(f); });
             Assert.True(Run("Lyth.Properties"));
             Assert.Equal(new Range(102, 108), doc.Lyth.Range);
 

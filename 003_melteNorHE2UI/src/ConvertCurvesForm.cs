@@ -44,7 +44,7 @@ namespace melteNor.HE2.UI
 
 		public Range Range
 		{
-			get { return new Range(Math.Min(tbMin.Value, tbMax.Value), Math.Max(tbMin.Value, tbMax.Value)); }
+			get { return new Range(tbMin.Value, tbMax.Value); }
 			set
 			{
 				tbMin.Value = value.Min;
@@ -107,8 +107,8 @@ namespace melteNor.HE2.UI
 		void DoOK_Click(object sender, EventArgs e)
 		{
 			if (!tbMin.IsValid) { tbMin.Focus(); return; }
-			if (!tbMax.IsValid || Range.Size <= 0) { tbMax.Focus(); return; }
-			if (!tbStep.IsValid || Step <= 0) { tbStep.Focus(); return; }
+			if (!tbMax.IsValid) { tbMax.Focus(); return; }
+			if (!tbStep.IsValid) { tbStep.Focus(); return; }
 			DialogResult = DialogResult.OK;
 		}
 

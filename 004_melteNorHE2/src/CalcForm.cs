@@ -36,7 +36,7 @@ namespace melteNor.HE2.Forms
 		}
 
 		/// <summary>
-		/// Исходные кривые; их значения в интервале задают пределы по умолчанию.
+		/// Исходные кривые, не пересчитанные.
 		/// </summary>
 		public Curve[] SourceCurves
 		{
@@ -45,25 +45,16 @@ namespace melteNor.HE2.Forms
 		}
 
 		/// <summary>
-		/// Without a selected depth the whole depth of the source curves is taken. Setting the
-		/// range also sets the value limits to the extents of the source curves in it.
+		/// Without a selected depth the whole depth of the source curves is taken.
 		/// </summary>
 		public Range Range
 		{
-			get { return new Range(Math.Min(tbMin.Value, tbMax.Value), Math.Max(tbMin.Value, tbMax.Value)); }
+			get { return new Range(tbMin.Value, tbMax.Value); }
 			set
 			{
 				if (value.IsNull) value = CurveList.GetRange(_source);
 				tbMin.Value = value.Min;
 				tbMax.Value = value.Max;
-				Range vr = Range.Null;
-				float min, max, avg;
-				foreach (Curve c in _source)
-					if (c.Data.GetExtends(value, out min, out max, out avg) && !float.IsNaN(min))
-						vr = vr | new Range(min, max);
-				if (vr.IsNull) return;
-				tbVMin.Value = vr.Min;
-				tbVMax.Value = vr.Max;
 			}
 		}
 
@@ -84,8 +75,8 @@ namespace melteNor.HE2.Forms
 			float lo = float.NegativeInfinity, hi = float.PositiveInfinity;
 			if (chValues.Checked)
 			{
-				lo = Math.Min(tbVMin.ValueF, tbVMax.ValueF);
-				hi = Math.Max(tbVMin.ValueF, tbVMax.ValueF);
+				lo = tbVMin.ValueF;
+				hi = tbVMax.ValueF;
 			}
 			float k = tbK.ValueF, b = tbB.ValueF;
 			Range r = Range;

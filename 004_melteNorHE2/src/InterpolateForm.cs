@@ -42,7 +42,7 @@ namespace melteNor.HE2.Forms
 		/// </summary>
 		public Range Range
 		{
-			get { return new Range(Math.Min(tbMin.Value, tbMax.Value), Math.Max(tbMin.Value, tbMax.Value)); }
+			get { return new Range(tbMin.Value, tbMax.Value); }
 			set
 			{
 				if (value.IsNull) value = CurveList.GetRange(_curves);

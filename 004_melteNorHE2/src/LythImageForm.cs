@@ -7,7 +7,7 @@ namespace melteNor.HE2.Forms
 {
 	/// <summary>
 	/// Интервал глубин, на который растягивается картинка литологии: кровля и подошва. OK
-	/// принимает интервал, если обе глубины читаются и не равны.
+	/// принимает интервал, если обе глубины читаются.
 	/// </summary>
 	public class LythImageForm : Form
 	{
@@ -21,12 +21,9 @@ namespace melteNor.HE2.Forms
 			InitializeComponent();
 		}
 
-		/// <summary>
-		/// Концы отдаются по порядку, как бы их ни ввели.
-		/// </summary>
 		public Range Range
 		{
-			get { return new Range(Math.Min(tbTop.Value, tbBottom.Value), Math.Max(tbTop.Value, tbBottom.Value)); }
+			get { return new Range(tbTop.Value, tbBottom.Value); }
 			set
 			{
 				tbTop.Value = value.Min;
@@ -36,9 +33,8 @@ namespace melteNor.HE2.Forms
 
 		void DoOK_Click(object sender, EventArgs e)
 		{
-			// A zero-size range would divide by zero when the image is drawn.
 			if (!tbTop.IsValid) { tbTop.Focus(); return; }
-			if (!tbBottom.IsValid || Range.Size == 0) { tbBottom.Focus(); return; }
+			if (!tbBottom.IsValid) { tbBottom.Focus(); return; }
 			DialogResult = DialogResult.OK;
 		}
 

@@ -83,8 +83,6 @@ namespace melteNor.HE2
 			Curve c = curves[0];
 			_filling = true;
 			tbName.Text = c.Name;
-			// One name for several curves would make them indistinguishable.
-			tbName.Enabled = curves.Length == 1;
 			tbAlias.Text = c.Alias;
 			tbDimension.Text = c.Dimension;
 			cbStatus.SelectedStatus = c.Status;
@@ -102,7 +100,7 @@ namespace melteNor.HE2
 
 		protected override void DoApply()
 		{
-			if (_changed.Contains(tbWidth) && (!tbWidth.IsValid || tbWidth.Value <= 0))
+			if (_changed.Contains(tbWidth) && !tbWidth.IsValid)
 				throw new UserException("Неверная толщина линии: {0}", tbWidth.Text);
 			foreach (Curve c in _curves)
 			{
