@@ -172,13 +172,13 @@ namespace HoleEditor2.Tests
             Assert.Null(doc.Lyth);
 
             Answer(pick, "DialogForm");
-            Answer<LythImageForm>(f => { f.tbTop.Text = "100"; f.tbBottom.Text = "110"; Ok(f); });
+            Answer<LythImageForm>(f => { f.tbMin.Text = "100"; f.tbMax.Text = "110"; Ok(f); });
             Assert.True(Run("Lyth.Import"));
             Assert.Equal(new Range(100, 110), Assert.IsType<LythColImage>(doc.Lyth).Range);
 
-            Answer<LythImageForm>(f => { f.tbTop.Text = "1"; Cancel(f); });
+            Answer<LythImageForm>(f => { f.tbMin.Text = "1"; Cancel(f); });
             Assert.False(Run("Lyth.Properties"));
-            Answer<LythImageForm>(f => { f.tbTop.Text = "102"; f.tbBottom.Text = "108"; Ok(f); });
+            Answer<LythImageForm>(f => { f.tbMin.Text = "102"; f.tbMax.Text = "108"; Ok(f); });
             Assert.True(Run("Lyth.Properties"));
             Assert.Equal(new Range(102, 108), doc.Lyth.Range);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 using melteNor.HE2.Data;
 using melteNor.UI;
@@ -12,19 +11,15 @@ namespace melteNor.HE2.UI
 	/// значения берутся с линейной интерполяцией. Со сглаживанием, если новый шаг крупнее шага
 	/// кривой, точка получает среднее исходных точек в пределах шага вокруг неё.
 	/// </summary>
-	public class ConvertCurvesForm : Form
+	public class ConvertCurvesForm : RangeForm
 	{
-		Curve[] _source = new Curve[0];
 		Curve[] _converted = new Curve[0];
 
-		internal TextBoxFloat tbMin;
-		internal TextBoxFloat tbMax;
 		internal TextBoxFloat tbStep;
 		internal CheckBox chSmooth;
-		internal Button btnOK;
-		internal Button btnCancel;
 
 		public ConvertCurvesForm()
+			: base("Экспорт", "Глубина от", "до")
 		{
 			InitializeComponent();
 		}
@@ -34,21 +29,11 @@ namespace melteNor.HE2.UI
 		/// </summary>
 		public Curve[] SourceCurves
 		{
-			get { return _source; }
+			get { return _curves; }
 			set
 			{
-				_source = value;
+				_curves = value;
 				Range = CurveList.GetRange(value);
-			}
-		}
-
-		public Range Range
-		{
-			get { return new Range(tbMin.Value, tbMax.Value); }
-			set
-			{
-				tbMin.Value = value.Min;
-				tbMax.Value = value.Max;
 			}
 		}
 
@@ -76,7 +61,7 @@ namespace melteNor.HE2.UI
 		{
 			if (ShowDialog() != DialogResult.OK) return false;
 			List<Curve> res = new List<Curve>();
-			foreach (Curve c in _source) res.Add(Convert(c));
+			foreach (Curve c in _curves) res.Add(Convert(c));
 			_converted = res.ToArray();
 			return true;
 		}
@@ -104,63 +89,15 @@ namespace melteNor.HE2.UI
 			return c;
 		}
 
-		void DoOK_Click(object sender, EventArgs e)
-		{
-			if (!tbMin.IsValid) { tbMin.Focus(); return; }
-			if (!tbMax.IsValid) { tbMax.Focus(); return; }
-			if (!tbStep.IsValid) { tbStep.Focus(); return; }
-			DialogResult = DialogResult.OK;
-		}
-
 		#region Designer
 
 		void InitializeComponent()
 		{
-			tbMin = new TextBoxFloat();
-			tbMax = new TextBoxFloat();
 			tbStep = new TextBoxFloat();
 			chSmooth = new CheckBox();
-			btnOK = new Button();
-			btnCancel = new Button();
-			SuspendLayout();
-
-			AddRow("Глубина от", tbMin, 12);
-			AddRow("до", tbMax, 40);
-			AddRow("Шаг, м", tbStep, 68);
+			AddRow("Шаг, м", tbStep);
 			chSmooth.Text = "Сглаживать";
-			chSmooth.SetBounds(100, 96, 160, 24);
-			Controls.Add(chSmooth);
-
-			btnOK.Text = "OK";
-			btnOK.SetBounds(100, 130, 75, 25);
-			btnOK.Click += new EventHandler(DoOK_Click);
-			btnCancel.Text = "Отмена";
-			btnCancel.DialogResult = DialogResult.Cancel;
-			btnCancel.SetBounds(185, 130, 75, 25);
-			Controls.Add(btnOK);
-			Controls.Add(btnCancel);
-
-			AcceptButton = btnOK;
-			CancelButton = btnCancel;
-			ClientSize = new Size(272, 167);
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = false;
-			MinimizeBox = false;
-			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
-			Name = "ConvertCurvesForm";
-			Text = "Экспорт";
-			ResumeLayout(false);
-		}
-
-		void AddRow(string label, Control c, int y)
-		{
-			Label l = new Label();
-			l.Text = label;
-			l.SetBounds(12, y + 3, 85, 20);
-			c.SetBounds(100, y, 160, 22);
-			Controls.Add(l);
-			Controls.Add(c);
+			AddRow("", chSmooth);
 		}
 
 		#endregion

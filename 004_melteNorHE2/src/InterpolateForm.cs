@@ -1,8 +1,7 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using melteNor.HE2.Data;
-using melteNor.UI;
+using melteNor.HE2.UI;
 
 namespace melteNor.HE2.Forms
 {
@@ -11,19 +10,12 @@ namespace melteNor.HE2.Forms
 	/// Каждое верное изменение полей вызывает ValueChanged, по которому действие показывает
 	/// сглаженные копии.
 	/// </summary>
-	public class InterpolateForm : Form
+	public class InterpolateForm : RangeForm
 	{
-		Curve[] _curves = new Curve[0];
-
-		internal TextBoxFloat tbMin;
-		internal TextBoxFloat tbMax;
 		internal NumericUpDown nWindow;
-		internal Button btnOK;
-		internal Button btnCancel;
-
-		public event EventHandler ValueChanged;
 
 		public InterpolateForm()
+			: base("Сглаживание", "Глубина от", "до")
 		{
 			InitializeComponent();
 		}
@@ -35,20 +27,6 @@ namespace melteNor.HE2.Forms
 		{
 			get { return _curves; }
 			set { _curves = value; }
-		}
-
-		/// <summary>
-		/// Without a selected depth the whole depth of the curves is taken.
-		/// </summary>
-		public Range Range
-		{
-			get { return new Range(tbMin.Value, tbMax.Value); }
-			set
-			{
-				if (value.IsNull) value = CurveList.GetRange(_curves);
-				tbMin.Value = value.Min;
-				tbMax.Value = value.Max;
-			}
 		}
 
 		/// <summary>
@@ -79,64 +57,17 @@ namespace melteNor.HE2.Forms
 			}
 		}
 
-		void DoValues_Changed(object sender, EventArgs e)
-		{
-			btnOK.Enabled = tbMin.IsValid && tbMax.IsValid;
-			if (btnOK.Enabled && ValueChanged != null) ValueChanged(this, EventArgs.Empty);
-		}
-
 		#region Designer
 
 		void InitializeComponent()
 		{
-			tbMin = new TextBoxFloat();
-			tbMax = new TextBoxFloat();
 			nWindow = new NumericUpDown();
-			btnOK = new Button();
-			btnCancel = new Button();
-			SuspendLayout();
-
-			AddRow("Глубина от", tbMin, 12);
-			AddRow("до", tbMax, 40);
 			nWindow.Minimum = 3;
 			nWindow.Maximum = 101;
 			nWindow.Increment = 2;
 			nWindow.Value = 5;
-			AddRow("Окно, точек", nWindow, 68);
+			AddRow("Окно, точек", nWindow);
 			nWindow.ValueChanged += new EventHandler(DoValues_Changed);
-			tbMin.TextChanged += new EventHandler(DoValues_Changed);
-			tbMax.TextChanged += new EventHandler(DoValues_Changed);
-
-			btnOK.Text = "OK";
-			btnOK.DialogResult = DialogResult.OK;
-			btnOK.SetBounds(100, 104, 75, 25);
-			btnCancel.Text = "Отмена";
-			btnCancel.DialogResult = DialogResult.Cancel;
-			btnCancel.SetBounds(185, 104, 75, 25);
-			Controls.Add(btnOK);
-			Controls.Add(btnCancel);
-
-			AcceptButton = btnOK;
-			CancelButton = btnCancel;
-			ClientSize = new Size(272, 141);
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = false;
-			MinimizeBox = false;
-			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
-			Name = "InterpolateForm";
-			Text = "Сглаживание";
-			ResumeLayout(false);
-		}
-
-		void AddRow(string label, Control c, int y)
-		{
-			Label l = new Label();
-			l.Text = label;
-			l.SetBounds(12, y + 3, 85, 20);
-			c.SetBounds(100, y, 160, 22);
-			Controls.Add(l);
-			Controls.Add(c);
 		}
 
 		#endregion
