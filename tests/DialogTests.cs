@@ -20,24 +20,6 @@ namespace HoleEditor2.Tests
     /// </summary>
     public class DialogTests
     {
-        /// <summary>Drives the next modal form of type T (by name, for the file dialog) from a timer; left open, it is cancelled.</summary>
-        static void Answer<T>(Action<T> drive, string typeName = null) where T : Form
-        {
-            Timer t = new Timer();
-            t.Interval = 50;
-            t.Tick += delegate
-            {
-                T f = null;
-                foreach (Form o in Application.OpenForms)
-                    if (o is T && (typeName == null || o.GetType().Name == typeName)) f = (T)o;
-                if (f == null || !f.Visible) return;
-                t.Stop();
-                try { drive(f); }
-                finally { if (f.Visible && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel; }
-            };
-            t.Start();
-        }
-
         static void Ok(Form f) { ((Button)f.AcceptButton).PerformClick(); }
 
         static void Cancel(Form f) { ((Button)f.CancelButton).PerformClick(); }
@@ -63,11 +45,11 @@ namespace HoleEditor2.Tests
             gk.Marks.Cpm = 101;
             Color ngkColor = ngk.Color;
 
-            Answer<PropertiesForm>(f => { f.cbStatus.SelectedStatus = CurveStatus.Error; Cancel(f); });
+            TestDoc.Answer<PropertiesForm>(f => { f.cbStatus.SelectedStatus = CurveStatus.Error; Cancel(f); });
             Assert.False(Run("Curves.Properties"));
             Assert.Equal(CurveStatus.Undefined, gk.Status);
 
-            Answer<PropertiesForm>(f =>
+            TestDoc.Answer<PropertiesForm>(f =>
             {
                 Assert.Equal(2, f.listMarks.Items.Count);
                 f.cbStatus.SelectedStatus = CurveStatus.Main;
@@ -97,7 +79,7 @@ namespace HoleEditor2.Tests
             HEdit2.Selected.Depth = new Range(102, 104);
 
             Curve shown = null;
-            Answer<CalcForm>(f => { f.tbK.Text = "2"; shown = HEdit2.Selected.Curves[0]; Cancel(f); });
+            TestDoc.Answer<CalcForm>(f => { f.tbK.Text = "2"; shown = HEdit2.Selected.Curves[0]; Cancel(f); });
             Assert.False(Run("Curves.Calc"));
             Assert.NotSame(gk, shown);
             Assert.Equal(10f, shown.Data.GetValue(102));
@@ -105,7 +87,7 @@ namespace HoleEditor2.Tests
             Assert.Same(gk, HEdit2.Selected.Curves[0]);
 
             // In 102..104 m GK has 5..9 and NGK 14..18: only values from 6 to 18 are recalculated.
-            Answer<CalcForm>(f =>
+            TestDoc.Answer<CalcForm>(f =>
             {
                 f.tbK.Text = "2";
                 f.tbB.Text = "1";
@@ -134,11 +116,11 @@ namespace HoleEditor2.Tests
             gk.Data[10] = 100;   // 105 m
             HEdit2.Selected.Depth = new Range(104, 106);
 
-            Answer<InterpolateForm>(f => { f.nWindow.Value = 7; Cancel(f); });
+            TestDoc.Answer<InterpolateForm>(f => { f.nWindow.Value = 7; Cancel(f); });
             Assert.False(Run("Curves.Interpolate"));
             Assert.Equal(100f, gk.Data[10]);
 
-            Answer<InterpolateForm>(f => { f.nWindow.Value = 3; Ok(f); });
+            TestDoc.Answer<InterpolateForm>(f => { f.nWindow.Value = 3; Ok(f); });
             Assert.True(Run("Curves.Interpolate"));
             Assert.Equal((10 + 100 + 12) / 3f, gk.Data[10], 4);
             Assert.Equal((9 + 10 + 100) / 3f, gk.Data[9], 4);
@@ -155,30 +137,26 @@ namespace HoleEditor2.Tests
         public void LythImagePropertiesAndDeleteAreUndone()
         {
             Document doc = Doc();
-            string png = Path.Combine(Path.GetTempPath(), "dialogtests-lyth.png");
+            // A folder of its own: the file dialog lists nothing else (Mono makes thumbnails of pictures).
+            string png = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "he2_lyth")).FullName, "lyth.png");
             using (Bitmap b = new Bitmap(4, 8)) b.Save(png, System.Drawing.Imaging.ImageFormat.Png);
             // Mono's file dialog starts in the desktop folder and stops with a message if it is missing.
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
-            Action<Form> pick = f =>
-            {
-                foreach (Control c in f.Controls)
-                    if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = png;
-                Ok(f);
-            };
+            Action<Form> pick = f => { Dialogs.OpenFile(f, png); Ok(f); };
 
-            Answer(pick, "DialogForm");
-            Answer<LythImageForm>(f => { Assert.Equal(new Range(0, 100), f.Range); Cancel(f); });
+            TestDoc.Answer(pick, "DialogForm");
+            TestDoc.Answer<LythImageForm>(f => { Assert.Equal(new Range(0, 100), f.Range); Cancel(f); });
             Assert.False(Run("Lyth.Import"));
             Assert.Null(doc.Lyth);
 
-            Answer(pick, "DialogForm");
-            Answer<LythImageForm>(f => { f.tbMin.Text = "100"; f.tbMax.Text = "110"; Ok(f); });
+            TestDoc.Answer(pick, "DialogForm");
+            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "100"; f.tbMax.Text = "110"; Ok(f); });
             Assert.True(Run("Lyth.Import"));
             Assert.Equal(new Range(100, 110), Assert.IsType<LythColImage>(doc.Lyth).Range);
 
-            Answer<LythImageForm>(f => { f.tbMin.Text = "1"; Cancel(f); });
+            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "1"; Cancel(f); });
             Assert.False(Run("Lyth.Properties"));
-            Answer<LythImageForm>(f => { f.tbMin.Text = "102"; f.tbMax.Text = "108"; Ok(f); });
+            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "102"; f.tbMax.Text = "108"; Ok(f); });
             Assert.True(Run("Lyth.Properties"));
             Assert.Equal(new Range(102, 108), doc.Lyth.Range);
 
@@ -206,9 +184,12 @@ namespace HoleEditor2.Tests
         public void EditValuesShowsNewValueInPageHeader()
         {
             Document doc = Doc();
+            // A page with the default header; the mode and template go back for the tests after this one.
+            string head = HEdit2.Options.Print.HeadTemplate;
             HEdit2.Options.Print.HeadTemplate = "";
             HEdit2.Mode = HeMode.Page;
-            Assert.True(Run("Page.Add"));
+            try { Assert.True(Run("Page.Add")); }
+            finally { HEdit2.Mode = HeMode.Edit; HEdit2.Options.Print.HeadTemplate = head; }
             Action<ValuesForm, string> set = (f, value) =>
             {
                 foreach (ListViewItem item in f.listValues.Items) item.Selected = item.Text == "Скважина";
@@ -216,11 +197,11 @@ namespace HoleEditor2.Tests
                 f.cbValue.Text = value;
             };
 
-            Answer<ValuesForm>(f => { set(f, "1-Х"); Cancel(f); });
+            TestDoc.Answer<ValuesForm>(f => { set(f, "1-Х"); Cancel(f); });
             Assert.False(Run("Edit.Values"));
             Assert.Equal("", doc.Values.GetValue("Скважина"));
 
-            Answer<ValuesForm>(f => { set(f, "7-Б"); Ok(f); });
+            TestDoc.Answer<ValuesForm>(f => { set(f, "7-Б"); Ok(f); });
             Assert.True(Run("Edit.Values"));
             Assert.Contains("Скважина 7-Б", HeadTexts(doc));
             // The entered value joins the history offered for that key next time.
@@ -243,10 +224,10 @@ namespace HoleEditor2.Tests
             frm.Range = new Range(101, 109);
             frm.Step = 1;
             frm.Smooth = true;
-            Answer<ConvertCurvesForm>(Cancel);
+            TestDoc.Answer<ConvertCurvesForm>(Cancel);
             Assert.False(frm.Execute());
 
-            Answer<ConvertCurvesForm>(Ok);
+            TestDoc.Answer<ConvertCurvesForm>(Ok);
             Assert.True(frm.Execute());
             Curve gk = frm.ConvertedCurves[0];
             Assert.Equal(2, frm.ConvertedCurves.Length);

@@ -345,8 +345,8 @@ namespace HoleEditor2.Tests
             Assert.NotEqual(stat, HEdit2.Options.View.Stat.Mediana);
             Assert.NotEqual(fill, HEdit2.Options.View.CurveFill);
             HEdit2.Mode = HeMode.Page;
-            foreach (string n in names) Assert.False(ActionList.Execute(n), n);
-            HEdit2.Mode = HeMode.Edit;
+            try { foreach (string n in names) Assert.False(ActionList.Execute(n), n); }
+            finally { HEdit2.Mode = HeMode.Edit; }
             foreach (string n in names) ActionList.Execute(n);
         }
 
@@ -372,21 +372,24 @@ namespace HoleEditor2.Tests
         public void PanelsSwitchTheFrameAndSummaryListsSelectedCurves()
         {
             Doc("GK");
-            Assert.True(Dialogs.Exec("Panel.Summary"));
-            Assert.Same(PanelInfo.Instance, Panel);
-            string text = Dialogs.All(PanelInfo.Instance).OfType<RichTextBox>().Single().Text;
-            Assert.Contains("GK", text);
-            Assert.Contains("Интервал: " + new Range(100, 110), text);
-            Assert.DoesNotContain("NGK", text);
-            Assert.True(Dialogs.Exec("Panel.Page"));
-            Assert.Same(PanelPage.Instance, Panel);
-            Assert.True(ActionList.GetAction("Panel.Page").Checked);
-            Assert.True(Dialogs.Exec("Panel.Edit"));
-            Assert.Same(PanelEdit.Instance, Panel);
-            HEdit2.Mode = HeMode.Start;
-            Assert.IsType<PanelStart>(Panel);
-            Assert.Equal(new[] { "Создать", "Открыть", "Справка" }, Dialogs.All(Panel).OfType<LinkLabel>().Select(l => l.Text).ToArray());
-            HEdit2.Mode = HeMode.Edit;
+            try
+            {
+                Assert.True(Dialogs.Exec("Panel.Summary"));
+                Assert.Same(PanelInfo.Instance, Panel);
+                string text = Dialogs.All(PanelInfo.Instance).OfType<RichTextBox>().Single().Text;
+                Assert.Contains("GK", text);
+                Assert.Contains("Интервал: " + new Range(100, 110), text);
+                Assert.DoesNotContain("NGK", text);
+                Assert.True(Dialogs.Exec("Panel.Page"));
+                Assert.Same(PanelPage.Instance, Panel);
+                Assert.True(ActionList.GetAction("Panel.Page").Checked);
+                Assert.True(Dialogs.Exec("Panel.Edit"));
+                Assert.Same(PanelEdit.Instance, Panel);
+                HEdit2.Mode = HeMode.Start;
+                Assert.IsType<PanelStart>(Panel);
+                Assert.Equal(new[] { "Создать", "Открыть", "Справка" }, Dialogs.All(Panel).OfType<LinkLabel>().Select(l => l.Text).ToArray());
+            }
+            finally { HEdit2.Mode = HeMode.Edit; }
         }
 
         [Fact]

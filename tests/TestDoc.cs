@@ -1,3 +1,5 @@
+using System;
+using System.Windows.Forms;
 using melteNor.HE2;
 using melteNor.HE2.Data;
 using Xunit;
@@ -35,6 +37,27 @@ namespace HoleEditor2.Tests
             doc.Curves.Add(MakeCurve("NGK", 10));
             HEdit2.Document = doc;
             return doc;
+        }
+
+        /// <summary>
+        /// Drives the next modal form of type T (by type name when given, for Mono's file dialog)
+        /// from a timer that ticks inside its message loop; if drive leaves it open, it is cancelled.
+        /// </summary>
+        public static void Answer<T>(Action<T> drive, string typeName = null) where T : Form
+        {
+            Timer t = new Timer();
+            t.Interval = 50;
+            t.Tick += delegate
+            {
+                T f = null;
+                foreach (Form o in Application.OpenForms)
+                    if (o is T && (typeName == null || o.GetType().Name == typeName)) f = (T)o;
+                if (f == null || !f.Visible) return;
+                t.Stop();
+                try { drive(f); }
+                finally { if (f.Visible && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel; }
+            };
+            t.Start();
         }
     }
 }

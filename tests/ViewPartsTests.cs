@@ -13,23 +13,6 @@ namespace HoleEditor2.Tests
 {
     public class ViewPartsTests
     {
-        /// <summary>Drives the next modal dialog of type T from a timer; if drive leaves it open, it is cancelled.</summary>
-        static void Answer<T>(Action<T> drive) where T : Form
-        {
-            Timer t = new Timer();
-            t.Interval = 50;
-            t.Tick += delegate
-            {
-                T f = null;
-                foreach (Form o in Application.OpenForms) if (o is T) f = (T)o;
-                if (f == null || !f.Visible) return;
-                t.Stop();
-                try { drive(f); }
-                finally { if (f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel; }
-            };
-            t.Start();
-        }
-
         [Fact]
         public void CurveListSelectionGoesToSelected()
         {
@@ -68,7 +51,7 @@ namespace HoleEditor2.Tests
             TestDoc.Actions();
             HEdit2.Selected.Depth = new Range(101.234, 104.567);
             string shown = null;
-            Answer<UserRangeDialog>(d => { shown = d.tbMin.Text + ";" + d.tbMax.Text; d.tbName.Text = "Пласт"; d.btnOK.PerformClick(); });
+            TestDoc.Answer<UserRangeDialog>(d => { shown = d.tbMin.Text + ";" + d.tbMax.Text; d.tbName.Text = "Пласт"; d.btnOK.PerformClick(); });
             Assert.True(ActionList.Execute("UserRange.Add"));
             Assert.Equal(Str.ToString(101.2) + ";" + Str.ToString(104.6), shown);
             UserRange ur = Assert.Single(doc.Ranges);
@@ -79,7 +62,7 @@ namespace HoleEditor2.Tests
             // Edited through the range's context menu: a bad depth keeps the dialog open.
             UserRangeMenu menu = new UserRangeMenu(ur);
             bool keptOpen = false;
-            Answer<UserRangeDialog>(d =>
+            TestDoc.Answer<UserRangeDialog>(d =>
             {
                 d.tbMax.Text = "x"; d.btnOK.PerformClick(); keptOpen = d.DialogResult == DialogResult.None;
                 d.tbMin.Text = "103"; d.tbMax.Text = "105"; d.cbColor.SelectedColor = Color.Red; d.btnOK.PerformClick();
@@ -88,7 +71,7 @@ namespace HoleEditor2.Tests
             Assert.True(keptOpen);
             Assert.Equal(new Range(103, 105), ur.Range);
             Assert.Equal(Color.Red.ToArgb(), ur.Color.ToArgb());
-            Answer<UserRangeDialog>(d => { d.tbName.Text = "другой"; d.btnCancel.PerformClick(); });
+            TestDoc.Answer<UserRangeDialog>(d => { d.tbName.Text = "другой"; d.btnCancel.PerformClick(); });
             menu.Menu.Items[0].PerformClick();
             Assert.Equal("Пласт", ur.Name);
 
@@ -117,7 +100,7 @@ namespace HoleEditor2.Tests
             mover.Commit();
             Assert.Equal(Math.Round(s.X2Value(s.Value2X(60, gk.ValueRange), gk.ValueRange), 2), m.Value);
 
-            Answer<UserMarkDialog>(d => { d.tbValue.Text = "55.5"; d.tbName.Text = "ВНК"; d.chFixed.Checked = true; d.btnOK.PerformClick(); });
+            TestDoc.Answer<UserMarkDialog>(d => { d.tbValue.Text = "55.5"; d.tbName.Text = "ВНК"; d.chFixed.Checked = true; d.btnOK.PerformClick(); });
             mover.Menu.Items[0].PerformClick();
             Assert.Equal(55.5, m.Value);
             Assert.Equal("ВНК", m.Name);
