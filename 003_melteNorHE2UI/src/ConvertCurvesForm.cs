@@ -25,7 +25,7 @@ namespace melteNor.HE2.UI
 		}
 
 		/// <summary>
-		/// Setting the curves sets Range to their whole depth.
+		/// Задание кривых ставит интервал на всю их глубину.
 		/// </summary>
 		public Curve[] SourceCurves
 		{

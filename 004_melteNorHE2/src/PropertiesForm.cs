@@ -37,7 +37,7 @@ namespace melteNor.HE2
 
 		public PropertiesForm()
 		{
-			// Apply would write into the curves while Cancel is still open to the user.
+			// "Применить" писала бы в кривые, пока Отмена ещё доступна.
 			AllowApplyButton = false;
 
 			Panel p = new Panel();
@@ -74,7 +74,7 @@ namespace melteNor.HE2
 		}
 
 		/// <summary>
-		/// True when OK was pressed and the fields were written to the curves.
+		/// True, если нажата OK и поля записаны в кривые.
 		/// </summary>
 		public bool ShowDialog(Curve[] curves)
 		{

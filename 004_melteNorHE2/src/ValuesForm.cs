@@ -85,7 +85,7 @@ namespace melteNor.HE2.Forms
 		{
 			int idx = SelectedIndex;
 			if (_filling || idx < 0) return;
-			// A name that another pair already has is not taken (ValueCollection.SetKey).
+			// Имя, которое уже есть у другой пары, не принимается (ValueCollection.SetKey).
 			_values.SetKey(idx, tbKey.Text);
 			listValues.Items[idx].Text = _values.GetKey(idx);
 		}
