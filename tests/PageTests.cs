@@ -1,0 +1,349 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using melteNor;
+using melteNor.HE2;
+using melteNor.HE2.Data;
+using melteNor.HE2.Print;
+using melteNor.HE2.UI;
+using melteNor.UI;
+using Xunit;
+
+namespace HoleEditor2.Tests
+{
+    /// <summary>
+    /// The Page panel's commands through ActionList, with the panel shown in a frame as MainForm
+    /// shows it in page mode. Dialogs the commands open are answered from a timer.
+    /// </summary>
+    public class PageTests
+    {
+        static Form host;
+        readonly Document doc;
+
+        public PageTests()
+        {
+            if (ActionList.GetAction("Page.Add") == null)
+                ActionManager.CreateActions();
+            doc = TestDoc.TwoCurves();
+            HEdit2.Mode = HeMode.Page;
+            if (host == null)
+            {
+                SimpleContainer frame = new SimpleContainer { Dock = DockStyle.Fill };
+                host = new Form { ClientSize = new Size(800, 600) };
+                host.Controls.Add(frame);
+                frame.CurrentControl = PanelPage.Instance;
+                host.Show();
+            }
+        }
+
+        static GlyphSurface Surface
+        {
+            get { return All(PanelPage.Instance).OfType<GlyphSurface>().Single(); }
+        }
+
+        static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (Control x in All(k)) yield return x;
+            }
+        }
+
+        static void Click(Form f, string text)
+        {
+            All(f).OfType<Button>().First(b => b.Text == text).PerformClick();
+        }
+
+        /// <summary>Types a path into the file name box of a file dialog.</summary>
+        static void FileName(Form f, string path)
+        {
+            Label label = All(f).OfType<Label>().First(l => l.Text == "File name:");
+            All(f).OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
+        }
+
+        static void Ok(Form f) { ((Button)f.AcceptButton).PerformClick(); }
+
+        static void Cancel(Form f) { ((Button)f.CancelButton).PerformClick(); }
+
+        /// <summary>
+        /// Runs the command; each modal window it opens gets the next answer. A window with no
+        /// answer left is closed and fails the test, so a test never hangs on a dialog.
+        /// </summary>
+        static bool Run(string name, params Action<Form>[] answers)
+        {
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(answers);
+            List<Form> seen = new List<Form>();
+            string unexpected = null;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !seen.Contains(x));
+                if (f == null) return;
+                seen.Add(f);
+                if (queue.Count > 0) { queue.Dequeue()(f); return; }
+                unexpected = f.GetType().Name + ": " + string.Join(" | ", All(f).Select(c => c.Text).Where(t => t != ""));
+                f.DialogResult = DialogResult.Cancel;
+            };
+            timer.Start();
+            bool done = ActionList.Execute(name);
+            timer.Dispose();
+            Assert.True(unexpected == null, unexpected);
+            Assert.Empty(queue);
+            return done;
+        }
+
+        /// <summary>A page made by Page.Add, shown in the panel.</summary>
+        PrintPage AddPage()
+        {
+            Assert.True(Run("Page.Add"));
+            return HEdit2.Selected.Page;
+        }
+
+        static T Child<T>(Glyph g) where T : Glyph
+        {
+            return g.GetChilds().OfType<T>().First();
+        }
+
+        [Fact]
+        public void PageAdd_MakesPageWithHeader()
+        {
+            PrintPage page = AddPage();
+            Assert.Same(page, doc.Pages[0]);
+            Assert.Equal("Страница 1", page.Name);
+            Assert.Same(page, Surface.Page);
+            PrintHead head = Assert.IsType<PrintHead>(page.GetChilds().Single());
+            Assert.NotEmpty(head.GetChilds());
+        }
+
+        [Fact]
+        public void AddCurves_PutsSelectedCurvesIntoCurveList()
+        {
+            PrintPage page = AddPage();
+            HEdit2.Selected.Curves = doc.Curves.ToArray();
+            // With no curve list on the page one is made
+            Assert.True(Run("Page.AddCurves"));
+            PrintCurveList first = Child<PrintCurveList>(page);
+            Assert.Equal(new[] { "GK", "NGK" }, first.GetChilds().Select(g => ((PrintCurve)g).Curve.Name));
+            PrintCurve gk = (PrintCurve)first.GetChilds().First();
+            Assert.NotNull(gk.Scale);
+            Assert.Equal(gk.Curve.Alias, gk.Text.SourceText);
+
+            // With two lists the ListForm asks which one takes the curves
+            Assert.True(Run("Page.Item.AddCurveList", Ok));
+            PrintCurveList second = page.GetChilds().OfType<PrintCurveList>().Last();
+            HEdit2.Selected.Curves = new[] { doc.Curves[1] };
+            Assert.True(Run("Page.AddCurves", f =>
+            {
+                ListForm list = Assert.IsType<ListForm>(f);
+                Assert.Equal(2, list.Items.Count);
+                list.SelectedItem = second;
+                Ok(f);
+            }));
+            Assert.Equal(2, first.GetChilds().Count());
+            Assert.Equal("NGK", ((PrintCurve)second.GetChilds().Single()).Curve.Name);
+            Assert.False(Run("Page.AddCurves", Cancel));
+        }
+
+        [Fact]
+        public void ItemAdd_AddsItemsAfterTheirDialog()
+        {
+            PrintPage page = AddPage();
+            Assert.True(Run("Page.Item.AddHead", f =>
+            {
+                Assert.IsType<PrintGlyphForm>(f);
+                Assert.IsType<PrintHead>(All(f).OfType<PropertyGrid>().Single().SelectedObject);
+                Ok(f);
+            }));
+            Assert.Equal(2, page.GetChilds().OfType<PrintHead>().Count());
+            Assert.True(Run("Page.Item.AddCurveList", Ok));
+            PrintCurveList list = Child<PrintCurveList>(page);
+            Assert.Same(list, PanelPage.Instance.SelectedItem);
+
+            // A text box goes into the selected item, at the mouse
+            Assert.True(Run("Page.Item.AddTextBox", Ok));
+            PrintTextBox text = Child<PrintTextBox>(list);
+            Assert.Same(text, PanelPage.Instance.SelectedItem);
+            Assert.Equal(list.Absolute2Local(PanelPage.Instance.MousePos), text.Pos);
+
+            // Cancel takes the new item away again
+            Assert.True(Run("Page.Item.AddCurveList", Cancel));
+            Assert.Single(page.GetChilds().OfType<PrintCurveList>());
+            Assert.Null(PanelPage.Instance.SelectedItem);
+        }
+
+        [Fact]
+        public void Properties_ChangeItemOnOkOnly()
+        {
+            PrintPage page = AddPage();
+            PrintHead head = Child<PrintHead>(page);
+            PrintTextBox text = Child<PrintTextBox>(head);
+            PanelPage.Instance.SelectedItem = text;
+            string old = text.SourceText;
+            Color oldColor = text.PenColor;
+
+            // The grid edits the item itself; Cancel puts the old values back
+            Assert.False(Run("Page.Item.Properties", f =>
+            {
+                Assert.Same(text, All(f).OfType<PropertyGrid>().Single().SelectedObject);
+                text.SourceText = "Скважина 1";
+                text.PenColor = Color.Red;
+                Cancel(f);
+            }));
+            Assert.Equal(old, text.SourceText);
+            Assert.Equal(oldColor, text.PenColor);
+            Assert.True(Run("Page.Item.Properties", f => { text.SourceText = "Скважина 1"; Ok(f); }));
+            Assert.Equal("Скважина 1", text.SourceText);
+
+            // OK lays the page out again: its items take the new width
+            Assert.True(Run("Page.Properties", f => { page.Width = 150; Ok(f); }));
+            Assert.Equal(150, head.Bounds.Width);
+        }
+
+        [Fact]
+        public void ItemCommands_ActOnSelectedItem()
+        {
+            PrintPage page = AddPage();
+            PrintHead head = Child<PrintHead>(page);
+            PrintTextBox text = Child<PrintTextBox>(head);
+
+            PanelPage.Instance.SelectedItem = text;
+            Assert.NotEqual(36, text.Font.SizeInPoints);
+            Assert.True(Run("Page.Item.Font", f =>
+            {
+                ListBox sizes = All(f).OfType<ListBox>().First(l => l.Items.Cast<object>().Any(o => o.ToString() == "72"));
+                sizes.SelectedIndex = sizes.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "36");
+                Click(f, "OK");
+            }));
+            Assert.Equal(36, text.Font.SizeInPoints);
+            Assert.NotEqual(Color.Blue.ToArgb(), text.PenColor.ToArgb());
+            Assert.True(Run("Page.Item.Color", f =>
+            {
+                f.Controls.OfType<Panel>().Single(p => p.GetType() == typeof(Panel)).BackColor = Color.Blue;
+                Click(f, "OK");
+            }));
+            Assert.Equal(Color.Blue.ToArgb(), text.PenColor.ToArgb());
+            // Lock and CurveFill are for a header and a curve list only
+            Assert.False(ActionList.GetAction("Page.Item.Lock").Enabled);
+            Assert.False(ActionList.GetAction("Page.Item.CurveFill").Enabled);
+
+            PanelPage.Instance.SelectedItem = head;
+            Run("Page.Item.Lock");
+            Assert.True(head.Locked);
+            Assert.True(ActionList.GetAction("Page.Item.Lock").Checked);
+
+            Assert.True(Run("Page.Item.AddCurveList", Ok));
+            PrintCurveList list = Child<PrintCurveList>(page);
+            Run("Page.Item.CurveFill");
+            Assert.True(list.ShowFill);
+
+            // Remove asks first; the removed item is no longer selected
+            Assert.False(Run("Page.Item.Remove", f => Click(f, "No")));
+            Assert.True(Run("Page.Item.Remove", f => Click(f, "Yes")));
+            Assert.DoesNotContain(list, page.GetChilds());
+            Assert.Null(PanelPage.Instance.SelectedItem);
+            Assert.False(ActionList.GetAction("Page.Item.Remove").Enabled);
+        }
+
+        [Fact]
+        public void ZoomAndMode_ChangeTheView()
+        {
+            PrintPage page = AddPage();
+            GlyphSurface s = Surface;
+            RectangleF before = s.VisibleBounds;
+            Assert.Equal(s.SurfaceBounds.Location, s.Origin);
+            Assert.Equal(s.Origin, s.Px2Mm(Point.Empty));
+
+            Assert.True(Run("Page.ZoomIn"));
+            Assert.Equal(1.2f, PanelPage.Instance.Zoom, 4);
+            Assert.Equal(before.Width / 1.2f, s.VisibleBounds.Width, 2);
+            Assert.True(Run("Page.ZoomOut"));
+            Assert.Equal(0.96f, PanelPage.Instance.Zoom, 4);
+
+            // Hand mode has no selection; Select is the mode to pick items in
+            PanelPage.Instance.SelectedItem = Child<PrintHead>(page);
+            Assert.True(Run("Page.Mode.Hand"));
+            Assert.Equal(PageEditMode.Hand, s.Mode);
+            Assert.Equal(Cursors.Hand, s.Cursor);
+            Assert.Null(PanelPage.Instance.SelectedItem);
+            Assert.True(ActionList.GetAction("Page.Mode.Hand").Checked);
+            Assert.True(Run("Page.Mode.Select"));
+            Assert.Equal(PageEditMode.Select, s.Mode);
+            PanelPage.Instance.SelectedItem = Child<PrintHead>(page);
+            Assert.NotNull(PanelPage.Instance.SelectedItem);
+        }
+
+        [Fact]
+        public void Template_SaveWritesHeaderAndLoadReadsItBack()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "he2_page_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                PrintPage page = AddPage();
+                PrintHead head = Child<PrintHead>(page);
+                int count = head.GetChilds().Count();
+                PanelPage.Instance.SelectedItem = head;
+                string file = Path.Combine(dir, "head");
+                Assert.True(Run("Page.Template.Save", f =>
+                {
+                    FileName(f, file);
+                    Click(f, "Save");
+                }));
+                Assert.True(File.Exists(file + ".xml"));
+
+                head.Clear();
+                Assert.True(Run("Page.Template.Load", f =>
+                {
+                    FileName(f, file + ".xml");
+                    Click(f, "Open");
+                }));
+                Assert.Equal(count, head.GetChilds().Count());
+                Assert.Equal(dir, HEdit2.Options.Path.HeadFolder);
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        /// <summary>Needs a printer (cups-pdf): without one the sheet is 0x0.</summary>
+        [Fact]
+        public void PageBreaks_ShowsSheetBounds()
+        {
+            Assert.True(Printer.PageSize.Height > 0, "no printer: install cups-pdf and add it as the default printer");
+            PrintPage page = AddPage();
+            page.Width = Printer.PageSize.Width + 50;
+            page.Update();
+            GlyphSurface s = Surface;
+            int before = LightGray(s);
+            try
+            {
+                Assert.True(Run("View.Page.Breaks"));
+                Assert.True(ActionList.GetAction("View.Page.Breaks").Checked);
+                RectangleF[] sheets = Printer.GetPagesBounds(page);
+                Assert.Equal(2, sheets.Length);
+                Assert.All(sheets, r => Assert.True(s.SurfaceBounds.Contains(r)));
+                Assert.True(LightGray(s) > before + 100);
+            }
+            finally
+            {
+                if (HEdit2.Options.View.PageBreaks) Run("View.Page.Breaks");
+            }
+        }
+
+        /// <summary>Pixels of the sheet bounds' colour in the control's picture.</summary>
+        static int LightGray(Control c)
+        {
+            int count = 0, gray = Color.LightGray.ToArgb();
+            using (Bitmap bmp = new Bitmap(c.Width, c.Height))
+            {
+                c.DrawToBitmap(bmp, new Rectangle(Point.Empty, c.Size));
+                for (int y = 0; y < bmp.Height; y++)
+                    for (int x = 0; x < bmp.Width; x++)
+                        if (bmp.GetPixel(x, y).ToArgb() == gray) count++;
+            }
+            return count;
+        }
+    }
+}
