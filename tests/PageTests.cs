@@ -307,11 +307,11 @@ namespace HoleEditor2.Tests
             finally { Directory.Delete(dir, true); }
         }
 
-        /// <summary>Needs a printer (cups-pdf): without one the sheet is 0x0.</summary>
+        /// <summary>Needs Printer's sheet: with a 0x0 sheet GetPagesBounds would never end.</summary>
         [Fact]
         public void PageBreaks_ShowsSheetBounds()
         {
-            Assert.True(Printer.PageSize.Height > 0, "no printer: install cups-pdf and add it as the default printer");
+            Assert.True(Printer.PageSize.Height > 0, "Printer.PageSize is 0x0 (no printer, or Mono's empty PrintableArea)");
             PrintPage page = AddPage();
             page.Width = Printer.PageSize.Width + 50;
             page.Update();
