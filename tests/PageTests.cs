@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using melteNor;
 using melteNor.HE2;
@@ -25,18 +26,27 @@ namespace HoleEditor2.Tests
 
         public PageTests()
         {
-            if (ActionList.GetAction("Page.Add") == null)
-                ActionManager.CreateActions();
+            TestDoc.Actions();
+            // The panel is made outside page mode, as at the program's start: made in page mode,
+            // its toolbar asks the item commands about PanelPage.Instance before it is set
+            HEdit2.Mode = HeMode.Edit;
+            if (host == null) Show();
             doc = TestDoc.TwoCurves();
             HEdit2.Mode = HeMode.Page;
-            if (host == null)
-            {
-                SimpleContainer frame = new SimpleContainer { Dock = DockStyle.Fill };
-                host = new Form { ClientSize = new Size(800, 600) };
-                host.Controls.Add(frame);
-                frame.CurrentControl = PanelPage.Instance;
-                host.Show();
-            }
+        }
+
+        /// <summary>
+        /// Apart from the constructor: Mono makes PanelPage when it compiles a method that names
+        /// it, i.e. before the constructor has left page mode.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static void Show()
+        {
+            SimpleContainer frame = new SimpleContainer { Dock = DockStyle.Fill };
+            host = new Form { ClientSize = new Size(800, 600) };
+            host.Controls.Add(frame);
+            frame.CurrentControl = PanelPage.Instance;
+            host.Show();
         }
 
         static GlyphSurface Surface
