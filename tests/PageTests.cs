@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using melteNor;
 using melteNor.HE2;
@@ -19,34 +18,30 @@ namespace HoleEditor2.Tests
     /// The Page panel's commands through ActionList, with the panel shown in a frame as MainForm
     /// shows it in page mode. Dialogs the commands open are answered from a timer.
     /// </summary>
-    public class PageTests
+    public class PageTests : IDisposable
     {
-        static Form host;
+        static SimpleContainer frame;
         readonly Document doc;
 
         public PageTests()
         {
             TestDoc.Actions();
-            // The panel is made outside page mode, as at the program's start: made in page mode,
-            // its toolbar asks the item commands about PanelPage.Instance before it is set
-            HEdit2.Mode = HeMode.Edit;
-            if (host == null) Show();
             doc = TestDoc.TwoCurves();
             HEdit2.Mode = HeMode.Page;
+            if (frame == null)
+            {
+                frame = new SimpleContainer { Dock = DockStyle.Fill };
+                Form host = new Form { ClientSize = new Size(800, 600) };
+                host.Controls.Add(frame);
+                host.Show();
+            }
+            // Another test's main window may have taken the one panel
+            frame.CurrentControl = PanelPage.Instance;
         }
 
-        /// <summary>
-        /// Apart from the constructor: Mono makes PanelPage when it compiles a method that names
-        /// it, i.e. before the constructor has left page mode.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        static void Show()
+        public void Dispose()
         {
-            SimpleContainer frame = new SimpleContainer { Dock = DockStyle.Fill };
-            host = new Form { ClientSize = new Size(800, 600) };
-            host.Controls.Add(frame);
-            frame.CurrentControl = PanelPage.Instance;
-            host.Show();
+            HEdit2.Mode = HeMode.Edit;
         }
 
         static GlyphSurface Surface
@@ -291,6 +286,7 @@ namespace HoleEditor2.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "he2_page_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            string folder = HEdit2.Options.Path.HeadFolder;
             try
             {
                 PrintPage page = AddPage();
@@ -314,7 +310,11 @@ namespace HoleEditor2.Tests
                 Assert.Equal(count, head.GetChilds().Count());
                 Assert.Equal(dir, HEdit2.Options.Path.HeadFolder);
             }
-            finally { Directory.Delete(dir, true); }
+            finally
+            {
+                HEdit2.Options.Path.HeadFolder = folder;
+                Directory.Delete(dir, true);
+            }
         }
 
         /// <summary>Needs Printer's sheet: with a 0x0 sheet GetPagesBounds would never end.</summary>

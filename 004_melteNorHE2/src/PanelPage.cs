@@ -15,12 +15,13 @@ using melteNor.HE2.UI;
 namespace melteNor.HE2
 {
     /// <summary>
-    /// Page layout panel. One shared instance is created at type load and hooks document events for
+    /// Page layout panel. One shared instance is created on first use and hooks document events for
     /// the whole run.
     /// </summary>
     public class PanelPage : UserControl
     {
-        public static readonly PanelPage Instance = new PanelPage();
+        static PanelPage _instance;
+        public static PanelPage Instance => _instance ?? new PanelPage();
 
         private System.ComponentModel.IContainer components;
         private ToolStrip toolBar;
@@ -134,6 +135,8 @@ namespace melteNor.HE2
         /// </summary>
         public PanelPage()
         {
+            // Set before the menus: building them asks the item commands about Instance
+            _instance = this;
             InitializeComponent();
 
             InitMenus();
