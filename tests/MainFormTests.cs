@@ -142,7 +142,7 @@ namespace HoleEditor2.Tests
             Assert.Equal(new[] { "Создать", "Открыть", "Добавить", "Последние файлы", "Закрыть", "Выход" },
                 file.Cast<ToolStripItem>().Where(i => !(i is ToolStripSeparator)).Select(i => i.Text).ToArray());
             foreach (string name in new[] { "File.Save", "File.SaveAs", "File.Export" }) Assert.Null(ActionList.GetAction(name));
-            Assert.True(W.Find<ToolStrip>("toolBar").Items.Count > 8);
+            Assert.True(((ToolStrip)W.Controls.Find("toolBar", false)[0]).Items.Count > 8); // the window's own, not a panel's
             Assert.Equal(new[] { "Вверх", "Вниз", "Удалить" }, W.Find<ToolStrip>("toolList").Items.OfType<ToolStripButton>().Select(i => i.Text).ToArray());
             Assert.NotNull(List);
         }
