@@ -91,7 +91,7 @@ public class GlyphSurface : Control
         get { return _zoom; }
         set
         {
-            if (value <= 0 || value == _zoom) return;
+            if (value == _zoom) return;
             _zoom = value;
             OnViewChanged();
         }

@@ -37,15 +37,6 @@ namespace melteNor.UI
 
 
 
-    // Двойной щелчок по элементу - то же, что OK
-    private void DoItem_DoubleClick(object sender, EventArgs e)
-    {
-      if (listItems.SelectedItem != null)
-        DialogResult = DialogResult.OK;
-    }
-
-
-
     private void InitializeComponent()
     {
       this.listItems = new System.Windows.Forms.ListBox();
@@ -63,7 +54,6 @@ namespace melteNor.UI
       this.listItems.Name = "listItems";
       this.listItems.Size = new System.Drawing.Size(264, 178);
       this.listItems.TabIndex = 0;
-      this.listItems.DoubleClick += new System.EventHandler(this.DoItem_DoubleClick);
       // 
       // btnOK
       // 
