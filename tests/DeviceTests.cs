@@ -18,16 +18,14 @@ namespace HoleEditor2.Tests
     /// The jobs that reach outside programs and devices: the CUPS PDF printer, PDF export, the
     /// hle_conv converter (stand-in stubs/libhle_conv.so), xdg-open and the help viewer (stand-ins
     /// in stubs/, put first on PATH here as the README's start command does). Dialogs the commands
-    /// open are answered from a timer.
+    /// open are answered from a timer (TestDoc.Run).
     /// </summary>
     public class DeviceTests : IDisposable
     {
         static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
         readonly string tmp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "he2-devices-" + Guid.NewGuid().ToString("N"))).FullName;
         readonly string log;
-        System.Windows.Forms.Timer dialogs;
-        string unexpected = "";
-        Action<Form> fill;
+        readonly string head = HEdit2.Options.Print.HeadTemplate;
 
         public DeviceTests()
         {
@@ -38,7 +36,6 @@ namespace HoleEditor2.Tests
             File.WriteAllText(log, "");
             Environment.SetEnvironmentVariable("HE2_STUB_LOG", log);
             TestDoc.Actions();
-            AnswerDialogs();
         }
 
         /// <summary>The current document gets a page from the default header with both curves on it.</summary>
@@ -48,42 +45,17 @@ namespace HoleEditor2.Tests
             doc.Values.SetValue("Скважина", well);
             HEdit2.Options.Print.HeadTemplate = "";
             HEdit2.Mode = HeMode.Page;
-            Assert.True(ActionList.Execute("Page.Add"));
+            Assert.True(TestDoc.Run("Page.Add"));
             HEdit2.Selected.Curves = doc.Curves.ToArray();
-            Assert.True(ActionList.Execute("Page.AddCurves"));
+            Assert.True(TestDoc.Run("Page.AddCurves"));
             return doc;
         }
 
-        /// <summary>
-        /// Answers modal dialogs from a timer: the next one gets fill (set by the test) and its
-        /// accept button is pressed. Any other modal window (an error message) is closed and its
-        /// text kept in unexpected, so that a test fails instead of waiting.
-        /// </summary>
-        void AnswerDialogs()
-        {
-            Form answered = null;
-            dialogs = new System.Windows.Forms.Timer { Interval = 200 };
-            dialogs.Tick += delegate
-            {
-                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x != answered);
-                if (f == null) return;
-                if (fill == null)
-                {
-                    unexpected += f.Text + ": " + string.Join(" ", Controls(f).Select(c => c.Text)) + "\n";
-                    f.Close();
-                    return;
-                }
-                answered = f;
-                fill(f);
-                fill = null;
-                f.AcceptButton.PerformClick();
-            };
-            dialogs.Start();
-        }
-
+        /// <summary>PageWithCurves leaves page mode and the header template as they were.</summary>
         public void Dispose()
         {
-            if (dialogs != null) dialogs.Dispose();
+            HEdit2.Mode = HeMode.Edit;
+            HEdit2.Options.Print.HeadTemplate = head;
             Directory.Delete(tmp, true);
         }
 
@@ -108,18 +80,14 @@ namespace HoleEditor2.Tests
             return text;
         }
 
+        static void Radio(Form f, string name)
+        {
+            TestDoc.All(f).OfType<RadioButton>().Single(r => r.Name == name).Checked = true;
+        }
+
         static float[] Values(Curve c)
         {
             return Enumerable.Range(0, c.Data.Count).Select(i => c.Data[i]).ToArray();
-        }
-
-        static System.Collections.Generic.IEnumerable<Control> Controls(Control c)
-        {
-            foreach (Control k in c.Controls)
-            {
-                yield return k;
-                foreach (Control x in Controls(k)) yield return x;
-            }
         }
 
         [Fact]
@@ -128,9 +96,7 @@ namespace HoleEditor2.Tests
             string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             string[] before = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
             PageWithCurves("П-3");
-            fill = f => { };
-            Assert.True(ActionList.Execute("Print.Print"), unexpected);
-            Assert.Equal("", unexpected);
+            Assert.True(TestDoc.Run("Print.Print", TestDoc.Ok));
             Assert.True(Wait(() => Directory.Exists(dir) && Directory.GetFiles(dir, "*.pdf").Except(before).Any(p => PdfText(p).Contains("Скважина П-3")), 60),
                 "no PDF of the page from the printer queue in " + dir);
         }
@@ -140,15 +106,12 @@ namespace HoleEditor2.Tests
         {
             SizeF portrait = Printer.PageSize;
             Assert.True(portrait.Width > 200 && portrait.Height > portrait.Width, portrait.ToString());
-            fill = f => Controls(f).OfType<RadioButton>().Single(r => r.Name == "rbLandscape").Checked = true;
-            Assert.True(ActionList.Execute("Print.Setup"), unexpected);
+            Assert.True(TestDoc.Run("Print.Setup", f => { Radio(f, "rbLandscape"); TestDoc.Ok(f); }));
             // The printer's own A4 in the list may differ from the default by 1/100 inch.
             Assert.Equal(portrait.Height, Printer.PageSize.Width, 0);
             Assert.Equal(portrait.Width, Printer.PageSize.Height, 0);
-            fill = f => Controls(f).OfType<RadioButton>().Single(r => r.Name == "rbPortrait").Checked = true;
-            Assert.True(ActionList.Execute("Print.Setup"), unexpected);
+            Assert.True(TestDoc.Run("Print.Setup", f => { Radio(f, "rbPortrait"); TestDoc.Ok(f); }));
             Assert.Equal(portrait.Height, Printer.PageSize.Height, 0);
-            Assert.Equal("", unexpected);
         }
 
         [Fact]
@@ -156,14 +119,12 @@ namespace HoleEditor2.Tests
         {
             PageWithCurves("Р-17");
             string pdf = Path.Combine(tmp, "page.pdf");
-            fill = f => Controls(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = pdf;
-            Assert.True(ActionList.Execute("Page.Export.PDF"), unexpected);
+            Assert.True(TestDoc.Run("Page.Export.PDF", f => { TestDoc.FileName(f, pdf); TestDoc.Ok(f); }));
 
             string text = PdfText(pdf);
             Assert.Contains("Скважина Р-17", text);
             Assert.Contains("gk", text);
             Assert.Equal("xdg-open " + pdf, Log().Trim());
-            Assert.Equal("", unexpected);
         }
 
         [Fact]
@@ -193,17 +154,17 @@ namespace HoleEditor2.Tests
         [Fact]
         public void WebCommandsOpenTheVendorAddressesThroughXdgOpen()
         {
-            Assert.True(ActionList.Execute("Web.OpenSite"), unexpected);
+            Assert.True(TestDoc.Run("Web.OpenSite"));
             Assert.Equal("xdg-open " + HEdit2.URLzgsoft, Log().Trim());
             File.WriteAllText(log, "");
-            Assert.True(ActionList.Execute("Web.Download"), unexpected);
+            Assert.True(TestDoc.Run("Web.Download"));
             Assert.Equal("xdg-open http://vendor.example/update.php?app=he2&ver=" + HEdit2.VersionInt, Log().Trim());
         }
 
         [Fact]
         public void HelpHelpShowsIndexPageOfHelpFileBesideTheProgram()
         {
-            Assert.True(ActionList.Execute("Help.Help"), unexpected);
+            Assert.True(TestDoc.Run("Help.Help"));
             string help = HEdit2.Options.Path.Help.Replace('\\', '/');
             Assert.Equal("help-viewer " + help + "::/index.html", Log().Trim());
         }

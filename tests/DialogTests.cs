@@ -20,10 +20,6 @@ namespace HoleEditor2.Tests
     /// </summary>
     public class DialogTests
     {
-        static void Ok(Form f) { ((Button)f.AcceptButton).PerformClick(); }
-
-        static void Cancel(Form f) { ((Button)f.CancelButton).PerformClick(); }
-
         static bool Run(string name) { return ActionList.Execute(name); }
 
         static Document Doc()
@@ -45,7 +41,7 @@ namespace HoleEditor2.Tests
             gk.Marks.Cpm = 101;
             Color ngkColor = ngk.Color;
 
-            TestDoc.Answer<PropertiesForm>(f => { f.cbStatus.SelectedStatus = CurveStatus.Error; Cancel(f); });
+            TestDoc.Answer<PropertiesForm>(f => { f.cbStatus.SelectedStatus = CurveStatus.Error; TestDoc.Cancel(f); });
             Assert.False(Run("Curves.Properties"));
             Assert.Equal(CurveStatus.Undefined, gk.Status);
 
@@ -55,7 +51,7 @@ namespace HoleEditor2.Tests
                 f.cbStatus.SelectedStatus = CurveStatus.Main;
                 f.tbWidth.Text = "2";
                 f.tbCpm.Text = "103";
-                Ok(f);
+                TestDoc.Ok(f);
             });
             Assert.True(Run("Curves.Properties"));
             Assert.Equal(CurveStatus.Main, gk.Status);
@@ -79,7 +75,7 @@ namespace HoleEditor2.Tests
             HEdit2.Selected.Depth = new Range(102, 104);
 
             Curve shown = null;
-            TestDoc.Answer<CalcForm>(f => { f.tbK.Text = "2"; shown = HEdit2.Selected.Curves[0]; Cancel(f); });
+            TestDoc.Answer<CalcForm>(f => { f.tbK.Text = "2"; shown = HEdit2.Selected.Curves[0]; TestDoc.Cancel(f); });
             Assert.False(Run("Curves.Calc"));
             Assert.NotSame(gk, shown);
             Assert.Equal(10f, shown.Data.GetValue(102));
@@ -94,7 +90,7 @@ namespace HoleEditor2.Tests
                 f.chValues.Checked = true;
                 f.tbVMin.Text = "6";
                 f.tbVMax.Text = "18";
-                Ok(f);
+                TestDoc.Ok(f);
             });
             Assert.True(Run("Curves.Calc"));
             Assert.Equal(5f, gk.Data.GetValue(102));
@@ -116,11 +112,11 @@ namespace HoleEditor2.Tests
             gk.Data[10] = 100;   // 105 m
             HEdit2.Selected.Depth = new Range(104, 106);
 
-            TestDoc.Answer<InterpolateForm>(f => { f.nWindow.Value = 7; Cancel(f); });
+            TestDoc.Answer<InterpolateForm>(f => { f.nWindow.Value = 7; TestDoc.Cancel(f); });
             Assert.False(Run("Curves.Interpolate"));
             Assert.Equal(100f, gk.Data[10]);
 
-            TestDoc.Answer<InterpolateForm>(f => { f.nWindow.Value = 3; Ok(f); });
+            TestDoc.Answer<InterpolateForm>(f => { f.nWindow.Value = 3; TestDoc.Ok(f); });
             Assert.True(Run("Curves.Interpolate"));
             Assert.Equal((10 + 100 + 12) / 3f, gk.Data[10], 4);
             Assert.Equal((9 + 10 + 100) / 3f, gk.Data[9], 4);
@@ -142,21 +138,21 @@ namespace HoleEditor2.Tests
             using (Bitmap b = new Bitmap(4, 8)) b.Save(png, System.Drawing.Imaging.ImageFormat.Png);
             // Mono's file dialog starts in the desktop folder and stops with a message if it is missing.
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
-            Action<Form> pick = f => { Dialogs.OpenFile(f, png); Ok(f); };
+            Action<Form> pick = f => { TestDoc.FileName(f, png); TestDoc.Ok(f); };
 
             TestDoc.Answer(pick, "DialogForm");
-            TestDoc.Answer<LythImageForm>(f => { Assert.Equal(new Range(0, 100), f.Range); Cancel(f); });
+            TestDoc.Answer<LythImageForm>(f => { Assert.Equal(new Range(0, 100), f.Range); TestDoc.Cancel(f); });
             Assert.False(Run("Lyth.Import"));
             Assert.Null(doc.Lyth);
 
             TestDoc.Answer(pick, "DialogForm");
-            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "100"; f.tbMax.Text = "110"; Ok(f); });
+            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "100"; f.tbMax.Text = "110"; TestDoc.Ok(f); });
             Assert.True(Run("Lyth.Import"));
             Assert.Equal(new Range(100, 110), Assert.IsType<LythColImage>(doc.Lyth).Range);
 
-            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "1"; Cancel(f); });
+            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "1"; TestDoc.Cancel(f); });
             Assert.False(Run("Lyth.Properties"));
-            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "102"; f.tbMax.Text = "108"; Ok(f); });
+            TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "102"; f.tbMax.Text = "108"; TestDoc.Ok(f); });
             Assert.True(Run("Lyth.Properties"));
             Assert.Equal(new Range(102, 108), doc.Lyth.Range);
 
@@ -197,11 +193,11 @@ namespace HoleEditor2.Tests
                 f.cbValue.Text = value;
             };
 
-            TestDoc.Answer<ValuesForm>(f => { set(f, "1-Х"); Cancel(f); });
+            TestDoc.Answer<ValuesForm>(f => { set(f, "1-Х"); TestDoc.Cancel(f); });
             Assert.False(Run("Edit.Values"));
             Assert.Equal("", doc.Values.GetValue("Скважина"));
 
-            TestDoc.Answer<ValuesForm>(f => { set(f, "7-Б"); Ok(f); });
+            TestDoc.Answer<ValuesForm>(f => { set(f, "7-Б"); TestDoc.Ok(f); });
             Assert.True(Run("Edit.Values"));
             Assert.Contains("Скважина 7-Б", HeadTexts(doc));
             // The entered value joins the history offered for that key next time.
@@ -224,10 +220,10 @@ namespace HoleEditor2.Tests
             frm.Range = new Range(101, 109);
             frm.Step = 1;
             frm.Smooth = true;
-            TestDoc.Answer<ConvertCurvesForm>(Cancel);
+            TestDoc.Answer<ConvertCurvesForm>(TestDoc.Cancel);
             Assert.False(frm.Execute());
 
-            TestDoc.Answer<ConvertCurvesForm>(Ok);
+            TestDoc.Answer<ConvertCurvesForm>(TestDoc.Ok);
             Assert.True(frm.Execute());
             Curve gk = frm.ConvertedCurves[0];
             Assert.Equal(2, frm.ConvertedCurves.Length);

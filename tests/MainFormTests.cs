@@ -42,21 +42,9 @@ namespace HoleEditor2.Tests
         static void Answer(Form f)
         {
             if (Seen.Count > 20) { f.Close(); return; }
-            Seen.Add(f.GetType().Name + ": " + f.Text + " | " + string.Join(" | ", All(f).Select(c => c.Text)));
+            Seen.Add(f.GetType().Name + ": " + f.Text + " | " + string.Join(" | ", TestDoc.All(f).Select(c => c.Text)));
             if (Prepare != null) Prepare(f);
             if (f.AcceptButton != null) f.AcceptButton.PerformClick(); else f.Close();
-        }
-
-        public static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
-        }
-
-        /// <summary>Types a path into the file dialog (its editable combo box).</summary>
-        public static void OpenFile(Form f, string path)
-        {
-            ComboBox name = All(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-            if (name != null) name.Text = path;
         }
     }
 
@@ -119,7 +107,7 @@ namespace HoleEditor2.Tests
         {
             bool marks = HEdit2.Options.Marks.ImportMarks;
             HEdit2.Options.Marks.ImportMarks = false;
-            try { return Dialogs.Run(call, f => Dialogs.OpenFile(f, las)); }
+            try { return Dialogs.Run(call, f => TestDoc.FileName(f, las)); }
             finally { HEdit2.Options.Marks.ImportMarks = marks; }
         }
 
@@ -376,7 +364,7 @@ namespace HoleEditor2.Tests
             {
                 Assert.True(Dialogs.Exec("Panel.Summary"));
                 Assert.Same(PanelInfo.Instance, Panel);
-                string text = Dialogs.All(PanelInfo.Instance).OfType<RichTextBox>().Single().Text;
+                string text = TestDoc.All(PanelInfo.Instance).OfType<RichTextBox>().Single().Text;
                 Assert.Contains("GK", text);
                 Assert.Contains("Интервал: " + new Range(100, 110), text);
                 Assert.DoesNotContain("NGK", text);
@@ -387,7 +375,7 @@ namespace HoleEditor2.Tests
                 Assert.Same(PanelEdit.Instance, Panel);
                 HEdit2.Mode = HeMode.Start;
                 Assert.IsType<PanelStart>(Panel);
-                Assert.Equal(new[] { "Создать", "Открыть", "Справка" }, Dialogs.All(Panel).OfType<LinkLabel>().Select(l => l.Text).ToArray());
+                Assert.Equal(new[] { "Создать", "Открыть", "Справка" }, TestDoc.All(Panel).OfType<LinkLabel>().Select(l => l.Text).ToArray());
             }
             finally { HEdit2.Mode = HeMode.Edit; }
         }

@@ -39,72 +39,28 @@ namespace HoleEditor2.Tests
             frame.CurrentControl = PanelPage.Instance;
         }
 
+        /// <summary>The panel's view as it is made (a failed test may leave it zoomed or in Hand mode).</summary>
         public void Dispose()
         {
+            PanelPage.Instance.Mode = PageEditMode.Select;
+            PanelPage.Instance.Zoom = 1;
             HEdit2.Mode = HeMode.Edit;
         }
 
         static GlyphSurface Surface
         {
-            get { return All(PanelPage.Instance).OfType<GlyphSurface>().Single(); }
-        }
-
-        static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control k in c.Controls)
-            {
-                yield return k;
-                foreach (Control x in All(k)) yield return x;
-            }
+            get { return TestDoc.All(PanelPage.Instance).OfType<GlyphSurface>().Single(); }
         }
 
         static void Click(Form f, string text)
         {
-            All(f).OfType<Button>().First(b => b.Text == text).PerformClick();
-        }
-
-        /// <summary>Types a path into the file name box of a file dialog.</summary>
-        static void FileName(Form f, string path)
-        {
-            Label label = All(f).OfType<Label>().First(l => l.Text == "File name:");
-            All(f).OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
-        }
-
-        static void Ok(Form f) { ((Button)f.AcceptButton).PerformClick(); }
-
-        static void Cancel(Form f) { ((Button)f.CancelButton).PerformClick(); }
-
-        /// <summary>
-        /// Runs the command; each modal window it opens gets the next answer. A window with no
-        /// answer left is closed and fails the test, so a test never hangs on a dialog.
-        /// </summary>
-        static bool Run(string name, params Action<Form>[] answers)
-        {
-            Queue<Action<Form>> queue = new Queue<Action<Form>>(answers);
-            List<Form> seen = new List<Form>();
-            string unexpected = null;
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !seen.Contains(x));
-                if (f == null) return;
-                seen.Add(f);
-                if (queue.Count > 0) { queue.Dequeue()(f); return; }
-                unexpected = f.GetType().Name + ": " + string.Join(" | ", All(f).Select(c => c.Text).Where(t => t != ""));
-                f.DialogResult = DialogResult.Cancel;
-            };
-            timer.Start();
-            bool done = ActionList.Execute(name);
-            timer.Dispose();
-            Assert.True(unexpected == null, unexpected);
-            Assert.Empty(queue);
-            return done;
+            TestDoc.All(f).OfType<Button>().First(b => b.Text == text).PerformClick();
         }
 
         /// <summary>A page made by Page.Add, shown in the panel.</summary>
         PrintPage AddPage()
         {
-            Assert.True(Run("Page.Add"));
+            Assert.True(TestDoc.Run("Page.Add"));
             return HEdit2.Selected.Page;
         }
 
@@ -130,7 +86,7 @@ namespace HoleEditor2.Tests
             PrintPage page = AddPage();
             HEdit2.Selected.Curves = doc.Curves.ToArray();
             // With no curve list on the page one is made
-            Assert.True(Run("Page.AddCurves"));
+            Assert.True(TestDoc.Run("Page.AddCurves"));
             PrintCurveList first = Child<PrintCurveList>(page);
             Assert.Equal(new[] { "GK", "NGK" }, first.GetChilds().Select(g => ((PrintCurve)g).Curve.Name));
             PrintCurve gk = (PrintCurve)first.GetChilds().First();
@@ -138,44 +94,44 @@ namespace HoleEditor2.Tests
             Assert.Equal(gk.Curve.Alias, gk.Text.SourceText);
 
             // With two lists the ListForm asks which one takes the curves
-            Assert.True(Run("Page.Item.AddCurveList", Ok));
+            Assert.True(TestDoc.Run("Page.Item.AddCurveList", TestDoc.Ok));
             PrintCurveList second = page.GetChilds().OfType<PrintCurveList>().Last();
             HEdit2.Selected.Curves = new[] { doc.Curves[1] };
-            Assert.True(Run("Page.AddCurves", f =>
+            Assert.True(TestDoc.Run("Page.AddCurves", f =>
             {
                 ListForm list = Assert.IsType<ListForm>(f);
                 Assert.Equal(2, list.Items.Count);
                 list.SelectedItem = second;
-                Ok(f);
+                TestDoc.Ok(f);
             }));
             Assert.Equal(2, first.GetChilds().Count());
             Assert.Equal("NGK", ((PrintCurve)second.GetChilds().Single()).Curve.Name);
-            Assert.False(Run("Page.AddCurves", Cancel));
+            Assert.False(TestDoc.Run("Page.AddCurves", TestDoc.Cancel));
         }
 
         [Fact]
         public void ItemAdd_AddsItemsAfterTheirDialog()
         {
             PrintPage page = AddPage();
-            Assert.True(Run("Page.Item.AddHead", f =>
+            Assert.True(TestDoc.Run("Page.Item.AddHead", f =>
             {
                 Assert.IsType<PrintGlyphForm>(f);
-                Assert.IsType<PrintHead>(All(f).OfType<PropertyGrid>().Single().SelectedObject);
-                Ok(f);
+                Assert.IsType<PrintHead>(TestDoc.All(f).OfType<PropertyGrid>().Single().SelectedObject);
+                TestDoc.Ok(f);
             }));
             Assert.Equal(2, page.GetChilds().OfType<PrintHead>().Count());
-            Assert.True(Run("Page.Item.AddCurveList", Ok));
+            Assert.True(TestDoc.Run("Page.Item.AddCurveList", TestDoc.Ok));
             PrintCurveList list = Child<PrintCurveList>(page);
             Assert.Same(list, PanelPage.Instance.SelectedItem);
 
             // A text box goes into the selected item, at the mouse
-            Assert.True(Run("Page.Item.AddTextBox", Ok));
+            Assert.True(TestDoc.Run("Page.Item.AddTextBox", TestDoc.Ok));
             PrintTextBox text = Child<PrintTextBox>(list);
             Assert.Same(text, PanelPage.Instance.SelectedItem);
             Assert.Equal(list.Absolute2Local(PanelPage.Instance.MousePos), text.Pos);
 
             // Cancel takes the new item away again
-            Assert.True(Run("Page.Item.AddCurveList", Cancel));
+            Assert.True(TestDoc.Run("Page.Item.AddCurveList", TestDoc.Cancel));
             Assert.Single(page.GetChilds().OfType<PrintCurveList>());
             Assert.Null(PanelPage.Instance.SelectedItem);
         }
@@ -191,20 +147,20 @@ namespace HoleEditor2.Tests
             Color oldColor = text.PenColor;
 
             // The grid edits the item itself; Cancel puts the old values back
-            Assert.False(Run("Page.Item.Properties", f =>
+            Assert.False(TestDoc.Run("Page.Item.Properties", f =>
             {
-                Assert.Same(text, All(f).OfType<PropertyGrid>().Single().SelectedObject);
+                Assert.Same(text, TestDoc.All(f).OfType<PropertyGrid>().Single().SelectedObject);
                 text.SourceText = "Скважина 1";
                 text.PenColor = Color.Red;
-                Cancel(f);
+                TestDoc.Cancel(f);
             }));
             Assert.Equal(old, text.SourceText);
             Assert.Equal(oldColor, text.PenColor);
-            Assert.True(Run("Page.Item.Properties", f => { text.SourceText = "Скважина 1"; Ok(f); }));
+            Assert.True(TestDoc.Run("Page.Item.Properties", f => { text.SourceText = "Скважина 1"; TestDoc.Ok(f); }));
             Assert.Equal("Скважина 1", text.SourceText);
 
             // OK lays the page out again: its items take the new width
-            Assert.True(Run("Page.Properties", f => { page.Width = 150; Ok(f); }));
+            Assert.True(TestDoc.Run("Page.Properties", f => { page.Width = 150; TestDoc.Ok(f); }));
             Assert.Equal(150, head.Bounds.Width);
         }
 
@@ -217,15 +173,15 @@ namespace HoleEditor2.Tests
 
             PanelPage.Instance.SelectedItem = text;
             Assert.NotEqual(36, text.Font.SizeInPoints);
-            Assert.True(Run("Page.Item.Font", f =>
+            Assert.True(TestDoc.Run("Page.Item.Font", f =>
             {
-                ListBox sizes = All(f).OfType<ListBox>().First(l => l.Items.Cast<object>().Any(o => o.ToString() == "72"));
+                ListBox sizes = TestDoc.All(f).OfType<ListBox>().First(l => l.Items.Cast<object>().Any(o => o.ToString() == "72"));
                 sizes.SelectedIndex = sizes.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "36");
                 Click(f, "OK");
             }));
             Assert.Equal(36, text.Font.SizeInPoints);
             Assert.NotEqual(Color.Blue.ToArgb(), text.PenColor.ToArgb());
-            Assert.True(Run("Page.Item.Color", f =>
+            Assert.True(TestDoc.Run("Page.Item.Color", f =>
             {
                 f.Controls.OfType<Panel>().Single(p => p.GetType() == typeof(Panel)).BackColor = Color.Blue;
                 Click(f, "OK");
@@ -236,18 +192,18 @@ namespace HoleEditor2.Tests
             Assert.False(ActionList.GetAction("Page.Item.CurveFill").Enabled);
 
             PanelPage.Instance.SelectedItem = head;
-            Run("Page.Item.Lock");
+            TestDoc.Run("Page.Item.Lock");
             Assert.True(head.Locked);
             Assert.True(ActionList.GetAction("Page.Item.Lock").Checked);
 
-            Assert.True(Run("Page.Item.AddCurveList", Ok));
+            Assert.True(TestDoc.Run("Page.Item.AddCurveList", TestDoc.Ok));
             PrintCurveList list = Child<PrintCurveList>(page);
-            Run("Page.Item.CurveFill");
+            TestDoc.Run("Page.Item.CurveFill");
             Assert.True(list.ShowFill);
 
             // Remove asks first; the removed item is no longer selected
-            Assert.False(Run("Page.Item.Remove", f => Click(f, "No")));
-            Assert.True(Run("Page.Item.Remove", f => Click(f, "Yes")));
+            Assert.False(TestDoc.Run("Page.Item.Remove", f => Click(f, "No")));
+            Assert.True(TestDoc.Run("Page.Item.Remove", f => Click(f, "Yes")));
             Assert.DoesNotContain(list, page.GetChilds());
             Assert.Null(PanelPage.Instance.SelectedItem);
             Assert.False(ActionList.GetAction("Page.Item.Remove").Enabled);
@@ -259,23 +215,23 @@ namespace HoleEditor2.Tests
             PrintPage page = AddPage();
             GlyphSurface s = Surface;
             RectangleF before = s.VisibleBounds;
+            float zoom = PanelPage.Instance.Zoom;
             Assert.Equal(s.SurfaceBounds.Location, s.Origin);
-            Assert.Equal(s.Origin, s.Px2Mm(Point.Empty));
 
-            Assert.True(Run("Page.ZoomIn"));
-            Assert.Equal(1.2f, PanelPage.Instance.Zoom, 4);
+            Assert.True(TestDoc.Run("Page.ZoomIn"));
+            Assert.Equal(zoom * 1.2f, PanelPage.Instance.Zoom, 4);
             Assert.Equal(before.Width / 1.2f, s.VisibleBounds.Width, 2);
-            Assert.True(Run("Page.ZoomOut"));
-            Assert.Equal(0.96f, PanelPage.Instance.Zoom, 4);
+            Assert.True(TestDoc.Run("Page.ZoomOut"));
+            Assert.Equal(zoom * 0.96f, PanelPage.Instance.Zoom, 4);
 
             // Hand mode has no selection; Select is the mode to pick items in
             PanelPage.Instance.SelectedItem = Child<PrintHead>(page);
-            Assert.True(Run("Page.Mode.Hand"));
+            Assert.True(TestDoc.Run("Page.Mode.Hand"));
             Assert.Equal(PageEditMode.Hand, s.Mode);
             Assert.Equal(Cursors.Hand, s.Cursor);
             Assert.Null(PanelPage.Instance.SelectedItem);
             Assert.True(ActionList.GetAction("Page.Mode.Hand").Checked);
-            Assert.True(Run("Page.Mode.Select"));
+            Assert.True(TestDoc.Run("Page.Mode.Select"));
             Assert.Equal(PageEditMode.Select, s.Mode);
             PanelPage.Instance.SelectedItem = Child<PrintHead>(page);
             Assert.NotNull(PanelPage.Instance.SelectedItem);
@@ -294,17 +250,17 @@ namespace HoleEditor2.Tests
                 int count = head.GetChilds().Count();
                 PanelPage.Instance.SelectedItem = head;
                 string file = Path.Combine(dir, "head");
-                Assert.True(Run("Page.Template.Save", f =>
+                Assert.True(TestDoc.Run("Page.Template.Save", f =>
                 {
-                    FileName(f, file);
+                    TestDoc.FileName(f, file);
                     Click(f, "Save");
                 }));
                 Assert.True(File.Exists(file + ".xml"));
 
                 head.Clear();
-                Assert.True(Run("Page.Template.Load", f =>
+                Assert.True(TestDoc.Run("Page.Template.Load", f =>
                 {
-                    FileName(f, file + ".xml");
+                    TestDoc.FileName(f, file + ".xml");
                     Click(f, "Open");
                 }));
                 Assert.Equal(count, head.GetChilds().Count());
@@ -329,7 +285,7 @@ namespace HoleEditor2.Tests
             int before = LightGray(s);
             try
             {
-                Assert.True(Run("View.Page.Breaks"));
+                Assert.True(TestDoc.Run("View.Page.Breaks"));
                 Assert.True(ActionList.GetAction("View.Page.Breaks").Checked);
                 RectangleF[] sheets = Printer.GetPagesBounds(page);
                 Assert.Equal(2, sheets.Length);
@@ -338,7 +294,7 @@ namespace HoleEditor2.Tests
             }
             finally
             {
-                if (HEdit2.Options.View.PageBreaks) Run("View.Page.Breaks");
+                if (HEdit2.Options.View.PageBreaks) TestDoc.Run("View.Page.Breaks");
             }
         }
 

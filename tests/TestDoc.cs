@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using melteNor.HE2;
 using melteNor.HE2.Data;
@@ -58,6 +60,50 @@ namespace HoleEditor2.Tests
                 finally { if (f.Visible && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel; }
             };
             t.Start();
+        }
+
+        /// <summary>
+        /// Runs the command; each modal window it opens gets the next answer. A window with no
+        /// answer left is closed and fails the test, so a test never hangs on a dialog.
+        /// </summary>
+        public static bool Run(string name, params Action<Form>[] answers)
+        {
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(answers);
+            List<Form> seen = new List<Form>();
+            string unexpected = null;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !seen.Contains(x));
+                if (f == null) return;
+                seen.Add(f);
+                if (queue.Count > 0) { queue.Dequeue()(f); return; }
+                unexpected = f.GetType().Name + ": " + string.Join(" | ", All(f).Select(c => c.Text).Where(t => t != ""));
+                f.DialogResult = DialogResult.Cancel;
+            };
+            timer.Start();
+            bool done = melteNor.ActionList.Execute(name);
+            timer.Dispose();
+            Assert.True(unexpected == null, unexpected);
+            Assert.Empty(queue);
+            return done;
+        }
+
+        public static void Ok(Form f) { ((Button)f.AcceptButton).PerformClick(); }
+
+        public static void Cancel(Form f) { ((Button)f.CancelButton).PerformClick(); }
+
+        /// <summary>A control and all the controls inside it, at any depth.</summary>
+        public static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
+        }
+
+        /// <summary>Types a path into a file dialog (its editable combo box); other forms are left as they are.</summary>
+        public static void FileName(Form f, string path)
+        {
+            ComboBox name = All(f).OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+            if (name != null) name.Text = path;
         }
     }
 }
