@@ -180,7 +180,7 @@ namespace melteNor.HE2.Print {
 
 		static SizeF GetPageSize(PrinterSettings settings) {
 			SizeF sz = settings.DefaultPageSettings.PrintableArea.Size;
-			// Mono не заполняет PrintableArea: печатной областью служит весь лист бумаги с учётом ориентации
+			// Mono leaves PrintableArea empty: the whole paper sheet, turned with the orientation, is printable
 			if (sz.IsEmpty && settings.IsValid) {
 				PageSettings pg = settings.DefaultPageSettings;
 				sz = pg.Landscape ? new SizeF(pg.PaperSize.Height, pg.PaperSize.Width) : new SizeF(pg.PaperSize.Width, pg.PaperSize.Height);
