@@ -68,32 +68,14 @@ namespace HoleEditor2.Tests
         {
             TestDoc.Actions();
             Exception error = null;
-            bool done = false, result;
-            using (Timer timer = new Timer())
+            bool result = TestDoc.Run("Options", f =>
             {
-                timer.Interval = 20;
-                timer.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
-                    {
-                        if (f is OptionsForm && !done)
-                        {
-                            done = true;
-                            try { edit(f); } catch (Exception e) { error = e; }
-                            (ok ? f.AcceptButton : f.CancelButton).PerformClick();
-                        }
-                        else
-                        {
-                            error = error ?? new Exception("Unexpected window: " + f.Text);
-                            f.Close();
-                        }
-                    }
-                };
-                timer.Start();
-                result = ActionList.Execute("Options");
-            }
+                try { if (!(f is OptionsForm)) throw new Exception("Unexpected window: " + f.Text); edit(f); }
+                catch (Exception e) { error = e; }
+                if (ok) TestDoc.Ok(f); else TestDoc.Cancel(f);
+            });
             if (error != null) throw new Exception("Options dialog", error);
-            Assert.True(done && result);
+            Assert.True(result);
         }
 
         /// <summary>Two curve option files, so the Curves page lists them (only curves marked for loading).</summary>
