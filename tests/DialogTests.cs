@@ -136,8 +136,6 @@ namespace HoleEditor2.Tests
             // A folder of its own: the file dialog lists nothing else (Mono makes thumbnails of pictures).
             string png = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "he2_lyth")).FullName, "lyth.png");
             using (Bitmap b = new Bitmap(4, 8)) b.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-            // Mono's file dialog starts in the desktop folder and stops with a message if it is missing.
-            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             Action<Form> pick = f => { TestDoc.FileName(f, png); TestDoc.Ok(f); };
 
             TestDoc.Answer(pick, "DialogForm");
