@@ -30,6 +30,26 @@ internal class Selector
     {}
     public System.Windows.Forms.ContextMenuStrip Menu;
 
+    /// <summary>
+    /// Menu of a mark or a range: properties, delete (Delete), fix or release, and colours. The
+    /// fix label is chosen once, when the menu is built, so it reflects the Fixed state at that moment.
+    /// </summary>
+    protected void CreateObjectMenu(string name, bool isFixed, EventHandler onDialog, EventHandler onFixed, Action<Color> setColor)
+    {
+        Menu = new System.Windows.Forms.ContextMenuStrip();
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Свойства", null, onDialog));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Удалить " + name, null, delegate { Delete(); }));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem(isFixed ? "Разрешить перемещение" : "Зафиксировать", null, onFixed));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripSeparator());
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Красный", Button_Icons.Color_Red, delegate { setColor(Color.Red); }));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Зеленый", Button_Icons.Color_Green, delegate { setColor(Color.Green); }));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Синий", Button_Icons.Color_Blue, delegate { setColor(Color.Blue); }));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Коричневый", Button_Icons.Color_Brown, delegate { setColor(Color.Brown); }));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Оранжевый", Button_Icons.Color_Orange, delegate { setColor(Color.Orange); }));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Фиолетовый", Button_Icons.Color_Violet, delegate { setColor(Color.Violet); }));
+        Menu.Items.Add(new System.Windows.Forms.ToolStripMenuItem("Желтый", Button_Icons.Color_Yellow, delegate { setColor(Color.Yellow); }));
+    }
+
     /// <summary> Create new default selection </summary>
     public static Selector CreateDefault(CurveViewSurface s, Point pos, bool rightbutton)
     {
