@@ -42,7 +42,7 @@ namespace melteNor.HE2.UI
 
 	/// <summary>
 	/// Правка значений кривой в интервале _range; _temp хранит исходные значения для Cancel.
-	/// Общее у карандаша и растяжения.
+	/// Общее у карандаша, растяжения и сдвига (CurveShifter).
 	/// </summary>
 	internal abstract class CurveDataEditor : Selector
 	{
@@ -54,6 +54,7 @@ namespace melteNor.HE2.UI
 		{
 			_curve = c;
 			_range = r;
+			// The copy must be taken before CreateFullUndo and before any drag writes to the curve.
 			_temp = new CurveData(c.Data.Step, r);
 			_temp.CopyFrom(c.Data, r);
 			HEdit2.Undo.CreateFullUndo(undo);

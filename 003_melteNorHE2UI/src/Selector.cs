@@ -195,47 +195,26 @@ internal class UserRangeMover : Selector
 /// Shifts the values of one curve over a depth range; _temp keeps the original values so every drag
 /// recomputes from them, and Cancel restores them.
 /// </summary>
-internal class CurveShifter : Selector
+internal class CurveShifter : CurveDataEditor
 {
     public enum Mode {None, Top, Bottom, All};
-
-    private Curve _curve;
-    private CurveData _temp;
-    private Range _range;
 
     private Mode _mode;
     private float _start;
     private float _end;
 
     public CurveShifter(Curve c, Range r, Mode m, float pos)
+        : base(c, r, "Сдвиг кривой")
     {
-        _curve = c;
-        // The copy must be taken before CreateFullUndo and before any drag writes to the curve.
-        _temp = new CurveData(c.Data.Step, r);
-        _range = r;
         _mode = m;
         _start = pos;
         _end = pos;
-
-        _temp.CopyFrom(_curve.Data, r);
-        HEdit2.Undo.CreateFullUndo("Сдвиг кривой");
     }
 
     public override void Drag(CurveViewSurface s, Point pos)
     {
         _end = s.X2Value(pos.X, _curve.ValueRange);
         MoveCurve(_temp, _curve.Data);
-    }
-
-    public override Selector Commit()
-    {
-        HEdit2.Undo.Commit();
-        return base.Commit();
-    }
-
-    public override void Cancel()
-    {
-        _curve.Data.CopyFrom(_temp, _range);
     }
 
     public override void Draw(CurveGraphics g)
