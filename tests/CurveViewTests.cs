@@ -96,6 +96,23 @@ namespace HoleEditor2.Tests
         }
 
         [Fact]
+        public void UndoOfPenStrokeRepaintsTheCurveSurface()
+        {
+            WithTool("Edit.Mode.Pen", (s, doc) =>
+            {
+                Range vr = doc.Curves[0].ValueRange;
+                Drag(s, s.Value2X(9, vr), 104, s.Value2X(30, vr), 106);
+                Application.DoEvents();
+                int painted = 0;
+                s.Paint += (o, e) => painted++;
+                Assert.True(ActionList.Execute("Edit.Undo"));
+                Application.DoEvents();
+                Assert.Equal(10, doc.Curves[0].Data.GetValue(104.5), 3);
+                Assert.True(painted > 0);
+            });
+        }
+
+        [Fact]
         public void ShiftMovesValuesOverSelection()
         {
             WithTool("Edit.Mode.Shift", (s, doc) =>

@@ -70,6 +70,13 @@ namespace HoleEditor2.Tests
             return _w;
         }
 
+        /// <summary>A key pressed in the window, as its message loop hands it on.</summary>
+        public bool Key(Keys keys)
+        {
+            Message m = Message.Create(Handle, 0x100, (IntPtr)(keys & Keys.KeyCode), IntPtr.Zero);
+            return ProcessCmdKey(ref m, keys);
+        }
+
         public T Find<T>(string name) where T : Control { return (T)Controls.Find(name, true)[0]; }
 
         public ToolStripItem Item(string strip, string name) { return Find<ToolStrip>(strip).Items.Find(name, true)[0]; }
@@ -151,6 +158,14 @@ namespace HoleEditor2.Tests
             Assert.Null(HEdit2.Document);
             Assert.Equal("Hole Editor 2", W.Text);
             Assert.False(ActionList.GetAction("File.Close").Enabled);
+        }
+
+        [Fact]
+        public void MenuShortcutsRunTheirCommands()
+        {
+            Document doc = Doc("GK");
+            Assert.True(W.Key(Keys.Control | Keys.N));
+            Assert.NotSame(doc, HEdit2.Document);
         }
 
         [Fact]
@@ -296,6 +311,8 @@ namespace HoleEditor2.Tests
             Assert.True(Dialogs.Exec("Marks.CorrectDepth"));
             double[] m = c.Marks.GetMarks().ToArray();
             Assert.Equal(new[] { 10.0, 10.0, 10.0 }, m.Zip(m.Skip(1), (a, b) => b - a).ToArray());
+            CurveViewBox view = (CurveViewBox)typeof(PanelEdit).GetField("viewCurves", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Panel);
+            Assert.Equal(c.Data.Range, view.FullDepth);   // the selection is told of the new depths
             HEdit2.Selected.Depth = new Range(m[1] - 1, m[1] + 1);
             Assert.True(Dialogs.Exec("Marks.Remove"));
             Assert.Equal(3, c.Marks.Count);

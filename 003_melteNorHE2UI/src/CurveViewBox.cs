@@ -291,6 +291,17 @@ namespace melteNor.HE2.UI
 			set { viewCurves.Mode = value; }
 		}
 
+		/// <summary>
+		/// Repaints the surfaces too: they sit inside the split container's panels, and Mono's
+		/// Refresh invalidates direct children only.
+		/// </summary>
+		public override void Refresh()
+		{
+			base.Refresh();
+			viewCurves.Refresh();
+			viewLyth.Refresh();
+		}
+
 		#region To View Childs
 
 		private void DoSelectedDepth_Changed(object sender, EventArgs e)

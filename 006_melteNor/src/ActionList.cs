@@ -108,11 +108,11 @@ namespace melteNor
 			ActionBase action;
 			if (_items.TryGetValue(name, out action))
 			{
-				// The item is added to the collection before LinkTo, so the action configures an
-				// item that already has its owner.
+				// LinkTo comes before the item is added to the collection: Mono registers a menu
+				// item's shortcut with the window only when the item is added with it already set.
 				ToolStripItem i = new ToolStripMenuItem();
-				menu.Add(i);
 				action.LinkTo(i);
+				menu.Add(i);
 			}
 		}
 

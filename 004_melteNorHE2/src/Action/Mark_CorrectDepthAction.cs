@@ -17,6 +17,7 @@ namespace melteNor.HE2.Action
             int count = 0;
             foreach (Curve crv in HEdit2.Selected.Curves)
                 if (TryCorrectDepth(crv)) count++;
+            HEdit2.Selected.UpdateCurves();
             return count>0;
         }
 
