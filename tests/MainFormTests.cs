@@ -308,7 +308,12 @@ namespace HoleEditor2.Tests
             Assert.True(Dialogs.Exec("Marks.CreateMissing"));
             Assert.Equal(4, c.Marks.Count);
             Assert.Equal(120.5, c.Marks.GetMark(2), 0);
-            Assert.True(Dialogs.Exec("Marks.CorrectDepth"));
+            int listed = 0;
+            EmptyEventHandler count = () => listed++;
+            HEdit2.Selected.CurvesDataChanged += count;   // the curve list repaints its depth column on it
+            try { Assert.True(Dialogs.Exec("Marks.CorrectDepth")); }
+            finally { HEdit2.Selected.CurvesDataChanged -= count; }
+            Assert.Equal(1, listed);
             double[] m = c.Marks.GetMarks().ToArray();
             Assert.Equal(new[] { 10.0, 10.0, 10.0 }, m.Zip(m.Skip(1), (a, b) => b - a).ToArray());
             CurveViewBox view = (CurveViewBox)typeof(PanelEdit).GetField("viewCurves", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Panel);

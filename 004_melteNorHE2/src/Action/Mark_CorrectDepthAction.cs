@@ -18,6 +18,7 @@ namespace melteNor.HE2.Action
             foreach (Curve crv in HEdit2.Selected.Curves)
                 if (TryCorrectDepth(crv)) count++;
             HEdit2.Selected.UpdateCurves();
+            HEdit2.Selected.UpdateCurvesData();
             return count>0;
         }
 
