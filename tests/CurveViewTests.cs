@@ -85,10 +85,15 @@ namespace HoleEditor2.Tests
             {
                 Curve gk = doc.Curves[0];
                 Range vr = gk.ValueRange;
-                // GK is 9 at 104 m; drawn from there down to 106 m towards the value 30
-                Drag(s, s.Value2X(9, vr), 104, s.Value2X(30, vr), 106);
-                Assert.InRange(gk.Data.GetValue(106), 29, 31);
-                Assert.InRange(gk.Data.GetValue(105), 15, 25);
+                // GK is 9 at 104 m; drawn from there down to 106 m towards the value 30, the pointer
+                // passing between the samples: the samples take the line's values
+                Mouse(s, "OnMouseMove", MouseButtons.None, s.Value2X(9, vr), s.Depth2Y(104));
+                Mouse(s, "OnMouseDown", MouseButtons.Left, s.Value2X(9, vr), s.Depth2Y(104));
+                foreach (double d in new[] { 104.2, 104.7, 105.2, 105.7, 106 })
+                    Mouse(s, "OnMouseMove", MouseButtons.Left, s.Value2X((float)(9 + 10.5 * (d - 104)), vr), s.Depth2Y(d));
+                Mouse(s, "OnMouseUp", MouseButtons.Left, s.Value2X(30, vr), s.Depth2Y(106));
+                foreach (double d in new[] { 104, 104.5, 105, 105.5, 106 })
+                    Assert.Equal(9 + 10.5 * (d - 104), gk.Data.GetValue(d), 0.3);
                 Assert.Equal(19, gk.Data.GetValue(109), 3);      // below the stroke: untouched
                 Assert.Equal(19, doc.Curves[1].Data.GetValue(104.5), 3);
                 Assert.True(HEdit2.Undo.HasUndos);

@@ -109,6 +109,7 @@ namespace HoleEditor2.Tests
                 Document d = Modal(() => IOManager.OpenFile(path), new[] { "DEPTH", "GK", "NGK" });
                 Assert.NotNull(d);
                 Assert.Equal(doc.Curves.Select(c => c.Alias), d.Curves.Select(c => c.Name)); // the files name curves by alias
+                using (File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { } // closed once read: it opens again
                 for (int i = 0; i < 2; i++)
                 {
                     Assert.Equal(new Range(100, 110), d.Curves[i].Data.Range);

@@ -264,6 +264,9 @@ namespace HoleEditor2.Tests
             Assert.True(float.IsNaN(doc.Curves[0].Data.GetValue(101.5)));
             Assert.Contains("\n101.500\t4.000", Clipboard.GetText());
             Assert.Empty(Dialogs.Seen);
+            Clipboard.Clear();
+            Assert.False(Dialogs.Exec("Edit.Paste"));
+            Assert.StartsWith("MessageBoxForm", Dialogs.Seen.Single());   // "Данные в буфере обмена не содержат кривых", no exception
         }
 
         [Fact]

@@ -37,7 +37,9 @@ namespace melteNor.HE2.IO
         /// </summary>
         public override Document OpenFile(string filename)
         {
-            TextTable table = new TextTable(new FileStream(filename, FileMode.Open), Delimiter, Encoding);
+            TextTable table;
+            using (FileStream stream = new FileStream(filename, FileMode.Open))
+                table = new TextTable(stream, Delimiter, Encoding);
             TextTableCurveAdapter adapter = new TextTableCurveAdapter(table);
             ImportForm frm = new ImportForm();
             frm.FileName = filename;
@@ -127,7 +129,7 @@ namespace melteNor.HE2.IO
         {
             TextTableCurveAdapter adapter = new TextTableCurveAdapter(table);
 
-            if (adapter.ColCount == 0 || double.IsNaN(adapter.GetStep()) || adapter.GetRange().IsNull)
+            if (adapter.ColCount <= 0 || double.IsNaN(adapter.GetStep()) || adapter.GetRange().IsNull)
                 return new Data.Curve[0];
 
             List<Data.Curve> curves = new List<Data.Curve>();

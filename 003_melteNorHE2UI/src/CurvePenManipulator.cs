@@ -93,11 +93,13 @@ namespace melteNor.HE2.UI
 			double depth = _range.Clamp(s.Y2Depth(pos.Y));
 			float value = s.X2Value(pos.X, _curve.ValueRange);
 
-			// Значения между прежней и новой точкой — по прямой
+			// Значения между прежней и новой точкой — по прямой; GetDepths округляет концы до
+			// ближайших отсчётов, а отсчёты вне отрезка пишет соседний отрезок
 			Range seg = new Range(Math.Min(_depth, depth), Math.Max(_depth, depth));
 			foreach (double d in _curve.Data.GetDepths(seg))
 			{
-				double k = (seg.Size > 0) ? Math.Max(0, Math.Min(1, (d - _depth) / (depth - _depth))) : 1;
+				if (seg.Size > 0 && !seg.Contains(d)) continue;
+				double k = (seg.Size > 0) ? (d - _depth) / (depth - _depth) : 1;
 				_curve.Data.SetValue(d, (float)(_value + (value - _value) * k), false);
 			}
 			_depth = depth;
