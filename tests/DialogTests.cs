@@ -51,9 +51,13 @@ namespace HoleEditor2.Tests
                 f.cbStatus.SelectedStatus = CurveStatus.Main;
                 f.tbWidth.Text = "2";
                 f.tbCpm.Text = "103";
+                f.tbFill.Text = "12.5";
                 TestDoc.Ok(f);
             });
             Assert.True(Run("Curves.Properties"));
+            Assert.Equal(12.5f, ngk.Fill.Value);
+            gk.Update();   // as the curve view does before it paints
+            Assert.Equal(2, gk.Fill.Polygons.Count);   // GK 1..21 crosses 12.5 once
             Assert.Equal(CurveStatus.Main, gk.Status);
             Assert.Equal(CurveStatus.Main, ngk.Status);
             Assert.Equal(2f, ngk.Pen.Width);
@@ -64,6 +68,7 @@ namespace HoleEditor2.Tests
             Assert.True(Run("Edit.Undo"));
             Assert.Equal(CurveStatus.Undefined, gk.Status);
             Assert.Equal(1f, ngk.Pen.Width);
+            Assert.True(float.IsNaN(ngk.Fill.Value));
             Assert.Equal(100, gk.Data.Range.Min, 6);
         }
 

@@ -64,6 +64,7 @@ namespace HoleEditor2.Tests
             gk.Marks.Ly = 1;
             gk.Marks.Cpm = 102;
             gk.ValueMarks.Add(new UserMark(5, "v", Color.Blue));
+            gk.Fill.Value = 7.5f;
             doc.Values.SetValue("WELL", "12");
             doc.Marks.Add(new UserMark(104, "m", Color.Red));
             doc.Ranges.Add(new UserRange(101, 102));
@@ -84,6 +85,7 @@ namespace HoleEditor2.Tests
                 Assert.Equal(new[] { 2, 6 }, d.Curves[0].Marks.GetIndexes());
                 Assert.Equal(new[] { 102.0, 1.0 }, new[] { d.Curves[0].Marks.Cpm, d.Curves[0].Marks.Ly });
                 Assert.Equal(5, d.Curves[0].ValueMarks.Single().Value);
+                Assert.Equal(7.5f, d.Curves[0].Fill.Value);
                 Assert.Equal(104, d.Marks.Single().Value);
                 Assert.Equal(new Range(101, 102), d.Ranges.Single().Range);
                 PrintPage p = d.Pages.Cast<PrintPage>().Single();

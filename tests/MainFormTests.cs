@@ -56,6 +56,19 @@ namespace HoleEditor2.Tests
     {
         static Window _w;
         public static List<string> StartDialogs;
+        public static Control StartPanel;
+
+        /// <summary>The mode that HEdit2 begins with in a new process (here a new application domain).</summary>
+        static HeMode StartMode()
+        {
+            AppDomain d = AppDomain.CreateDomain("start", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                d.DoCallBack(() => AppDomain.CurrentDomain.SetData("mode", HEdit2.Mode));
+                return (HeMode)d.GetData("mode");
+            }
+            finally { AppDomain.Unload(d); }
+        }
 
         public static Window Get()
         {
@@ -64,9 +77,10 @@ namespace HoleEditor2.Tests
             // registers its own.
             ((System.Collections.IDictionary)typeof(ActionList).GetField("_items",
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
-            HEdit2.Mode = HeMode.Edit; // as at the program's start: other tests may leave the Page panel's mode
+            HEdit2.Mode = StartMode(); // as at the program's start: other tests may leave another panel's mode
             _w = Dialogs.Run(() => new Window());
             StartDialogs = Dialogs.Seen.ToList();
+            StartPanel = _w.Find<SimpleContainer>("frame").CurrentControl;
             return _w;
         }
 
@@ -140,6 +154,19 @@ namespace HoleEditor2.Tests
             Assert.True(((ToolStrip)W.Controls.Find("toolBar", false)[0]).Items.Count > 8); // the window's own, not a panel's
             Assert.Equal(new[] { "Вверх", "Вниз", "Удалить" }, W.Find<ToolStrip>("toolList").Items.OfType<ToolStripButton>().Select(i => i.Text).ToArray());
             Assert.NotNull(List);
+        }
+
+        [Fact]
+        public void StartsOnTheStartPanelWhoseOpenLinkOpensAFileIntoEdit()
+        {
+            W.GetType();
+            Assert.IsType<PanelStart>(Window.StartPanel);
+            LinkLabel open = TestDoc.All(Window.StartPanel).OfType<LinkLabel>().Single(l => l.Text == "Открыть");
+            string las = Las();
+            Import(las, () => typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(open, new object[] { new LinkLabelLinkClickedEventArgs(open.Links[0]) }));
+            Assert.Equal(new[] { "PS", "KS" }, Names(HEdit2.Document.Curves));
+            Assert.Same(PanelEdit.Instance, Panel);
         }
 
         [Fact]

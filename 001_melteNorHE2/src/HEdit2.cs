@@ -17,7 +17,7 @@ namespace melteNor.HE2
 		static Document _document = null;
 		static UndoStack _undo = new UndoStack();
 		static HE2Selection _selected = new HE2Selection();
-		static HeMode _mode = HeMode.Edit;
+		static HeMode _mode = HeMode.Start;
 		static Opt _options = new Opt();
 
 		/// <summary>

@@ -10,8 +10,9 @@ namespace melteNor.HE2
 {
 	/// <summary>
 	/// Свойства одной или нескольких кривых: имя, мнемоника, единицы, статус, цвет и линия,
-	/// цвета заливки, отметки глубин. Поля показывают первую кривую; по OK во все кривые
-	/// записываются только изменённые поля, так что у нескольких кривых остальное не выравнивается.
+	/// цвета и уровень заливки (пусто — без заливки), отметки глубин. Поля показывают первую
+	/// кривую; по OK во все кривые записываются только изменённые поля, так что у нескольких
+	/// кривых остальное не выравнивается.
 	/// Отмена оставляет кривые как были.
 	/// </summary>
 	public class PropertiesForm : PropertiesDialog
@@ -30,6 +31,7 @@ namespace melteNor.HE2
 		internal TextBoxFloat tbWidth = new TextBoxFloat();
 		internal ColorComboBox cbLoColor = new ColorComboBox();
 		internal ColorComboBox cbHiColor = new ColorComboBox();
+		internal TextBoxFloat tbFill = new TextBoxFloat();
 		internal CurvesComboBox cbCurve = new CurvesComboBox();
 		internal MarksListBox listMarks = new MarksListBox();
 		internal TextBoxFloat tbCpm = new TextBoxFloat();
@@ -49,7 +51,8 @@ namespace melteNor.HE2
 			AddRow(p, "Линия", cbDash, 5);
 			AddRow(p, "Толщина", tbWidth, 6);
 			AddRow(p, "Заливка ниже", cbLoColor, 7);
-			AddRow(p, "Заливка выше", cbHiColor, 8);
+			AddRow(p, "Уровень", tbFill, 8);
+			AddRow(p, "Заливка выше", cbHiColor, 9);
 			AddPage(p, "Общие");
 			tbName.TextChanged += DoChanged;
 			tbAlias.TextChanged += DoChanged;
@@ -60,6 +63,7 @@ namespace melteNor.HE2
 			tbWidth.TextChanged += DoChanged;
 			cbLoColor.ValueChanged += DoChanged;
 			cbHiColor.ValueChanged += DoChanged;
+			tbFill.TextChanged += DoChanged;
 
 			p = new Panel();
 			AddRow(p, "Кривая", cbCurve, 0);
@@ -91,6 +95,7 @@ namespace melteNor.HE2
 			tbWidth.ValueF = c.Pen.Width;
 			cbLoColor.SelectedColor = c.Fill.LoColor;
 			cbHiColor.SelectedColor = c.Fill.HiColor;
+			tbFill.ValueF = c.Fill.Value;
 			_filling = false;
 			cbCurve.Curves = curves;
 			cbCurve.SelectedCurve = c;
@@ -113,6 +118,9 @@ namespace melteNor.HE2
 				if (_changed.Contains(tbWidth)) c.Pen.Width = tbWidth.ValueF;
 				if (_changed.Contains(cbLoColor)) c.Fill.LoColor = cbLoColor.SelectedColor;
 				if (_changed.Contains(cbHiColor)) c.Fill.HiColor = cbHiColor.SelectedColor;
+				if (_changed.Contains(tbFill)) c.Fill.Value = tbFill.ValueF;
+				// Заливка строится заново (Curve.Update) только по изменённым данным
+				if (_changed.Contains(tbFill) || _changed.Contains(cbLoColor) || _changed.Contains(cbHiColor)) c.Data.Modified = true;
 				double[] m;
 				if (c.Marks != null && _marks.TryGetValue(c, out m))
 				{
