@@ -97,7 +97,7 @@ namespace HoleEditor2.Tests
             string[] before = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
             PageWithCurves("П-3");
             Assert.True(TestDoc.Run("Print.Print", TestDoc.Ok));
-            Assert.True(Wait(() => Directory.Exists(dir) && Directory.GetFiles(dir, "*.pdf").Except(before).Any(p => PdfText(p).Contains("Скважина П-3")), 60),
+            Assert.True(Wait(() => Directory.Exists(dir) && Directory.GetFiles(dir, "*.pdf").Except(before).Any(p => PdfText(p).Contains("Скважина П-3\nПлощадь")), 60),
                 "no PDF of the page from the printer queue in " + dir);
         }
 

@@ -209,6 +209,46 @@ namespace HoleEditor2.Tests
             Assert.False(ActionList.GetAction("Page.Item.Remove").Enabled);
         }
 
+        /// <summary>The surface's picture, as its paint draws it.</summary>
+        static Bitmap Picture(GlyphSurface s)
+        {
+            Bitmap bmp = new Bitmap(s.Width, s.Height);
+            s.DrawToBitmap(bmp, new Rectangle(Point.Empty, s.Size));
+            return bmp;
+        }
+
+        /// <summary>A page point (mm) on the surface (pixels), the inverse of Px2Mm.</summary>
+        static Point Px(GlyphSurface s, float x, float y)
+        {
+            PointF dpm = Draw.ScreenDPM;
+            return new Point((int)Math.Round((x - s.Origin.X) * dpm.X * s.Zoom), (int)Math.Round((y - s.Origin.Y) * dpm.Y * s.Zoom));
+        }
+
+        [Fact]
+        public void PageView_DrawsEveryHeaderLineInItsMeasuredBox()
+        {
+            // Texts are laid out by their size in millimetres: 12 pt is about 4.2 mm high
+            SizeF size = Draw.GetTextSizeMm("Интервал Северная", new Font("Arial", 12));
+            Assert.InRange(size.Height, 3.5, 6);
+            Assert.InRange(size.Width, 30, 50);
+
+            PrintPage page = AddPage();
+            GlyphSurface s = Surface;
+            PrintTextBox[] lines = Child<PrintHead>(page).GetChilds().OfType<PrintTextBox>().Where(t => t.VisibleText.Trim() != "").ToArray();
+            Assert.True(lines.Length > 1);
+            using (Bitmap bmp = Picture(s))
+                foreach (PrintTextBox t in lines)
+                {
+                    RectangleF b = t.AbsoluteBounds;
+                    Point lt = Px(s, b.Left, b.Top), rb = Px(s, b.Right, b.Bottom);
+                    int dark = 0;
+                    for (int x = lt.X + 1; x < Math.Min(rb.X, bmp.Width) - 1; x++)
+                        for (int y = lt.Y + 1; y < rb.Y - 1; y++)
+                            if (bmp.GetPixel(x, y).GetBrightness() < 0.5) dark++;
+                    Assert.True(dark > 10, t.VisibleText);
+                }
+        }
+
         [Fact]
         public void ZoomAndMode_ChangeTheView()
         {
@@ -221,6 +261,23 @@ namespace HoleEditor2.Tests
             Assert.True(TestDoc.Run("Page.ZoomIn"));
             Assert.Equal(zoom * 1.2f, PanelPage.Instance.Zoom, 4);
             Assert.Equal(before.Width / 1.2f, s.VisibleBounds.Width, 2);
+            // The page is drawn at the new scale: the header's top edge where Px2Mm puts it
+            RectangleF head = Child<PrintHead>(page).AbsoluteBounds;
+            Point edge = Px(s, head.Left + 100, head.Top);
+            using (Bitmap bmp = Picture(s))
+            {
+                Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(edge.X, edge.Y + 3).ToArgb());
+                Assert.NotEqual(Color.White.ToArgb(), bmp.GetPixel(edge.X, edge.Y - 3).ToArgb());
+            }
+            // A repaint of a part (where a menu closed) draws the page there too
+            using (Bitmap part = new Bitmap(s.Width, s.Height))
+            using (Graphics g = Graphics.FromImage(part))
+            {
+                Rectangle r = new Rectangle(edge.X - 20, edge.Y - 20, 60, 60);
+                g.SetClip(r);
+                typeof(Control).GetMethod("OnPaint", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(s, new object[] { new PaintEventArgs(g, r) });
+                Assert.Equal(Color.White.ToArgb(), part.GetPixel(edge.X, edge.Y + 3).ToArgb());
+            }
             Assert.True(TestDoc.Run("Page.ZoomOut"));
             Assert.Equal(zoom * 0.96f, PanelPage.Instance.Zoom, 4);
 

@@ -198,8 +198,12 @@ public class GlyphSurface : Control
     /// </summary>
     public void BeginPaint(Graphics g)
     {
+        // Область перерисовки (пиксели) libgdiplus при миллиметрах читает как миллиметры и
+        // отсекает не то: лист рисуется целиком
+        g.ResetClip();
         g.PageUnit = GraphicsUnit.Millimeter;
-        g.PageScale = _zoom;
+        // Масштаб преобразованием, а не PageScale: libgdiplus не учитывает PageScale при миллиметрах
+        g.ScaleTransform(_zoom, _zoom);
         g.TranslateTransform(-_origin.X, -_origin.Y);
     }
 

@@ -16,11 +16,11 @@ namespace melteNor
 		/// <returns>SizeF of the text in mm</returns>
 		public static SizeF GetTextSizeMm(string text, Font font)
 		{
-            Bitmap bmp = new Bitmap(1, 1);
-			bmp.SetResolution(ushort.MaxValue, ushort.MaxValue);
-			Graphics G = Graphics.FromImage(bmp);
-			G.PageUnit = GraphicsUnit.Millimeter;
-			return G.MeasureString(text, font);
+			// Measured in pixels and converted: libgdiplus gives pixels for millimetre page units too
+			// and ignores a bitmap's resolution when it measures.
+			Graphics G = Graphics.FromImage(new Bitmap(1, 1));
+			SizeF size = G.MeasureString(text, font);
+			return new SizeF(size.Width * 25.4f / G.DpiX, size.Height * 25.4f / G.DpiY);
 		}
 
 		/// <summary>

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 
 namespace melteNor.HE2.Print
 {
@@ -16,14 +17,28 @@ namespace melteNor.HE2.Print
 			g.TranslateTransform(x, y);
 		}
 
+		/// <summary>
+		/// libgdiplus places and clips text wrongly in millimetre page units, so the text is drawn in
+		/// pixels: the box's corner goes through the current transform, its size is converted by
+		/// the DPI. Windows gives the same result.
+		/// </summary>
 		public void DrawString(string text, Font font, Color color, RectangleF rect, StringFormat format)
 		{
+			GraphicsState state = g.Save();
+			float kx = g.DpiX / 25.4f, ky = g.DpiY / 25.4f;
+			// The unit first: libgdiplus applies it to the transforms as they are set.
+			g.PageUnit = GraphicsUnit.Pixel;
+			g.TranslateTransform(rect.X, rect.Y);
+			g.ScaleTransform(1 / kx, 1 / ky);
+			g.ScaleTransform(kx, ky, MatrixOrder.Append);
 			// A new brush is created on every call and is never disposed.
-			g.DrawString(text, font, new SolidBrush(color), rect, format);
+			g.DrawString(text, font, new SolidBrush(color), new RectangleF(0, 0, rect.Width * kx, rect.Height * ky), format);
+			g.Restore(state);
 		}
 		public void DrawString(string text, Font font, Color color, float x, float y, StringFormat format)
 		{
-			g.DrawString (text, font, new SolidBrush(color), x, y, format);
+			// An empty box, as Graphics.DrawString at a point: the text is not wrapped or clipped.
+			DrawString(text, font, color, new RectangleF(x, y, 0, 0), format);
 		}
 
 		public void DrawRectangle(Pen pen, RectangleF rect)
