@@ -209,8 +209,8 @@ namespace HoleEditor2.Tests
             Assert.False(ActionList.GetAction("Page.Item.Remove").Enabled);
         }
 
-        /// <summary>The surface's picture, as its paint draws it.</summary>
-        static Bitmap Picture(GlyphSurface s)
+        /// <summary>The control's picture, as its paint draws it.</summary>
+        static Bitmap Picture(Control s)
         {
             Bitmap bmp = new Bitmap(s.Width, s.Height);
             s.DrawToBitmap(bmp, new Rectangle(Point.Empty, s.Size));
@@ -359,9 +359,8 @@ namespace HoleEditor2.Tests
         static int LightGray(Control c)
         {
             int count = 0, gray = Color.LightGray.ToArgb();
-            using (Bitmap bmp = new Bitmap(c.Width, c.Height))
+            using (Bitmap bmp = Picture(c))
             {
-                c.DrawToBitmap(bmp, new Rectangle(Point.Empty, c.Size));
                 for (int y = 0; y < bmp.Height; y++)
                     for (int x = 0; x < bmp.Width; x++)
                         if (bmp.GetPixel(x, y).ToArgb() == gray) count++;
