@@ -20,7 +20,8 @@ namespace melteNor
 			// and ignores a bitmap's resolution when it measures.
 			Graphics G = Graphics.FromImage(new Bitmap(1, 1));
 			SizeF size = G.MeasureString(text, font);
-			return new SizeF(size.Width * 25.4f / G.DpiX, size.Height * 25.4f / G.DpiY);
+			PointF dpm = DPI2DPM(G.DpiX, G.DpiY);
+			return new SizeF(size.Width / dpm.X, size.Height / dpm.Y);
 		}
 
 		/// <summary>

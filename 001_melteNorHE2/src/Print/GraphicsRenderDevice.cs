@@ -25,14 +25,14 @@ namespace melteNor.HE2.Print
 		public void DrawString(string text, Font font, Color color, RectangleF rect, StringFormat format)
 		{
 			GraphicsState state = g.Save();
-			float kx = g.DpiX / 25.4f, ky = g.DpiY / 25.4f;
+			PointF k = Draw.DPI2DPM(g.DpiX, g.DpiY);
 			// The unit first: libgdiplus applies it to the transforms as they are set.
 			g.PageUnit = GraphicsUnit.Pixel;
 			g.TranslateTransform(rect.X, rect.Y);
-			g.ScaleTransform(1 / kx, 1 / ky);
-			g.ScaleTransform(kx, ky, MatrixOrder.Append);
+			g.ScaleTransform(1 / k.X, 1 / k.Y);
+			g.ScaleTransform(k.X, k.Y, MatrixOrder.Append);
 			// A new brush is created on every call and is never disposed.
-			g.DrawString(text, font, new SolidBrush(color), new RectangleF(0, 0, rect.Width * kx, rect.Height * ky), format);
+			g.DrawString(text, font, new SolidBrush(color), new RectangleF(0, 0, rect.Width * k.X, rect.Height * k.Y), format);
 			g.Restore(state);
 		}
 		public void DrawString(string text, Font font, Color color, float x, float y, StringFormat format)
