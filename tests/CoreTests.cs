@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Text;
 using melteNor;
 using melteNor.IO;
 using melteNor.UI;
@@ -378,6 +380,24 @@ namespace HoleEditor2.Tests
                 var r = new MarkOptions();
                 r.ReadWrite(SimpleXml.LoadXml(w.Node.OuterXml));
                 Assert.Equal(12.5, r.Ly);
+            }
+        }
+
+        public class StreamListRules
+        {
+            [Fact] // issue 23, find 31
+            public void LastLineNeedsNoLineFeed()
+            {
+                var list = new StreamList(new MemoryStream(Encoding.UTF8.GetBytes("STREAMS\nSTREAM\nA\n2\nxy0")));
+                Assert.Equal("xy", Encoding.UTF8.GetString(list["A"].ToArray()));
+            }
+
+            [Fact] // issue 23, find 16
+            public void ReadFromTakesTheRestFromThePosition()
+            {
+                var s = new NamedStream();
+                s.ReadFrom(new MemoryStream(new byte[] { 1, 2, 3 }) { Position = 1 }, false);
+                Assert.Equal(new byte[] { 2, 3 }, s.ToArray());
             }
         }
 

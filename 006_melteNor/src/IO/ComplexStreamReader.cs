@@ -25,7 +25,10 @@ namespace melteNor.IO
       bool eof = true;
       while (eof)
       {
-        char chr = ReadChar();
+        int read = Read();
+        if (read == -1)
+          break;
+        char chr = (char)read;
         if (chr != '\r' && chr != '\n')
           str += chr;
         

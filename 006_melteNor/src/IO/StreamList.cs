@@ -232,7 +232,7 @@ namespace melteNor.IO
 			}
 			else
 			{
-				this.SetLength(stm.Length);
+				this.SetLength(stm.Length - stm.Position);
 				stm.Read(this.GetBuffer(), 0, (int)this.Length);
 			}
 			this.Position = 0;
