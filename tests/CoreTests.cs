@@ -401,6 +401,21 @@ namespace HoleEditor2.Tests
             }
         }
 
+        public class OldTextTableRules
+        {
+            [Fact] // issue 23, find 25
+            public void LoadFillsTheColumnsItAppends()
+            {
+                string f = Path.GetTempFileName();
+                File.WriteAllText(f, "A\tB\n1\t2\n");
+                var t = new OldTextTable();
+                t.Load(f);
+                t.Load(f);
+                File.Delete(f);
+                Assert.Equal(new[] { "1", "2", "1", "2" }, t.GetRow(0));
+            }
+        }
+
         public class ScaleBarRules
         {
             [Fact] // issue 10, slip 8

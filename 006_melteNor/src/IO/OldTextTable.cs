@@ -122,6 +122,7 @@ namespace melteNor.IO {
         void Load(OldTextFile file) {
             if (file.Count == 0)
                 return;
+            int first = ColCount;
             string[] s = Str.Split(file[0], Delimiter);
             foreach (string ns in s) {
                 AddColumn(ns);
@@ -130,7 +131,9 @@ namespace melteNor.IO {
             RowCount = (file.Count - 1);
             for(int i=0;i<RowCount;i++) {
                 s = Str.Split(file[i+1],Delimiter);
-                SetRow(i, s);
+                for (int j = 0; j < s.Length; j++) {
+                    this[first + j, i] = s[j];
+                }
             }
         }
         public void SaveAnsi(string filename) {
