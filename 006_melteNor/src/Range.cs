@@ -99,6 +99,8 @@ namespace melteNor
 
         public void Add(Range r)
         {
+            if (r.IsNull)
+                return;
             Add(r.Min);
             Add(r.Max);
         }
