@@ -381,6 +381,18 @@ namespace HoleEditor2.Tests
                 r.ReadWrite(SimpleXml.LoadXml(w.Node.OuterXml));
                 Assert.Equal(12.5, r.Ly);
             }
+
+            [Fact] // issue 23, find 15
+            public void FontKeepsItsStyle()
+            {
+                SimpleXml w = SimpleXml.Create("Text");
+                using (var f = new Font("Arial", 12, FontStyle.Bold | FontStyle.Italic))
+                using (var s = w.Font("Font", f))
+                    Assert.Equal(f.Style, s.Style);
+                using (var f = new Font("Arial", 8))
+                using (var r = SimpleXml.LoadXml(w.Node.OuterXml).Font("Font", f))
+                    Assert.Equal(FontStyle.Bold | FontStyle.Italic, r.Style);
+            }
         }
 
         public class StreamListRules

@@ -279,7 +279,8 @@ namespace melteNor.IO
             {
                 string fname = fontXml.AttributeText("Name", font.Name);
                 float size = fontXml.AttributeFloat("Size", font.Size);
-                return new Font(fname, size);
+                FontStyle style = (FontStyle)fontXml.AttributeInt("Style", (int)font.Style);
+                return new Font(fname, size, style);
             }
             return (Font)font.Clone();
         }
