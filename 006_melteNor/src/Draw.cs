@@ -18,10 +18,13 @@ namespace melteNor
 		{
 			// Measured in pixels and converted: libgdiplus gives pixels for millimetre page units too
 			// and ignores a bitmap's resolution when it measures.
-			Graphics G = Graphics.FromImage(new Bitmap(1, 1));
-			SizeF size = G.MeasureString(text, font);
-			PointF dpm = DPI2DPM(G.DpiX, G.DpiY);
-			return new SizeF(size.Width / dpm.X, size.Height / dpm.Y);
+			using (Bitmap bitmap = new Bitmap(1, 1))
+			using (Graphics G = Graphics.FromImage(bitmap))
+			{
+				SizeF size = G.MeasureString(text, font);
+				PointF dpm = DPI2DPM(G.DpiX, G.DpiY);
+				return new SizeF(size.Width / dpm.X, size.Height / dpm.Y);
+			}
 		}
 
 		/// <summary>
@@ -31,8 +34,11 @@ namespace melteNor
 		{
 			get
 			{
-				Graphics G = Graphics.FromImage(new Bitmap(1, 1));
-				return new PointF(G.DpiX, G.DpiY);
+				using (Bitmap bitmap = new Bitmap(1, 1))
+				using (Graphics G = Graphics.FromImage(bitmap))
+				{
+					return new PointF(G.DpiX, G.DpiY);
+				}
 			}
 		}
 

@@ -25,9 +25,11 @@ namespace melteNor
 				System.Windows.Forms.MessageBox.Show(ex.Message);
 				return;
 			}
-			ExceptionDialog dlg = new ExceptionDialog();
-			dlg.SetInfo(ex);
-			dlg.ShowDialog();
+			using (ExceptionDialog dlg = new ExceptionDialog())
+			{
+				dlg.SetInfo(ex);
+				dlg.ShowDialog();
+			}
 		}
 
 		public void SetInfo(Exception ex)

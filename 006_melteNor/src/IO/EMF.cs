@@ -14,6 +14,9 @@ namespace melteNor.IO
     [DllImport("gdi32.dll", EntryPoint = "GetEnhMetaFileBits")]
     static extern uint GetEnhMetaFileBits(IntPtr hemf, uint cbSize, byte[] buf);
 
+    [DllImport("gdi32.dll", EntryPoint = "DeleteEnhMetaFile")]
+    static extern bool DeleteEnhMetaFile(IntPtr hemf);
+
 
     /// <summary>
     /// Сохранение метафайла в стрим
@@ -34,6 +37,8 @@ namespace melteNor.IO
 
       // запись байткода   
       stm.Write(buf, 0, (int)size);
+      DeleteEnhMetaFile(handle);
+      emfcopy.Dispose();
     }
 
 
