@@ -78,6 +78,12 @@ namespace HoleEditor2.Tests
             Assert.Same(page, Surface.Page);
             PrintHead head = Assert.IsType<PrintHead>(page.GetChilds().Single());
             Assert.NotEmpty(head.GetChilds());
+
+            // issue 22, find 14: a change of the pages keeps the page shown, not the first
+            PrintPage second = AddPage();
+            Assert.True(TestDoc.Run("Page.Properties", TestDoc.Ok));
+            Assert.Same(second, HEdit2.Selected.Page);
+            Assert.Same(second, Surface.Page);
         }
 
         [Fact]

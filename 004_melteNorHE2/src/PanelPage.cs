@@ -145,8 +145,8 @@ namespace melteNor.HE2
 
             HEdit2.Selected.PageChanged += new EmptyEventHandler(DoSelectedPage_Changed);
 
-            // Filling the list selects the first page, and that selection change is written back
-            // to HEdit2.Selected.Page.
+            // Filling the list selects the shown page (else the first), and that selection change
+            // is written back to HEdit2.Selected.Page.
             UpdatePageList();
         }
         private void InitMenus()
@@ -200,8 +200,9 @@ namespace melteNor.HE2
         {
             // Refill page list
             listPages.BeginUpdate();
-            // Clearing the items resets the selection. If there is no document or it has no pages,
-            // the list stays empty with nothing selected.
+            // Clearing the items resets the selection, so the shown page is taken first. If there
+            // is no document or it has no pages, the list stays empty with nothing selected.
+            PrintPage shown = HEdit2.Selected.Page;
             listPages.Items.Clear();
             if (HEdit2.Document != null)
             {
@@ -212,7 +213,7 @@ namespace melteNor.HE2
             }
             if (listPages.Items.Count > 0)
             {
-                listPages.SelectedIndex = 0;
+                listPages.SelectedIndex = shown == null ? 0 : Math.Max(0, listPages.Items.IndexOf(shown));
             }
             listPages.EndUpdate();
         }
