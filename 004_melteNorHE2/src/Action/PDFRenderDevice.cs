@@ -146,7 +146,7 @@ namespace melteNor.HE2.Action
 
 		XFont MakeXFont( Font font )
 		{
-			double size = font.Size / 2.54;
+			double size = font.Size / Points2Mm;
 
 			// Создаем параметры шрифта
 			XPdfFontOptions options = new XPdfFontOptions( PdfFontEncoding.Unicode );
