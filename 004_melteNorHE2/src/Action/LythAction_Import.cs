@@ -14,9 +14,9 @@ namespace melteNor.HE2.Action
         public override bool Enabled { get { return HEdit2.Document != null; } }
 
         /// <summary>
-        /// An existing image column keeps its range and only swaps in the new image, and the method
-        /// then returns false. Otherwise a new column with depth range 0 to 100 is attached only if
-        /// the properties dialog is accepted.
+        /// An existing image column keeps its range and only swaps in the new image. Otherwise a new
+        /// column with depth range 0 to 100 is attached only if the properties dialog is accepted;
+        /// on cancel the image is released.
         /// </summary>
         protected override bool DoExecute()
         {
@@ -27,6 +27,7 @@ namespace melteNor.HE2.Action
             if (lyth != null)
             {
                 lyth.Image = image;
+                return true;
             }
             else
             {
@@ -36,6 +37,7 @@ namespace melteNor.HE2.Action
                     HEdit2.Document.Lyth = lyth;
                     return true;
                 }
+                image.Dispose();
             }
             return false;
         }
