@@ -54,7 +54,7 @@ namespace melteNor.HE2.Action
                 double max = count * HEdit2.Options.Marks.Step * (1 + dev);
                 // The whole call throws on the first out-of-tolerance gap, and no marks are added
                 // in that case.
-                if (s < min) throw new Exception("Расстояние между метками слишком мало");
+                if (s < min || count == 0) throw new Exception("Расстояние между метками слишком мало");
                 if (s > max) throw new Exception("Расстояние между метками слишком велико");
                 for (int k = 1; k < count; k++)
                 {
