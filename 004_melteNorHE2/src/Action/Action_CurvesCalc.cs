@@ -19,20 +19,22 @@ namespace melteNor.HE2.Action
         {
             Data.Curve[] curves = HEdit2.Selected.Curves;
 
-            HE2.Forms.CalcForm frm = new HE2.Forms.CalcForm();
-            frm.SourceCurves = curves;
-            frm.Range = HEdit2.Selected.Depth;
-            frm.ValueChanged += new EventHandler(FormValue_Changed);
-            // On OK the original array is recalculated in place and shown. On cancel the untouched
-            // originals are reassigned, replacing any preview copies left by the handler.
-            if (frm.ShowDialog() == DialogResult.OK)
+            using (HE2.Forms.CalcForm frm = new HE2.Forms.CalcForm())
             {
-                frm.Calc(curves);
+                frm.SourceCurves = curves;
+                frm.Range = HEdit2.Selected.Depth;
+                frm.ValueChanged += new EventHandler(FormValue_Changed);
+                // On OK the original array is recalculated in place and shown. On cancel the untouched
+                // originals are reassigned, replacing any preview copies left by the handler.
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    frm.Calc(curves);
+                    HEdit2.Selected.Curves = curves;
+                    return true;
+                }
                 HEdit2.Selected.Curves = curves;
-                return true;
+                return false;
             }
-            HEdit2.Selected.Curves = curves;
-            return false;
         }
 
         private void FormValue_Changed(object sender, EventArgs e)

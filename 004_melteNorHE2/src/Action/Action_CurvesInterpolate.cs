@@ -20,21 +20,23 @@ namespace melteNor.HE2.Action
         /// </summary>
         protected override bool DoExecute()
         {
-            HE2.Forms.InterpolateForm frm = new HE2.Forms.InterpolateForm();
-            Data.Curve[] curves = HEdit2.Selected.Curves;
-            frm.Curves = curves;
-            frm.Range = HEdit2.Selected.Depth;
-            frm.ValueChanged += new EventHandler(DoValue_Changed);
-            // OK smooths the form's curves in place and shows them. Cancel reassigns them
-            // unchanged, discarding the preview copies.
-            if (frm.ShowDialog() == DialogResult.OK)
+            using (HE2.Forms.InterpolateForm frm = new HE2.Forms.InterpolateForm())
             {
-                frm.Interpolate(frm.Curves);
+                Data.Curve[] curves = HEdit2.Selected.Curves;
+                frm.Curves = curves;
+                frm.Range = HEdit2.Selected.Depth;
+                frm.ValueChanged += new EventHandler(DoValue_Changed);
+                // OK smooths the form's curves in place and shows them. Cancel reassigns them
+                // unchanged, discarding the preview copies.
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    frm.Interpolate(frm.Curves);
+                    HEdit2.Selected.Curves = frm.Curves;
+                    return true;
+                }
                 HEdit2.Selected.Curves = frm.Curves;
-                return true;
+                return false;
             }
-            HEdit2.Selected.Curves = frm.Curves;
-            return false;
         }
 
         private void DoValue_Changed(object sender, EventArgs e)
