@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using melteNor;
@@ -112,6 +114,19 @@ namespace HoleEditor2.Tests
             Assert.Equal(portrait.Width, Printer.PageSize.Height, 0);
             Assert.True(TestDoc.Run("Print.Setup", f => { Radio(f, "rbPortrait"); TestDoc.Ok(f); }));
             Assert.Equal(portrait.Height, Printer.PageSize.Height, 0);
+        }
+
+        [Fact] // issue 23, find 26
+        public void PrintSetupOpensForPrinterNotInstalledAndTakesThePickedOne()
+        {
+            PrinterSettings ps = (PrinterSettings)typeof(Printer).GetField("PrinterSettings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            ps.PrinterName = "";   // Mono's name when no printer is installed
+            try
+            {
+                Assert.True(TestDoc.Run("Print.Setup", f => { TestDoc.All(f).OfType<ComboBox>().Single(c => c.Name == "cbPrinter").SelectedItem = "PDF"; TestDoc.Ok(f); }));
+                Assert.Equal("PDF", ps.PrinterName);
+            }
+            finally { ps.PrinterName = "PDF"; }
         }
 
         [Fact]

@@ -32,8 +32,8 @@ namespace melteNor.UI
 			foreach ( string name in PrinterSettings.InstalledPrinters )
 				cbPrinter.Items.Add(name);
 
-			// FindString matches by prefix and returns -1 when no installed printer matches, which
-			// leaves nothing selected.
+			// FindStringExact returns -1 when no installed printer has this name, which leaves
+			// nothing selected.
 			SelectedPrinter = ps.PrinterName;
 	
 			// Must follow printer selection, because the paper combos load their lists from
@@ -55,17 +55,17 @@ namespace melteNor.UI
 
 		public string SelectedPrinter
 		{
-			// Throws when SelectedIndex is -1, for example when no printers are installed or the
+			// Empty when SelectedIndex is -1, for example when no printers are installed or the
 			// name was not found.
 			get
 			{
 				// Get the selected printer from the list
-				return cbPrinter.Items[cbPrinter.SelectedIndex].ToString();
+				return cbPrinter.SelectedIndex < 0 ? "" : cbPrinter.Items[cbPrinter.SelectedIndex].ToString();
 			}
 			set
 			{
 				// Select the printer in the drop down list
-				cbPrinter.SelectedIndex = cbPrinter.FindString(value);
+				cbPrinter.SelectedIndex = cbPrinter.FindStringExact(value);
 			}
 		}
 		
@@ -78,6 +78,11 @@ namespace melteNor.UI
 			// Paper lists are set before the selections below so the chosen size and source can be
 			// found in the reloaded lists.
 			cbPaperSource.SelectedPrinter = SelectedPrinter;
+
+			// The page settings of a printer that is not installed cannot be read; the lists keep
+			// the defaults of the printer chosen here.
+			if ( !m_ps.IsValid )
+				return;
 
 			// Select the specified paper size in the drop down list
 			//
@@ -130,18 +135,23 @@ namespace melteNor.UI
 			//
 			ApplyPageControls();
 
-			PageSetupDialog psd = new PageSetupDialog();
-			psd.AllowMargins = false;
-			psd.AllowPrinter = true;
-			psd.PrinterSettings = m_ps;
-			// Both properties point to the caller's objects, so edits made in the system dialog
-			// land in m_ps directly.
-			psd.PageSettings = m_ps.DefaultPageSettings;
-
-			if ( psd.ShowDialog() == DialogResult.OK )
+			using ( PageSetupDialog psd = new PageSetupDialog() )
 			{
-				// Update this dialog's controls
-				UpdatePageControls();
+				psd.AllowMargins = false;
+				psd.AllowPrinter = true;
+				psd.PrinterSettings = m_ps;
+				// Both properties point to the caller's objects, so edits made in the system dialog
+				// land in m_ps directly.
+				psd.PageSettings = m_ps.DefaultPageSettings;
+
+				if ( psd.ShowDialog() == DialogResult.OK )
+				{
+					// The system dialog may have changed the printer: select it before the paper
+					// lists are loaded from SelectedPrinter
+					SelectedPrinter = m_ps.PrinterName;
+					// Update this dialog's controls
+					UpdatePageControls();
+				}
 			}
 		}
 
