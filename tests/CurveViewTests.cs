@@ -195,6 +195,14 @@ namespace HoleEditor2.Tests
                     Assert.True(dark > 0);
                     Assert.True(bmp.GetPixel(s.Value2X(33, doc.Curves[0].ValueRange), y).GetBrightness() > 0.9);
                 }
+
+                // issue 23, find 27: a click below the thumb pages down, and the page step's Scroll already shows the new depth
+                RangeScrollBar bar = (RangeScrollBar)Field(box, "vScroll");
+                Range paged = Range.Null;
+                bar.Scroll += (o, e) => { if (e.Type == ScrollEventType.LargeIncrement) paged = box.VisibleDepth; };
+                Mouse(bar, "OnMouseDown", MouseButtons.Left, bar.Width / 2, bar.Height - 30);
+                Mouse(bar, "OnMouseUp", MouseButtons.Left, bar.Width / 2, bar.Height - 30);
+                Assert.Equal(new Range(106, 110), paged);
             });
         }
     }

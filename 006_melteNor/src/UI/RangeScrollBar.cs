@@ -60,12 +60,13 @@ namespace melteNor.UI
 		}
 
 		/// <summary>
-		/// overriden in order to react scrollbar change messages
+		/// overriden in order to react scrollbar change messages; Scroll comes before
+		/// Value changes, so the new position is taken from se.NewValue
 		/// </summary>
 		protected override void OnScroll(ScrollEventArgs se)
 		{
-			double min = Value / (double)Maximum;
-			double max = (Value + LargeChange) / (double)Maximum;
+			double min = se.NewValue / (double)Maximum;
+			double max = (se.NewValue + LargeChange) / (double)Maximum;
 			_visible.Min = _full.Lerp(min);
 			_visible.Max = _full.Lerp(max);
 			base.OnScroll(se);
