@@ -48,10 +48,12 @@ namespace melteNor.UI
                     combobox.Items.Insert(1, color);
                     idx = 1;
                 }
-                // This re-enters DoSelectedItem_Changed, which raises ValueChanged; the call below
-                // raises it a second time.
+                // A changed index re-enters DoSelectedItem_Changed, which raises ValueChanged; an
+                // unchanged one raises nothing there, so it is raised here, once either way.
+                bool same = combobox.SelectedIndex == idx;
                 combobox.SelectedIndex = idx;
-                OnValueChanged();
+                if (same)
+                    OnValueChanged();
             }
         }
 
@@ -86,7 +88,8 @@ namespace melteNor.UI
             Brush brush = new SolidBrush(color);
             Rectangle rect = new Rectangle(bounds.Left + 1, bounds.Top + 1, bounds.Height - 2, bounds.Height - 2);
             g.FillRectangle(brush, rect);
-            g.DrawRectangle(new Pen(Color.White), rect);
+            brush.Dispose();
+            g.DrawRectangle(Pens.White, rect);
             g.DrawString(text, Font, Brushes.Black, rect.Right + 2, rect.Top + 1);
         }
 
@@ -96,11 +99,13 @@ namespace melteNor.UI
             // selected. A cancelled dialog selects black.
             if (combobox.SelectedIndex == 0)
             {
-                ColorDialog cdlg = new ColorDialog();
-                if (cdlg.ShowDialog() == DialogResult.OK)
-                    SelectedColor = cdlg.Color;
-                else
-                    SelectedColor = Color.Black; //по умолчанию сделать черным
+                using (ColorDialog cdlg = new ColorDialog())
+                {
+                    if (cdlg.ShowDialog() == DialogResult.OK)
+                        SelectedColor = cdlg.Color;
+                    else
+                        SelectedColor = Color.Black; //по умолчанию сделать черным
+                }
             }
             else
                 OnValueChanged();

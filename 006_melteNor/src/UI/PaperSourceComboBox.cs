@@ -74,8 +74,8 @@ namespace melteNor.UI
                 return;
             e.DrawBackground();
             string sourceName = GetPaperSource(e.Index).SourceName;
-            System.Drawing.Brush brush = new SolidBrush(e.ForeColor);
-            e.Graphics.DrawString(sourceName, e.Font, brush, e.Bounds.Location);
+            using (System.Drawing.Brush brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(sourceName, e.Font, brush, e.Bounds.Location);
         }
     }
 }

@@ -95,7 +95,7 @@ namespace melteNor.UI
 				else PaintHorizontal(e.Graphics);
 				PaintText(e.Graphics);
 			}
-			else e.Graphics.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+			else using (Brush bb = new SolidBrush(BackColor)) e.Graphics.FillRectangle(bb, ClientRectangle);
 			base.OnPaint(e);
 		}
 
@@ -117,6 +117,8 @@ namespace melteNor.UI
 				p = Value2Px(d, ClientSize.Height);
 				g.DrawLine(fp, 0, p, _smallmarksize, p);
 			}
+			fb.Dispose();
+			fp.Dispose();
 		}
 
 		private void PaintHorizontal(Graphics g)
@@ -137,6 +139,8 @@ namespace melteNor.UI
 				p = Value2Px(d, ClientSize.Width);
 				g.DrawLine(fp, p, 0, p, _smallmarksize);
 			}
+			fb.Dispose();
+			fp.Dispose();
 		}
 
 		private void PaintText(Graphics g)
@@ -149,6 +153,9 @@ namespace melteNor.UI
 			r.Size = g.MeasureString(Text + "1", font);
 			g.FillRectangle(bb, r);
 			g.DrawString(Text, font, fb, r);
+			font.Dispose();
+			fb.Dispose();
+			bb.Dispose();
 		}
 
 		private IEnumerable<double> EnumerateMarks(double step)
