@@ -121,5 +121,23 @@ namespace HoleEditor2.Tests
             }
             finally { File.Delete(path); }
         }
+
+        [Fact] // issue 20, finds 7 and 8
+        public void LasReadsFileOthersHoldOpenAndSkipsHeaderLineWithoutDot()
+        {
+            string path = TempFile(".las");
+            File.WriteAllText(path, "~Well information\n STEP.M  0.5 :\n WELL W1\n~A\n 100.0\n");
+            try
+            {
+                // Another reader holds the file open for reading only, as with a read-only file.
+                using (File.OpenRead(path))
+                {
+                    Las las = new Las(path);
+                    Assert.Equal("0.5", las.Well.GetValue("STEP"));
+                    Assert.Equal(1, las.Well.Count);
+                }
+            }
+            finally { File.Delete(path); }
+        }
     }
 }

@@ -207,7 +207,7 @@ namespace melteNor.HE2.IO
         /// </summary>
         public Las(string path)
         {
-            using (Stream file = new FileStream(path, FileMode.Open))
+            using (Stream file = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 LasReader reader = new LasReader(file);
                 while (reader.Read())

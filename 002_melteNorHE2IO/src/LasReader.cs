@@ -76,8 +76,8 @@ namespace melteNor.HE2.IO
         public Las.Property ToProperty()
         {
             int i1 = _readed.IndexOf('.');
-            int i2 = _readed.IndexOf("  ", i1);
-            int i3 = _readed.IndexOf(':', i1);
+            int i2 = _readed.IndexOf("  ", Math.Max(i1, 0));
+            int i3 = _readed.IndexOf(':', Math.Max(i1, 0));
 
             if ((i1 <= 0) || (i2 <= i1) || (i3 <= i2))
                 return null;
