@@ -143,8 +143,11 @@ namespace HoleEditor2.Tests
             Assert.Equal(Values(doc.Curves[0]), Values(opened.Curves[0]));
             Assert.Equal(Values(doc.Curves[1]), Values(opened.Curves[1]));
 
+            // A gap at the curve's end has no hidden zone: its -999 comes back as a gap too (issue 20, find 36).
+            opened.Curves[0].Data[opened.Curves[0].Data.Count - 1] = float.NaN;
             hle.SaveFile(second, opened);
             Assert.Equal(Values(opened.Curves[1]), Values(hle.OpenFile(second).Curves[1]));
+            Assert.DoesNotContain(-999f, Values(hle.OpenFile(second).Curves[0]));
 
             // The converter's nonzero result for a file it cannot read becomes an exception.
             Exception e = Assert.ThrowsAny<Exception>(() => hle.OpenFile(first + ".missing.hle"));

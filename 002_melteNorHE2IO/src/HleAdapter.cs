@@ -58,7 +58,7 @@ namespace melteNor.HE2.IO
 
         /// <summary>
         /// The marker written in place of NaN samples, because the older format stores plain
-        /// doubles.
+        /// doubles; loading turns it back into NaN.
         /// </summary>
         private const float NullValue = -999f;
 
@@ -76,7 +76,7 @@ namespace melteNor.HE2.IO
             ret.Dimension = crv.Dimension;
             ret.Status = Adopt(rec.Status);
             ret.Data.FromArray(
-                Array.ConvertAll<double, float>(crv.Data, new Converter<double, float>(Convert.ToSingle)));
+                Array.ConvertAll<double, float>(crv.Data, v => v == NullValue ? float.NaN : Convert.ToSingle(v)));
             ret.SourceDepth = crv.SourceDepth;
             ret.Values = Adopt(crv.Values);
 
