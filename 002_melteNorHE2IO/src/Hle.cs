@@ -66,12 +66,19 @@ namespace melteNor.HE2.IO
         private void Load(string filename)
         {
             string tmpfile = Path.GetTempFileName();
+            StreamList zsl;
             // The native converter turns the document into a stream-list file; a nonzero result
-            // throws before any section is read, leaving Data, Favorites and Print unchanged.
-            Hle2ZSL(filename, tmpfile);
-            
-            StreamList zsl = new StreamList(tmpfile);
-            File.Delete(tmpfile);
+            // throws before any section is read, leaving Data, Favorites and Print unchanged, and
+            // the temp file is deleted either way.
+            try
+            {
+                Hle2ZSL(filename, tmpfile);
+                zsl = new StreamList(tmpfile);
+            }
+            finally
+            {
+                File.Delete(tmpfile);
+            }
             
             // Each section is read through the stream list, so the temp file can be deleted right
             // after the list is built; the three sections must all be present or their
@@ -100,9 +107,15 @@ namespace melteNor.HE2.IO
             string tmpfile = Path.GetTempFileName();
             zsl.Save(tmpfile);
             // The output file is produced only by the converter from the temp file; if it fails
-            // the exception skips File.Delete and the temp file stays behind.
-            ZSL2Hle(tmpfile, filename);
-            File.Delete(tmpfile);
+            // the temp file is still deleted.
+            try
+            {
+                ZSL2Hle(tmpfile, filename);
+            }
+            finally
+            {
+                File.Delete(tmpfile);
+            }
         }
 
         #endregion
