@@ -421,8 +421,7 @@ namespace HoleEditor2.Tests
                 string f = Path.GetTempFileName();
                 File.WriteAllText(f, "A\tB\n1\t2\n");
                 var t = new OldTextTable();
-                t.Load(f);
-                t.Load(f);
+                using (File.OpenRead(f)) { t.Load(f); t.Load(f); } // read-only: another reader holds it
                 File.Delete(f);
                 Assert.Equal(new[] { "1", "2", "1", "2" }, t.GetRow(0));
             }

@@ -164,9 +164,11 @@ namespace HoleEditor2.Tests
             Assert.Equal(Values(opened.Curves[1]), Values(hle.OpenFile(second).Curves[1]));
             Assert.DoesNotContain(-999f, Values(hle.OpenFile(second).Curves[0]));
 
-            // The converter's nonzero result for a file it cannot read becomes an exception.
+            // The converter's nonzero result for a file it cannot read becomes an exception; its temp file is gone.
+            int temps = Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Length;
             Exception e = Assert.ThrowsAny<Exception>(() => hle.OpenFile(first + ".missing.hle"));
             Assert.Contains("Не удалось Сконверитровать файл", e.Message);
+            Assert.Equal(temps, Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Length); // issue 20, find 65
         }
 
         [Fact]

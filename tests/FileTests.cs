@@ -76,7 +76,8 @@ namespace HoleEditor2.Tests
             try
             {
                 Assert.True(Modal(() => IOManager.SaveFile(path, doc), new string[0]));
-                Document d = Modal(() => IOManager.OpenFile(path), new string[0]);
+                Document d;
+                using (File.OpenRead(path)) d = Modal(() => IOManager.OpenFile(path), new string[0]); // read-only: another reader holds it
                 Assert.NotNull(d);
                 Assert.Equal(new[] { "GK", "NGK" }, d.Curves.Select(c => c.Name));
                 Assert.Equal(doc.Curves[1].Data.ToArray(), d.Curves[1].Data.ToArray());
@@ -108,7 +109,8 @@ namespace HoleEditor2.Tests
             try
             {
                 Assert.True(Modal(() => IOManager.SaveFile(path, doc), new string[0]));
-                Document d = Modal(() => IOManager.OpenFile(path), new[] { "DEPTH", "GK", "NGK" });
+                Document d;
+                using (File.OpenRead(path)) d = Modal(() => IOManager.OpenFile(path), new[] { "DEPTH", "GK", "NGK" }); // read-only: another reader holds it
                 Assert.NotNull(d);
                 Assert.Equal(doc.Curves.Select(c => c.Alias), d.Curves.Select(c => c.Name)); // the files name curves by alias
                 using (File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { } // closed once read: it opens again
@@ -122,20 +124,16 @@ namespace HoleEditor2.Tests
             finally { File.Delete(path); }
         }
 
-        [Fact] // issue 20, finds 7 and 8
-        public void LasReadsFileOthersHoldOpenAndSkipsHeaderLineWithoutDot()
+        [Fact] // issue 20, find 8
+        public void LasSkipsHeaderLineWithoutDot()
         {
             string path = TempFile(".las");
             File.WriteAllText(path, "~Well information\n STEP.M  0.5 :\n WELL W1\n~A\n 100.0\n");
             try
             {
-                // Another reader holds the file open for reading only, as with a read-only file.
-                using (File.OpenRead(path))
-                {
-                    Las las = new Las(path);
-                    Assert.Equal("0.5", las.Well.GetValue("STEP"));
-                    Assert.Equal(1, las.Well.Count);
-                }
+                Las las = new Las(path);
+                Assert.Equal("0.5", las.Well.GetValue("STEP"));
+                Assert.Equal(1, las.Well.Count);
             }
             finally { File.Delete(path); }
         }

@@ -38,7 +38,7 @@ namespace melteNor.HE2.IO
         public override Document OpenFile(string filename)
         {
             TextTable table;
-            using (FileStream stream = new FileStream(filename, FileMode.Open))
+            using (FileStream stream = new FileStream(filename, FileMode.Open, FileAccess.Read))
                 table = new TextTable(stream, Delimiter, Encoding);
             TextTableCurveAdapter adapter = new TextTableCurveAdapter(table);
             ImportForm frm = new ImportForm();

@@ -22,7 +22,7 @@ namespace melteNor.IO {
             Load(filename);
         }
         public void Load(string filename) {
-            using (Stream stm = new FileStream(filename,FileMode.Open)) {
+            using (Stream stm = new FileStream(filename,FileMode.Open,FileAccess.Read)) {
                 Load(stm);
                 stm.Close();
             }

@@ -110,7 +110,7 @@ namespace melteNor.IO
 		/// <param name="filename">путь к файлу</param>
 		public void Load(string filename)
 		{
-			using (FileStream fs = new FileStream(filename, System.IO.FileMode.Open))
+			using (FileStream fs = new FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read))
 			{
 				Load(fs);
 				fs.Close();
