@@ -330,7 +330,7 @@ namespace HoleEditor2.Tests
             }
         }
 
-        /// <summary>Needs Printer's sheet: with a 0x0 sheet GetPagesBounds would never end.</summary>
+        /// <summary>Needs Printer's sheet: a 0x0 sheet gives one empty sheet.</summary>
         [Fact]
         public void PageBreaks_ShowsSheetBounds()
         {
@@ -353,6 +353,23 @@ namespace HoleEditor2.Tests
             {
                 if (HEdit2.Options.View.PageBreaks) TestDoc.Run("View.Page.Breaks");
             }
+        }
+
+        [Fact] // issue 19, find 3
+        public void SheetsNoTallerThanTheMarginStillEnd()
+        {
+            PrintPage page = new PrintPage { Height = Printer.PageSize.Height * 2 };
+            float margin = HEdit2.Options.Print.PageMargin;
+            HEdit2.Options.Print.PageMargin = Printer.PageSize.Height;
+            try
+            {
+                RectangleF[] sheets = null;
+                var run = new System.Threading.Thread(() => sheets = Printer.GetPagesBounds(page)) { IsBackground = true };
+                run.Start();
+                Assert.True(run.Join(5000), "GetPagesBounds never ends");
+                Assert.Single(sheets);
+            }
+            finally { HEdit2.Options.Print.PageMargin = margin; }
         }
 
         /// <summary>Pixels of the sheet bounds' colour in the control's picture.</summary>

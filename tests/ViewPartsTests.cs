@@ -145,6 +145,23 @@ namespace HoleEditor2.Tests
             Assert.Equal("0-10 Red;10-20 White;20-30 Black;30-60 Blue;60-100 White;", got);
         }
 
+        [Fact] // issue 19, finds 28 and 32
+        public void LythColumnsDrawInsideTheirRectangle()
+        {
+            using (Bitmap bmp = new Bitmap(40, 100))
+            using (Bitmap img = new Bitmap(4, 8))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                new melteNor.HE2.Lyth.LythColHpx().Draw(g, new Range(0, 20), new Rectangle(0, 50, 10, 40)); // edge 10 at 50 + 20
+                Assert.NotEqual(0, bmp.GetPixel(5, 70).A);
+                Assert.Equal(0, bmp.GetPixel(5, 20).A);
+                using (Graphics i = Graphics.FromImage(img)) i.Clear(Color.Red);
+                new melteNor.HE2.Lyth.LythColImage(img, new Range(0, 20)).Draw(g, new Range(0, 20), new Rectangle(20, 0, 10, 40));
+                Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(25, 30).ToArgb());
+                Assert.Equal(0, bmp.GetPixel(5, 30).A);
+            }
+        }
+
         [Fact]
         public void InfoTableColumnsTakeWidestCell()
         {

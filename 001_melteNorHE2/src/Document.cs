@@ -91,6 +91,10 @@ namespace melteNor.HE2
       get { return _lyth; }
       set
       {
+        if (_lyth != null)
+        {
+          _lyth.Changed -= OnLythChanged;
+        }
         _lyth = value;
         // LythChanged is raised when a null is assigned as well, so listeners can clear the
         // column.

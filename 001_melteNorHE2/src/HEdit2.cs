@@ -145,7 +145,13 @@ namespace melteNor.HE2
 				}
 				// Order matters. Selection and undo are cleared and the pages refreshed before the
 				// handlers attach and DocumentLoaded fires, so listeners only see a reset state.
-				// Handlers on the previous document are not detached here.
+				// Handlers on the previous document are detached first.
+				if (_document != null)
+				{
+					_document.FileNameChanged -= new melteNor.HE2.DocEventHandler(HEdit2.OnFileNameChanged);
+					_document.LythChanged -= new melteNor.HE2.DocEventHandler(HEdit2.OnLythChanged);
+					_document.CurvesChanged -= new melteNor.HE2.DocEventHandler(HEdit2.OnCurvesChanged);
+				}
 				_document = value;
 				Selected.Clear();
 				Undo.Clear();

@@ -54,8 +54,8 @@ namespace melteNor.HE2 {
 		}
 
 		/// <summary>
-		/// The finalizer saves again. Dispose does not suppress finalization, so the settings can
-		/// be written twice.
+		/// The finalizer saves the settings when Dispose was not called; Dispose suppresses it, so
+		/// the settings are written once.
 		/// </summary>
 		~Opt() {
 			Dispose();
@@ -63,6 +63,7 @@ namespace melteNor.HE2 {
 
 		public void Dispose() {
 			Save();
+			GC.SuppressFinalize(this);
 		}
 
 		/// <summary>

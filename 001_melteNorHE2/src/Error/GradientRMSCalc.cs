@@ -51,9 +51,9 @@ namespace melteNor.HE2.Error {
 			}
 			//По всем интервалам сложили - получили Z, количество интервалов - Npi
 			if (Npi > 0) {
-				// Sample RMS with an n-1 divisor, in percent. With a single interval, 1/(Npi-1) is
-				// infinite.
-				return (float) Math.Sqrt(1f / (Npi - 1f) * SumZ) * 100;
+				// Sample RMS with an n-1 divisor, in percent. A single interval is divided by 1, as
+				// 1/(Npi-1) would be infinite.
+				return (float) Math.Sqrt(1f / Math.Max(Npi - 1f, 1f) * SumZ) * 100;
 			} else {
 				return float.NaN;
 			}

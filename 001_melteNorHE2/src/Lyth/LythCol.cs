@@ -61,15 +61,15 @@ namespace melteNor.HE2.Lyth
     
     #region Methods
     /// <summary>
-    /// Draws each rock edge inside range as a horizontal line. The y position is measured from the
-    /// top of the graphics surface, not from rect.Top.
+    /// Draws each rock edge inside range as a horizontal line. The y position is measured from
+    /// rect.Top.
     /// </summary>
     public override void Draw(Graphics g, Range range, Rectangle rect)
     {
       Pen pen = new Pen(Color.Black, 2);
       
       // Pixels per depth unit. Example: a 200 px tall rect over a 100-unit range gives 2, so depth
-      // Min + 30 is drawn at y = 60. A zero-size range makes this infinite.
+      // Min + 30 is drawn at rect.Top + 60. A zero-size range makes this infinite.
       double factor = (double)rect.Height / range.Size;
       
       // рисуем границы пластов
@@ -77,7 +77,7 @@ namespace melteNor.HE2.Lyth
       {
         if (range.Contains(edge.Depth))
         {
-          int h = (int)((edge.Depth - range.Min) * factor);
+          int h = rect.Top + (int)((edge.Depth - range.Min) * factor);
           g.DrawLine(pen, rect.Left, h, rect.Right, h);
         }
       }

@@ -50,8 +50,7 @@ namespace melteNor.HE2.Lyth
       if (k2 < 1) destbottom = rect.Top + (int)(k2 * rect.Height);
       
       Rectangle src = new Rectangle(0, imgtop, _image.Width, imgbottom-imgtop);
-      // The destination x is always 0, not rect.Left.
-      Rectangle dst = new Rectangle(0, desttop, rect.Width, destbottom - desttop);
+      Rectangle dst = new Rectangle(rect.Left, desttop, rect.Width, destbottom - desttop);
       
       g.DrawImage(_image, dst, src, GraphicsUnit.Pixel);
     }

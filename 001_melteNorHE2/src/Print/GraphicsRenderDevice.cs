@@ -31,8 +31,10 @@ namespace melteNor.HE2.Print
 			g.TranslateTransform(rect.X, rect.Y);
 			g.ScaleTransform(1 / k.X, 1 / k.Y);
 			g.ScaleTransform(k.X, k.Y, MatrixOrder.Append);
-			// A new brush is created on every call and is never disposed.
-			g.DrawString(text, font, new SolidBrush(color), new RectangleF(0, 0, rect.Width * k.X, rect.Height * k.Y), format);
+			using (SolidBrush brush = new SolidBrush(color))
+			{
+				g.DrawString(text, font, brush, new RectangleF(0, 0, rect.Width * k.X, rect.Height * k.Y), format);
+			}
 			g.Restore(state);
 		}
 		public void DrawString(string text, Font font, Color color, float x, float y, StringFormat format)
@@ -59,7 +61,10 @@ namespace melteNor.HE2.Print
 
 		public void FillPolygon(Color color, PointF[] points)
 		{
-			g.FillPolygon(new SolidBrush(color), points);
+			using (SolidBrush brush = new SolidBrush(color))
+			{
+				g.FillPolygon(brush, points);
+			}
 		}
 
 

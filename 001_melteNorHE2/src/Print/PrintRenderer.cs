@@ -110,7 +110,7 @@ namespace melteNor.HE2.Print {
 		private void DrawVertLines(Glyph g, Pen pen, float start, float step) {
 			// Values of 0.9 or less count as zero, so there is no margin line and no grid. This
 			// also keeps a zero step from looping forever.
-			if (start > 0.9f) render.DrawLine(pen, start, g.Bounds.Top, start, g.Bounds.Bottom);
+			if (start > 0.9f) render.DrawLine(pen, g.Bounds.Left + start, g.Bounds.Top, g.Bounds.Left + start, g.Bounds.Bottom);
 
 			if (step > 0.9f) {
 				for (float x = g.Bounds.Left + start + step; x < g.Bounds.Right - 1; x += step) {
@@ -250,11 +250,13 @@ namespace melteNor.HE2.Print {
 					}
 					// Draws the baseline edge between the first and last points at half the curve
 					// pen width.
-					render.DrawLine(
-						new Pen(curve.Pen.Color, curve.Pen.Width / 2),
-						pointset[0].X, pointset[0].Y, 
-						pointset[pointset.Count - 1].X, pointset[pointset.Count - 1].Y
-					);
+					using (Pen pen = new Pen(curve.Pen.Color, curve.Pen.Width / 2)) {
+						render.DrawLine(
+							pen,
+							pointset[0].X, pointset[0].Y, 
+							pointset[pointset.Count - 1].X, pointset[pointset.Count - 1].Y
+						);
+					}
 				}
 			}
 		}
@@ -344,6 +346,9 @@ namespace melteNor.HE2.Print {
 				render.DrawRectangle(pen, r);
 				render.DrawString(s, f, color, r, sf);
 			}
+			f.Dispose();
+			sf.Dispose();
+			pen.Dispose();
 		}
 
 		public void DrawRullers(PrintPage page) {

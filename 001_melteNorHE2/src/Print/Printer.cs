@@ -57,12 +57,13 @@ namespace melteNor.HE2.Print {
 		#region Methods
 
 		public static bool ShowSetupDialog() {
-			PrintSetupForm dlg = new PrintSetupForm(PrinterSettings);
-			if (dlg.ShowDialog() == DialogResult.OK) {
-				Update();
-				return true;
+			using (PrintSetupForm dlg = new PrintSetupForm(PrinterSettings)) {
+				if (dlg.ShowDialog() == DialogResult.OK) {
+					Update();
+					return true;
+				}
+				return false;
 			}
-			return false;
 		}
 
 		public static bool Print() {
@@ -147,14 +148,14 @@ namespace melteNor.HE2.Print {
 				next_page = false;
 
 				// Example: sheet height 270 and margin 10 put the next sheet's top at 260, so 10
-				// mm print on both sheets.
-				if ( b.Bottom < page.Bounds.Bottom) {
+				// mm print on both sheets. A sheet no larger than the margin would not move forward.
+				if ( b.Bottom < page.Bounds.Bottom && b.Height > HEdit2.Options.Print.PageMargin) {
 					b.Y = b.Bottom - HEdit2.Options.Print.PageMargin;
 					next_page = true;
 					continue;
 				}
 			
-				if (b.Right < page.Bounds.Right) {
+				if (b.Right < page.Bounds.Right && b.Width > HEdit2.Options.Print.PageMargin) {
 					// A new column starts back at the top of the page.
 					b.Y = 0f;
 					b.X = b.Right - HEdit2.Options.Print.PageMargin;
