@@ -182,6 +182,8 @@ namespace HoleEditor2.Tests
                 Assert.Equal(new Range(102, 106), ((ScaleBar)Field(box, "scaleDepth")).Range);
                 Assert.Equal(new Range(102, 106), ((RangeScrollBar)Field(box, "vScroll")).VisibleRange);
                 Assert.Equal(new[] { "GK", "NGK" }, ((ValueBarArray)Field(box, "scaleValues")).Bars);
+                box.FindForm().Width -= 100;   // the value bars span the curve panel's new width (issue 21, find 10)
+                Assert.Equal(s.Width, ((ValueBarArray)Field(box, "scaleValues")).Width);
 
                 box.DrawToBitmap(new Bitmap(box.Width, box.Height), new Rectangle(0, 0, box.Width, box.Height));
                 using (Bitmap bmp = new Bitmap(s.Width, s.Height))

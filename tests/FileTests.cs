@@ -121,5 +121,36 @@ namespace HoleEditor2.Tests
             }
             finally { File.Delete(path); }
         }
+
+        /// <summary>
+        /// ImportForm's ItemCheck handler runs before the list takes the new state; the OK button
+        /// it refreshes follows the state after the check.
+        /// </summary>
+        [Fact] // issue 21, find 12
+        public void ImportFormItemCheckFollowsTheNewState()
+        {
+            string path = TempFile(".las");
+            bool[] ok = new bool[2];
+            try
+            {
+                Assert.True(Modal(() => IOManager.SaveFile(path, TestDoc.TwoCurves()), new string[0]));
+                TestDoc.Answer<ImportForm>(f =>
+                {
+                    CheckedListBox list = (CheckedListBox)f.Controls.Find("listCurves", true)[0];
+                    list.ItemCheck += (ItemCheckEventHandler)Delegate.CreateDelegate(typeof(ItemCheckEventHandler), f,
+                        typeof(ImportForm).GetMethod("DoItemChecked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance));
+                    list.SetItemChecked(1, true);
+                    for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, false);
+                    Application.DoEvents();
+                    ok[0] = ((Button)f.AcceptButton).Enabled;
+                    list.SetItemChecked(1, true);
+                    Application.DoEvents();
+                    ok[1] = ((Button)f.AcceptButton).Enabled;
+                });
+                Assert.Null(IOManager.OpenFile(path));
+                Assert.Equal(new[] { false, true }, ok);
+            }
+            finally { File.Delete(path); }
+        }
     }
 }

@@ -292,6 +292,17 @@ namespace HoleEditor2.Tests
             Assert.Equal(PageEditMode.Select, s.Mode);
             PanelPage.Instance.SelectedItem = Child<PrintHead>(page);
             Assert.NotNull(PanelPage.Instance.SelectedItem);
+            // An arrow key moves the selected item by 1 mm, and the view shows it (issue 21, find 11)
+            PrintTextBox text = Child<PrintTextBox>(Child<PrintHead>(page));
+            PanelPage.Instance.SelectedItem = text;
+            float left = text.Bounds.X;
+            Application.DoEvents();
+            int painted = 0;
+            s.Paint += (o, e) => painted++;
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(s, new object[] { new KeyEventArgs(Keys.Right) });
+            Application.DoEvents();
+            Assert.Equal(Math.Round(left + 1), text.Bounds.X);
+            Assert.True(painted > 0);
         }
 
         [Fact]

@@ -370,14 +370,16 @@ namespace melteNor.HE2.UI
 			// Scale Depth
 			int scaleDepthWidth = scaleDepth.Width; // 30
 
-			// The value scale starts where the curve panel starts, so its bars line up under the
-			// curves whether or not the rock strip is shown.
-			int scaleValuesWidth = ClientSize.Width - vScroll.Width - viewCurves.Width;
 			int scinnerWidth     = ClientSize.Width - vScroll.Width;
 			int scrollsHeight    = ClientSize.Height - scaleValues.Height;
 			
 			scaleDepth.SetBounds(0, 0, scaleDepth.Width, scrollsHeight);
 			splitContainer.SetBounds(scaleDepthWidth, 0, scinnerWidth - scaleDepthWidth, scrollsHeight);
+
+			// The value scale starts where the curve panel starts, so its bars line up under the
+			// curves whether or not the rock strip is shown; the panel's width is read once the
+			// split container has its new size.
+			int scaleValuesWidth = ClientSize.Width - vScroll.Width - viewCurves.Width;
 
 			vScroll.SetBounds(scinnerWidth, 0, vScroll.Width, scrollsHeight);
 			

@@ -253,6 +253,7 @@ namespace melteNor.HE2.UI {
             // An undo step is committed only if the bounds changed.
             if (b != glyph.Bounds)
                 HEdit2.Undo.Commit();
+            Surface.Invalidate();
         }
 
         private bool IsRuller(IDataObject data) {

@@ -305,11 +305,12 @@ namespace melteNor.HE2.UI
 		}
 
         /// <summary>
-        /// Only fires on a change of checked state; its handler refreshes the whole dialog.
+        /// Only fires on a change of checked state; its handler refreshes the whole dialog. The
+        /// event comes before the list takes the new state, so the refresh is posted to run after.
         /// </summary>
         private void DoItemChecked(object sender, ItemCheckEventArgs e)
         {
-            DoCurveSelected();
+            BeginInvoke(new MethodInvoker(DoCurveSelected));
         }
         private void DoParamChanged(object sender, EventArgs e)
         {
