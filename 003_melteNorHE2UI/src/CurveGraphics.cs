@@ -44,6 +44,7 @@ namespace melteNor.HE2.UI
                 DrawHorzLine(y, pen);
                 DrawHorzText(y, str, s.Font, HAlign.Right, VAlign.Center, pen.Color, Color.White, true);
             }
+            b.Dispose();
         }
 
         /// <summary>
@@ -91,6 +92,8 @@ namespace melteNor.HE2.UI
             g.FillPolygon(bgb, polygon_max);
             g.DrawString(mins, s.Font, ftb, xroot, ymin);
             g.DrawString(maxs, s.Font, ftb, xroot, ysmax);
+            ftb.Dispose();
+            bgb.Dispose();
 
             // Рисуем статистику
             Color bg2 = ColorMix(Color.White, bg, HEdit2.Options.View.RangeBrightness);
@@ -246,6 +249,7 @@ namespace melteNor.HE2.UI
                     Pen net = new Pen(c.Pen.Color);
                     net.DashStyle = DashStyle.DashDot;
                     DrawVertNet(c.ValueRange, net);
+                    net.Dispose();
                 }
 
                 Range depth = Surface.VisibleDepth;
@@ -258,6 +262,7 @@ namespace melteNor.HE2.UI
                     DrawCurveSegment(c.Data, new Range(depth.Min, active_depth.Min), values, c.Pen);
                     DrawCurveSegment(c.Data, active_depth, values, bp);
                     DrawCurveSegment(c.Data, new Range(active_depth.Max, depth.Max), values, c.Pen);
+                    bp.Dispose();
                 }
                 else
                     DrawCurveSegment(c.Data, Surface.VisibleDepth, values, c.Pen);

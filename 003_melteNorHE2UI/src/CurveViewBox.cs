@@ -403,6 +403,7 @@ namespace melteNor.HE2.UI
 				HEdit2.Undo.Commit();
 				viewCurves.Invalidate();
 			}
+			ump.Dispose();
 		}
 
 		#endregion

@@ -224,10 +224,12 @@ public class GlyphBox : System.Windows.Forms.UserControl
 
     /// <summary>
     /// Scroll values map 0..Maximum to a fraction of the surface bounds, e.g. 5000 of 10000 on a
-    /// height of 800 from top 0 puts the origin at 400.
+    /// height of 800 from top 0 puts the origin at 400. The bar takes NewValue only after Scroll,
+    /// so it is given it here first.
     /// </summary>
     private void DoScroll(object sender, ScrollEventArgs e)
     {
+        ((ScrollBar)sender).Value = e.NewValue;
         RectangleF vb = surface.SurfaceBounds;
         float fy = (float)(vScroll.Value) / vScroll.Maximum;
         float fx = (float)(hScroll.Value) / hScroll.Maximum;

@@ -59,7 +59,8 @@ namespace melteNor.HE2.UI
             if (ClientSize.Width == 0) return;
 
 			// Background
-			e.Graphics.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+			using (SolidBrush back = new SolidBrush(BackColor))
+				e.Graphics.FillRectangle(back, ClientRectangle);
 
 			// View Lyth
 			if (_lyth != null) _lyth.Draw(e.Graphics, VisibleDepth, ClientRectangle);

@@ -41,6 +41,7 @@ namespace melteNor.HE2.UI {
             if (DialogResult.OK == dlg.ShowDialog()) {
                 HEdit2.Undo.Commit();
             }
+            dlg.Dispose();
         }
 
         private void OnFixedClick(object sender, EventArgs e) {

@@ -167,7 +167,7 @@ public class OptionsPanelView : System.Windows.Forms.UserControl, melteNor.UI.IO
         textRoundValue.Text = opt.RoundValue.ToString();
         // Brightness is stored as a fraction; a value outside 0.1..1.0 would fall outside the
         // track bar range.
-        tRangeBrightness.Value = (int)(opt.RangeBrightness * 100);
+        tRangeBrightness.Value = (int)System.Math.Round(opt.RangeBrightness * 100);
     }
 }
 

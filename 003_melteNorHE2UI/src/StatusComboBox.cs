@@ -71,8 +71,9 @@ namespace melteNor.HE2.UI
 			
 			e.DrawBackground();
 			e.Graphics.DrawImage(StatusRender.GetIcon(status), e.Bounds.Location);
-			e.Graphics.DrawString(StatusRender.GetName(status), e.Font, new SolidBrush(e.ForeColor), 
-				(float)e.Bounds.Left + e.Bounds.Height, (float)e.Bounds.Top);
+			using (SolidBrush fore = new SolidBrush(e.ForeColor))
+				e.Graphics.DrawString(StatusRender.GetName(status), e.Font, fore, 
+					(float)e.Bounds.Left + e.Bounds.Height, (float)e.Bounds.Top);
 			e.DrawFocusRectangle();
 		}
 
