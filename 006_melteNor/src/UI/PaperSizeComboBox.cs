@@ -79,8 +79,8 @@ namespace melteNor.UI
 				return;
 			e.DrawBackground();
 			var text = GetPaperSize(e.Index).PaperName;
-			var brush = new System.Drawing.SolidBrush(e.ForeColor);
-			e.Graphics.DrawString(text, e.Font, brush, e.Bounds.Location);
+			using (var brush = new System.Drawing.SolidBrush(e.ForeColor))
+				e.Graphics.DrawString(text, e.Font, brush, e.Bounds.Location);
 		}
 	}
 }
