@@ -140,6 +140,10 @@ namespace HoleEditor2.Tests
             Assert.Contains("Скважина Р-17", text);
             Assert.Contains("gk", text);
             Assert.Equal("xdg-open " + pdf, Log().Trim());
+            // issue 22, find 42: a font of 10 pt is 10 * 25.4 / 72 mm on the PDF page, drawn in millimetres
+            var device = new melteNor.HE2.Action.PDFRenderDevice(new PdfSharp.Pdf.PdfDocument().AddPage());
+            var font = (PdfSharp.Drawing.XFont)device.GetType().GetMethod("MakeXFont", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(device, new object[] { new Font("Arial", 10) });
+            Assert.Equal(10 * 25.4 / 72, font.Size, 2);
         }
 
         [Fact]

@@ -41,8 +41,16 @@ namespace HoleEditor2.Tests
             gk.Marks.Cpm = 101;
             Color ngkColor = ngk.Color;
 
-            TestDoc.Answer<PropertiesForm>(f => { f.cbStatus.SelectedStatus = CurveStatus.Error; TestDoc.Cancel(f); });
+            int colorChanged = 0;
+            TestDoc.Answer<PropertiesForm>(f =>
+            {
+                f.cbStatus.SelectedStatus = CurveStatus.Error;
+                f.cbColor.ValueChanged += (o, e) => colorChanged++;
+                f.cbColor.SelectedColor = Color.Red;
+                TestDoc.Cancel(f);
+            });
             Assert.False(Run("Curves.Properties"));
+            Assert.Equal(1, colorChanged);   // issue 23, find 52: one set of SelectedColor, one ValueChanged
             Assert.Equal(CurveStatus.Undefined, gk.Status);
 
             TestDoc.Answer<PropertiesForm>(f =>
@@ -152,6 +160,8 @@ namespace HoleEditor2.Tests
             TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "100"; f.tbMax.Text = "110"; TestDoc.Ok(f); });
             Assert.True(Run("Lyth.Import"));
             Assert.Equal(new Range(100, 110), Assert.IsType<LythColImage>(doc.Lyth).Range);
+            TestDoc.Answer(pick, "DialogForm");
+            Assert.True(Run("Lyth.Import"));   // issue 22, find 50: a new image into the column is kept in undo
 
             TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "1"; TestDoc.Cancel(f); });
             Assert.False(Run("Lyth.Properties"));
@@ -166,6 +176,8 @@ namespace HoleEditor2.Tests
             Assert.Equal(new Range(102, 108), doc.Lyth.Range);
             Assert.True(Run("Edit.Undo"));
             Assert.Equal(new Range(100, 110), doc.Lyth.Range);
+            Assert.True(Run("Edit.Undo"));
+            Assert.NotNull(doc.Lyth);
             Assert.True(Run("Edit.Undo"));
             Assert.Null(doc.Lyth);
         }

@@ -352,6 +352,10 @@ namespace HoleEditor2.Tests
             Assert.True(Dialogs.Exec("Marks.Remove"));
             Assert.Equal(3, c.Marks.Count);
             Assert.Empty(Dialogs.Seen.Where(s => s.StartsWith("ExceptionDialog")));
+            c.Marks.Add(new[] { c.Marks.GetIndex(0) + 4 });   // issue 22, find 62: 2 m after a mark, under half the step
+            string shown = null;   // Mono's message box keeps its text in msgbox_text
+            Assert.True(Dialogs.Run(() => ActionList.Execute("Marks.CreateMissing"), f => shown = (string)f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f)));
+            Assert.Equal("Расстояние между метками слишком мало", shown);
         }
 
         [Fact]
