@@ -232,6 +232,8 @@ namespace HoleEditor2.Tests
                 Assert.Equal(70.7107, e[0], 3); // 100 * sqrt(2n * n*4) / (n*4)
                 Assert.Equal(100, e[1], 3);     // sqrt(sum z^2 / (n-1)) * 100, z = sqrt2 * |3-1| / (3+1)
                 Assert.Equal(1.41421, e[2], 4); // sqrt(n*4 / 2n)
+                // issue 19, find 38: an overlap of one interval divides by 1, not by n-1 = 0
+                Assert.Equal(70.7107, WithRms(10, o => o.GetErrorCalculators(Flat(3), Flat(1)).ElementAt(1).GetError()), 3);
                 e = WithRms(5, o => o.GetErrorCalculators(Flat(2), Flat(2)).Select(c => c.GetError()).ToArray());
                 Assert.Equal(new[] { 0f, 0f, 0f }, e);
             }

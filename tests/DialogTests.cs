@@ -151,7 +151,8 @@ namespace HoleEditor2.Tests
             TestDoc.Answer(pick, "DialogForm");
             TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "100"; f.tbMax.Text = "110"; TestDoc.Ok(f); });
             Assert.True(Run("Lyth.Import"));
-            Assert.Equal(new Range(100, 110), Assert.IsType<LythColImage>(doc.Lyth).Range);
+            LythColImage first = Assert.IsType<LythColImage>(doc.Lyth);
+            Assert.Equal(new Range(100, 110), first.Range);
 
             TestDoc.Answer<LythImageForm>(f => { f.tbMin.Text = "1"; TestDoc.Cancel(f); });
             Assert.False(Run("Lyth.Properties"));
@@ -161,6 +162,10 @@ namespace HoleEditor2.Tests
 
             Assert.True(Run("Lyth.Delete"));
             Assert.Null(doc.Lyth);
+            int raised = 0; // issue 19, find 44: the column taken away no longer speaks for the document
+            doc.LythChanged += d => raised++;
+            first.SetRange(new Range(0, 1));
+            Assert.Equal(0, raised);
 
             Assert.True(Run("Edit.Undo"));
             Assert.Equal(new Range(102, 108), doc.Lyth.Range);

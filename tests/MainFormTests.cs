@@ -180,6 +180,8 @@ namespace HoleEditor2.Tests
             Assert.Empty(Dialogs.Seen);
             Assert.NotSame(doc, HEdit2.Document);
             Assert.Empty(Names(List.Curves));
+            doc.Curves.Add(TestDoc.MakeCurve("PS", 0)); // issue 19, find 49: the old document no longer fills the list
+            Assert.Empty(Names(List.Curves));
             Assert.True(Dialogs.Exec("File.Close"));
             Assert.Empty(Dialogs.Seen);
             Assert.Null(HEdit2.Document);

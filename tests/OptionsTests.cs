@@ -251,8 +251,10 @@ namespace HoleEditor2.Tests
         [Fact]
         public void ViewPageSetsRounding()
         {
+            HEdit2.Options.View.RangeBrightness = 0.53f; // issue 21, find 41: OK keeps it (the track bar read 52)
             RunOptions(f => Find<TextBox>(f, "textRoundValue").Text = "4", true);
             Assert.Equal(4, HEdit2.Options.View.RoundValue);
+            Assert.Equal(0.53f, HEdit2.Options.View.RangeBrightness);
             Assert.Equal(4, SaveAndLoad().View.RoundValue);
         }
     }

@@ -284,6 +284,13 @@ namespace HoleEditor2.Tests
                 typeof(Control).GetMethod("OnPaint", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(s, new object[] { new PaintEventArgs(g, r) });
                 Assert.Equal(Color.White.ToArgb(), part.GetPixel(edge.X, edge.Y + 3).ToArgb());
             }
+            // issue 21, find 40: a click right of the thumb pages right, and the page step's Scroll already shows the new origin
+            HScrollBar bar = TestDoc.All(PanelPage.Instance).OfType<HScrollBar>().Single();
+            float x0 = s.Origin.X, paged = x0;
+            bar.Scroll += (o, e) => { if (e.Type == ScrollEventType.LargeIncrement) paged = s.Origin.X; };
+            foreach (string ev in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(ev, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, bar.Width - 30, bar.Height / 2, 0) });
+            Assert.True(paged > x0);
             Assert.True(TestDoc.Run("Page.ZoomOut"));
             Assert.Equal(zoom * 0.96f, PanelPage.Instance.Zoom, 4);
 
