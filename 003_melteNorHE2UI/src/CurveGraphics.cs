@@ -133,9 +133,11 @@ namespace melteNor.HE2.UI
             }
 
             if (fill)
-                g.FillRectangle(new SolidBrush(bg), r);
+                using (Brush bgb = new SolidBrush(bg))
+                    g.FillRectangle(bgb, r);
 
-            g.DrawString(text, font, new SolidBrush(fr), r.Location);
+            using (Brush ftb = new SolidBrush(fr))
+                g.DrawString(text, font, ftb, r.Location);
         }
 
         public void DrawHorzUserMark(UserMark m)
@@ -145,7 +147,8 @@ namespace melteNor.HE2.UI
             // Moving the origin to the mark's depth lets the line and flag be drawn at y 0.
             // ResetTransform clears every transform on g, not only this one.
             g.TranslateTransform(0, y);
-            DrawHorzLine(0, new Pen(m.Color, 2));
+            using (Pen pen = new Pen(m.Color, 2))
+                DrawHorzLine(0, pen);
             DrawMarkFlag(m, HEdit2.Options.View.RoundDepth);
             g.ResetTransform();
         }
@@ -159,7 +162,8 @@ namespace melteNor.HE2.UI
             // line and flag run upward. The line's length is then the client width.
             g.TranslateTransform(x, y);
             g.RotateTransform(-90);
-            DrawHorzLine(0, new Pen(m.Color, 2));
+            using (Pen pen = new Pen(m.Color, 2))
+                DrawHorzLine(0, pen);
             DrawMarkFlag(m, HEdit2.Options.View.RoundValue);
             g.ResetTransform();
         }
@@ -191,8 +195,10 @@ namespace melteNor.HE2.UI
 					new PointF(x3, y2),
 					new PointF(x2, y2)
 				};
-            g.FillPolygon(new SolidBrush(m.Color), points);
-            g.DrawString(str, s.Font, new SolidBrush(Color.White), x2, y1);
+            using (Brush bgb = new SolidBrush(m.Color))
+                g.FillPolygon(bgb, points);
+            using (Brush ftb = new SolidBrush(Color.White))
+                g.DrawString(str, s.Font, ftb, x2, y1);
         }
 
         public CurveGraphics(Graphics graphics, CurveViewSurface surface)
@@ -238,10 +244,12 @@ namespace melteNor.HE2.UI
                 //
                 if (HEdit2.Options.View.CurveZeroValue)
                 {
+                    Pen zero = new Pen(Draw.GetAvgColor(c.Pen.Color, Color.White));
                     DrawVertLine(
                         Surface.Value2X(0, values),
-                        new Pen(Draw.GetAvgColor(c.Pen.Color, Color.White))
+                        zero
                         );
+                    zero.Dispose();
                 }
 
                 if (HEdit2.Options.View.CurveValueNet)
@@ -309,6 +317,7 @@ namespace melteNor.HE2.UI
                 p2.DashStyle = DashStyle.Dot;
 
                 DrawCurveMarks(crv.Marks, p2);
+                p2.Dispose();
             }
         }
 
@@ -339,13 +348,15 @@ namespace melteNor.HE2.UI
                     {
                         points.Add(new Point(s.Value2X(pt.X, values), s.Depth2Y(pt.Y)));
                     }
-                    g.FillPolygon(new SolidBrush(pol.Color), points.ToArray());
+                    using (Brush b = new SolidBrush(pol.Color))
+                        g.FillPolygon(b, points.ToArray());
                 }
 
                 Point top = new Point(s.Value2X(crv.Fill.Value, values), s.Depth2Y(pol.Points[0].Y));
                 Point bot = new Point(s.Value2X(crv.Fill.Value, values), s.Depth2Y(pol.Points[pol.Points.Count - 1].Y));
 
-                g.DrawLine(new Pen(crv.Pen.Color, 1), top, bot);
+                using (Pen pen = new Pen(crv.Pen.Color, 1))
+                    g.DrawLine(pen, top, bot);
             }
         }
 
@@ -558,7 +569,8 @@ namespace melteNor.HE2.UI
             int ymin = s.Depth2Y(depth.Min);
             int ymax = s.Depth2Y(depth.Max);
             Rectangle r = new Rectangle(0, ymin, s.ClientSize.Width, ymax - ymin);
-            g.FillRectangle(new SolidBrush(color), r);
+            using (Brush b = new SolidBrush(color))
+                g.FillRectangle(b, r);
         }
 
         public void DrawLines()
@@ -579,6 +591,7 @@ namespace melteNor.HE2.UI
                     DrawHorzLine(Surface.Depth2Y(0), pen);
                 }
             }
+            pen.Dispose();
         }
 
         public void DrawHorzNet(Range range, Pen pen)

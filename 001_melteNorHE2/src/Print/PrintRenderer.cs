@@ -82,6 +82,7 @@ namespace melteNor.HE2.Print {
 			render.DrawString(Str.ToString(curves.Range.Min), curves.Font, color, r.Left, r.Top, format);
 			format.LineAlignment = StringAlignment.Far;
 			render.DrawString(Str.ToString(Math.Round(curves.Range.Max, 2)), curves.Font, color, r.Left, r.Bottom, format);
+			format.Dispose();
 
 			// рисуем вертикальные линии сетки
 			DrawVertLines(curves, curves.VertLines.Pen, curves.LeftMargin, curves.VertLines.Step);
@@ -151,6 +152,7 @@ namespace melteNor.HE2.Print {
 			}
 			//Осталось последний сегмент вывести
 			FlushCurveSegment(buf, pen);			
+			if (HoveredGlyph == curve) pen.Dispose();
 
 			base.VisitCurve(curve);
 		}
@@ -301,6 +303,7 @@ namespace melteNor.HE2.Print {
 			x = x - scale.MarkStep + Draw.GetTextSizeMm(s, scale.Font).Width;
 			format.Alignment = StringAlignment.Near;
 			render.DrawString(scale.Dimension, scale.Font, color, x, y2, format);
+			format.Dispose();
 		}
 
 		private void DrawNoZeroScale(PrintCurveScale scale) {
@@ -329,6 +332,7 @@ namespace melteNor.HE2.Print {
 			s = "-" + s;
 			format.Alignment = StringAlignment.Far;
 			render.DrawString(s, scale.Font, color, x1, y, format);
+			format.Dispose();
 		}
 
 		public void DrawPageBounds(PrintPage page, Color color) {
@@ -368,6 +372,7 @@ namespace melteNor.HE2.Print {
 				return;
 			}
 			render.DrawRectangle(pen, g.Bounds);
+			if (HoveredGlyph == g) pen.Dispose();
 		}
 
 		private void DrawRuller(PrintRuller ruller) {
@@ -383,6 +388,7 @@ namespace melteNor.HE2.Print {
 			RectangleF r = render.GetBounds();
 			render.DrawLine(pen, r.Left, ruller.Position.Y, r.Right, ruller.Position.Y);
 			render.DrawLine(pen, ruller.Position.X, r.Top, ruller.Position.X, r.Bottom);
+			pen.Dispose();
 		}
 	}
 }

@@ -85,8 +85,10 @@ namespace melteNor.HE2.Print {
 				// before the sheets are cut.
 				Update();
 				Print(page, Dlg.PrinterSettings);
+				Dlg.Dispose();
 				return true;
 			}
+			Dlg.Dispose();
 			return false;
 		}
 
