@@ -19,7 +19,7 @@ namespace HoleEditor2.Tests
             return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        static void Mouse(Control c, string ev, MouseButtons b, int x, int y)
+        internal static void Mouse(Control c, string ev, MouseButtons b, int x, int y)
         {
             typeof(Control).GetMethod(ev, BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(c, new object[] { new MouseEventArgs(b, 1, x, y, 0) });

@@ -288,8 +288,8 @@ namespace HoleEditor2.Tests
             HScrollBar bar = TestDoc.All(PanelPage.Instance).OfType<HScrollBar>().Single();
             float x0 = s.Origin.X, paged = x0;
             bar.Scroll += (o, e) => { if (e.Type == ScrollEventType.LargeIncrement) paged = s.Origin.X; };
-            foreach (string ev in new[] { "OnMouseDown", "OnMouseUp" })
-                typeof(Control).GetMethod(ev, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, bar.Width - 30, bar.Height / 2, 0) });
+            CurveViewTests.Mouse(bar, "OnMouseDown", MouseButtons.Left, bar.Width - 30, bar.Height / 2);
+            CurveViewTests.Mouse(bar, "OnMouseUp", MouseButtons.Left, bar.Width - 30, bar.Height / 2);
             Assert.True(paged > x0);
             Assert.True(TestDoc.Run("Page.ZoomOut"));
             Assert.Equal(zoom * 0.96f, PanelPage.Instance.Zoom, 4);

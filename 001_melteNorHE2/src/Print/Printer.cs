@@ -69,27 +69,26 @@ namespace melteNor.HE2.Print {
 		public static bool Print() {
 			PrintPage page = HEdit2.Selected.Page;
 
-			PrintDialog Dlg = new PrintDialog();
-			Dlg.UseEXDialog = true;
-			Dlg.PrinterSettings = PrinterSettings;
-			Dlg.AllowSomePages = true;
-			// The page range offered in the dialog is the number of sheets the selected page
-			// splits into, from 1 to that count.
-			Dlg.PrinterSettings.MinimumPage = 1;
-			Dlg.PrinterSettings.MaximumPage = GetPageCount(page);
-			Dlg.PrinterSettings.FromPage = Dlg.PrinterSettings.MinimumPage;
-			Dlg.PrinterSettings.ToPage = Dlg.PrinterSettings.MaximumPage;
+			using (PrintDialog Dlg = new PrintDialog()) {
+				Dlg.UseEXDialog = true;
+				Dlg.PrinterSettings = PrinterSettings;
+				Dlg.AllowSomePages = true;
+				// The page range offered in the dialog is the number of sheets the selected page
+				// splits into, from 1 to that count.
+				Dlg.PrinterSettings.MinimumPage = 1;
+				Dlg.PrinterSettings.MaximumPage = GetPageCount(page);
+				Dlg.PrinterSettings.FromPage = Dlg.PrinterSettings.MinimumPage;
+				Dlg.PrinterSettings.ToPage = Dlg.PrinterSettings.MaximumPage;
 
-			if (Dlg.ShowDialog() == DialogResult.OK) {
-				// The dialog may have changed printer or paper, so the sheet size is recomputed
-				// before the sheets are cut.
-				Update();
-				Print(page, Dlg.PrinterSettings);
-				Dlg.Dispose();
-				return true;
+				if (Dlg.ShowDialog() == DialogResult.OK) {
+					// The dialog may have changed printer or paper, so the sheet size is recomputed
+					// before the sheets are cut.
+					Update();
+					Print(page, Dlg.PrinterSettings);
+					return true;
+				}
+				return false;
 			}
-			Dlg.Dispose();
-			return false;
 		}
 
 		private static void Print(PrintPage page, PrinterSettings ps) {
