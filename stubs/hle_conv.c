@@ -1,4 +1,4 @@
-/* STAND-IN for hle_conv.dll, the native converter of Hole Editor 1 documents (002 Hle.cs).
+/* STAND-IN for hle_conv.dll, the native converter of Hole Editor 1 documents (melteNor/HE2/IO/Hle.cs).
  * The real converter and the on-disk .hle layout cannot be had here. Instead of converting,
  * hle_Doc2Zsl and hle_Zsl2Doc copy the file byte for byte: a .hle written by this stand-in is
  * the program's own stream-list (zsl) file. Found through the dllmap in App.config (Mono).
