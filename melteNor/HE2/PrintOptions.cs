@@ -56,7 +56,7 @@ namespace melteNor.HE2
 		{
 			// Each key defaults to the current value, so a missing element keeps the existing
 			// setting; the same call reads or writes.
-			Scale = (int)xml.InnerInt("Scale", Scale);
+			Scale = xml.InnerInt("Scale", Scale);
 			CurveWidth = xml.InnerFloat("CurveWidth", CurveWidth);
 			BorderWidth = xml.InnerFloat("BorderWidth", BorderWidth);
 			PageWidth = xml.InnerFloat("PageWidth", PageWidth);

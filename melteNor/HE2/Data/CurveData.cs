@@ -682,9 +682,8 @@ namespace melteNor.HE2.Data
 		{
 			// The curve is trimmed to the intersection, and GetDepths clamps the loop to it.
 			Range &= range;
-			foreach (double dpt in GetDepths(range))
+			foreach (double d in GetDepths(range))
 			{
-				double d = (double)dpt;
 				SetValue(d, source.GetSmoothValue(d), false);
 			}
 			_modified = true;

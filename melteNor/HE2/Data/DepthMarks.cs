@@ -112,8 +112,7 @@ namespace melteNor.HE2.Data {
 		public IEnumerable<double> GetMarks() {
 			if (Curve != null) {
 				foreach (int i in _items) {
-					double depth = Curve.Idx2Depth(i);
-					yield return depth;
+					yield return Curve.Idx2Depth(i);
 				}
 			}
 		}
@@ -182,8 +181,7 @@ namespace melteNor.HE2.Data {
 				return;
 			// The first mark is placed at depth Cpm - Ly; example: Cpm 1200, Ly 2, step 0.1, first
 			// index 50 gives base 1198 - 5 = 1193.
-			double offset = Cpm - Ly;
-			Curve.BaseDepth = offset - FirstIndex * Curve.Step;
+			Curve.BaseDepth = Cpm - Ly - FirstIndex * Curve.Step;
 		}
 
 		/// <summary>

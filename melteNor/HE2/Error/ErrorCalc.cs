@@ -19,7 +19,7 @@ namespace melteNor.HE2.Error
 		public abstract string Dimension{ get; }
 		public override string ToString()
 		{
-			return string.Format("{0}: {1}{2}", Name, Str.ToString((double)GetError(), HEdit2.Options.View.RoundValue), Dimension);
+			return string.Format("{0}: {1}{2}", Name, Str.ToString(GetError(), HEdit2.Options.View.RoundValue), Dimension);
 		}
 
 		/// <summary>

@@ -53,8 +53,7 @@ namespace melteNor.HE2.Error {
 			if (n > 0) {
 				// eps = 100*sqrt(2*n*sum0)/sum1. For n=1 with averages 3 and 1: sqrt(8)/4*100,
 				// about 70.7%.
-				float t = (float)Math.Sqrt(2 * n * sum0);
-				return t / sum1 * 100;
+				return (float)Math.Sqrt(2 * n * sum0) / sum1 * 100;
 			}
 			return float.NaN;
 		}

@@ -133,10 +133,9 @@ namespace melteNor.HE2.Print
 					target = Add(new PrintCurveScale());
 				else if (glyph is PrintCurve)
 				{
-					int _id = (glyph as PrintCurve).ID;
 					// A curve is rebuilt with the same ID against this glyph's document (PageList binds
 					// the page to it before Assign).
-					target = Add(new PrintCurve(Document, _id));
+					target = Add(new PrintCurve(Document, (glyph as PrintCurve).ID));
 				}
 				if (target != null)
 					target.Assign(glyph);
