@@ -222,14 +222,14 @@ namespace melteNor.HE2.Print
 		{
 			// The curve is hit-tested in depth units. The value spread over one data step either
 			// side of the pointer depth gives a horizontal band.
-			double mm = curve.ParentList.Mm2Depth(this.point.Y);
-			if(curve.ParentList.Range.IsNull || curve.ParentList.Range.Contains(mm)) 
+			double depth = curve.ParentList.Mm2Depth(this.point.Y);
+			if(curve.ParentList.Range.IsNull || curve.ParentList.Range.Contains(depth)) 
 			{
-				if(curve.Range.IsNull || curve.Range.Contains(mm)) 
+				if(curve.Range.IsNull || curve.Range.Contains(depth)) 
 				{
 					double step=curve.Curve.Data.Step;
 					float min, max, val;
-					if(curve.Curve.Data.GetExtends(new Range(mm-step, mm+step), out min, out max, out val)) 
+					if(curve.Curve.Data.GetExtends(new Range(depth-step, depth+step), out min, out max, out val)) 
 					{
 						float left=curve.Value2Mm(min);
 						float right=curve.Value2Mm(max);

@@ -201,7 +201,7 @@ namespace melteNor.HE2.Print {
 				List<PointF> pointset = new List<PointF>();
 				//Можно выделить на одну точку больше(вдруг понадобится добавить ещё одну)
 				pointset.Capacity = polyg.Points.Count;
-				float previousvalue = float.NaN;
+				float previousdepth = float.NaN;
 				foreach (PointF point in polyg.Points) {
 					if (point.Y < range.Min) {
 						// The 0.001 tolerance keeps a point lying exactly on the lower edge
@@ -216,21 +216,21 @@ namespace melteNor.HE2.Print {
 						Поскольку мы должны восстанавливать величину кривой в данной точке,
 						этот метод не даст достаточной экономии.
 						*/
-						if (float.IsNaN(previousvalue)) {
+						if (float.IsNaN(previousdepth)) {
 							break;
 						} else {
 							// Closes the fill at the fill baseline at the last depth inside the
 							// range.
 							pointset.Add(new PointF(
 								curve.Value2Mm(curve.Curve.Fill.Value), 
-								list.Depth2Mm(previousvalue)
+								list.Depth2Mm(previousdepth)
 							));
 						}
 						break;
 					}
 					// The first kept point is preceded by a baseline point at the same depth, so
 					// the polygon starts on the baseline.
-					if (float.IsNaN(previousvalue)) {
+					if (float.IsNaN(previousdepth)) {
 						//Первая точка-можно и надо оконтурить закраску пределами диапазона
 						//глубин.
 						pointset.Add(new PointF(
@@ -242,7 +242,7 @@ namespace melteNor.HE2.Print {
 						curve.Value2Mm(point.X), 
 						list.Depth2Mm(point.Y)
 					));
-					previousvalue = point.Y;
+					previousdepth = point.Y;
 				}
 				//В рассматриваемом диапазоне расположено не менее одной линии полигона.
 				if (pointset.Count > 2) {

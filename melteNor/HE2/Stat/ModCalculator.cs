@@ -38,17 +38,17 @@ namespace melteNor.HE2.Stat {
 
 		public float[] GetMods() {
 			List<float> list = new List<float>();
-			int maxindex = 1;
+			int maxweight = 1;
 			for (int i = 0; i < m_weights.Count; i++) {
 				int weight = m_weights[i];
 
 				// Returns the centre of every bin tied for the highest count; if all bins are
 				// empty, no value is returned.
-				if (weight > maxindex) {
+				if (weight > maxweight) {
 					list.Clear();
 					list.Add((float)GetClaster(i).Center);
-					maxindex = weight;
-				} else if (weight == maxindex) {
+					maxweight = weight;
+				} else if (weight == maxweight) {
 					list.Add((float)GetClaster(i).Center);
 				}
 			}
