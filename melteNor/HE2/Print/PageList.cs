@@ -19,9 +19,9 @@ namespace melteNor.HE2.Print {
 			foreach (PrintPage page in source) {
 				// The page is added before it is assigned, so it is already bound to the document
 				// while copying.
-				PrintPage p2 = new PrintPage();
-				Add(p2);
-				p2.Assign(page);
+				PrintPage copy = new PrintPage();
+				Add(copy);
+				copy.Assign(page);
 			}
 		}
 

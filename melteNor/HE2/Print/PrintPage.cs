@@ -61,14 +61,14 @@ namespace melteNor.HE2.Print
 		public override void Update()
 		{
 			float bottom = 0;
-			foreach(Glyph i in GetChilds())
+			foreach(Glyph child in GetChilds())
 			{
-				RectangleF rect = i.Bounds;
+				RectangleF rect = child.Bounds;
 				rect.X = 0;
 				rect.Y = bottom;
 				rect.Width = this._bounds.Width;
-				i.Bounds = rect;
-				bottom = i.Bounds.Bottom;
+				child.Bounds = rect;
+				bottom = child.Bounds.Bottom;
 			}
 			this._bounds = new RectangleF(0, 0, this._bounds.Width, bottom);
 		}
