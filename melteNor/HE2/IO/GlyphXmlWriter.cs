@@ -17,9 +17,9 @@ namespace melteNor.HE2.IO
 
         public static void Write(Stream stream, Glyph glyph)
         {
-            GlyphXmlWriter reader = new GlyphXmlWriter(glyph);
-            glyph.Accept(reader);
-            reader.Save(stream);
+            GlyphXmlWriter writer = new GlyphXmlWriter(glyph);
+            glyph.Accept(writer);
+            writer.Save(stream);
         }
 
         public GlyphXmlWriter(Glyph glyph)
