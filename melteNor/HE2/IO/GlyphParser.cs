@@ -39,7 +39,7 @@ namespace melteNor.HE2.IO
             text.Font = xml.Font("Font", text.Font);
             text.Border = xml.InnerBool("Border", text.Border);
             text.Format = xml.StringFormat("Format", text.Format);
-            (text as Glyph).Pen.Color = xml.InnerColor("Color", (text as Glyph).Pen.Color);
+            text.Pen.Color = xml.InnerColor("Color", text.Pen.Color);
             text.AutoSize = xml.InnerBool("AutoSize", text.AutoSize);
             text.MoveHorz = xml.InnerBool("MoveHorz", text.MoveHorz);
             text.MoveVert = xml.InnerBool("MoveVert", text.MoveVert);

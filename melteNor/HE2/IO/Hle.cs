@@ -404,14 +404,14 @@ namespace melteNor.HE2.IO
             {
                 // The count is always written, even when it is 0, because Read relies on it to
                 // skip the zone stream.
-                cs.ValueInt(ID_INVISIBLECOUNT, (int)InvisibleZones.Count);
+                cs.ValueInt(ID_INVISIBLECOUNT, InvisibleZones.Count);
                 if (InvisibleZones.Count == 0)
                     return;
                 BinaryWriter writer = new BinaryWriter(new MemoryStream());
                 foreach (Range o in InvisibleZones)
                 {
-                    writer.Write((double)o.Min);
-                    writer.Write((double)o.Max);
+                    writer.Write(o.Min);
+                    writer.Write(o.Max);
                 }
                 writer.Flush();
                 // The position is rewound before the stream is handed over; the marks and data
