@@ -159,17 +159,13 @@ namespace melteNor.HE2.IO
 
             public double GetStep()
             {
-                Las.PropertySection sec = las.Well;
-
                 // Abs makes the step positive even when depths decrease.
-                return Math.Abs(sec.GetDouble("STEP"));
+                return Math.Abs(las.Well.GetDouble("STEP"));
             }
 
             public double GetNull()
             {
-                Las.PropertySection sec = las.Well;
-
-                return sec.GetDouble("NULL");
+                return las.Well.GetDouble("NULL");
             }
 
             public string GetDimension(int index)

@@ -372,11 +372,9 @@ namespace melteNor.HE2.IO
             private void WriteData(Stream stm)
             {
                 BinaryWriter writer = new BinaryWriter(stm);
-                double v;
                 foreach (double o in Data)
                 {
-                    v = o;
-                    writer.Write(v);
+                    writer.Write(o);
                 }
                 writer.Flush();
             }

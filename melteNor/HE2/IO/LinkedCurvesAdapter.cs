@@ -24,9 +24,7 @@ namespace melteNor.HE2.IO
 
             foreach (double depth in _source.GetDepths())
             {
-                double depth2 = depth;
-
-                curve.Data.SetValue(depth2, _source[index, depth2], false);
+                curve.Data.SetValue(depth, _source[index, depth], false);
             }
 
             return curve;
