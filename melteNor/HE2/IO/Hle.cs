@@ -436,7 +436,7 @@ namespace melteNor.HE2.IO
             public void Read(CompoundStream32 cs)
             {
                 // The type key must equal 1, the depth-mark code that Write stores.
-                if (cs.ValueInt(0, 0) != 1)
+                if (cs.ValueInt(ID_OBJECT, 0) != CSOBJ_DEEPMARKS)
                     throw new Exception("Marks stream is invalid");
                 this.Step = cs.ValueDouble(ID_STEP, this.Step);
                 this.FirstMarkDepth = cs.ValueDouble(ID_MARKDEEP, FirstMarkDepth);
