@@ -31,7 +31,7 @@ namespace melteNor.HE2.IO
             _adapters.Add(new LasAdapter());
         }
 
-        #region Шаг 1. Простые методы
+        #region Простые методы
 
         /// <summary>
         /// Shows any error in a message box and returns null. Null is also returned for an unknown
@@ -75,7 +75,7 @@ namespace melteNor.HE2.IO
         }
         #endregion
 
-        #region Шаг 2. Работа с диалогами
+        #region Работа с диалогами
         public static string SaveDialog(AdapterCaps caps, string folder, string defaultfilename)
         {
             SaveFileDialog dlg = new SaveFileDialog();
