@@ -75,17 +75,17 @@ namespace melteNor.HE2.IO
         /// </summary>
         public Las.Property ToProperty()
         {
-            int i1 = _readed.IndexOf('.');
-            int i2 = _readed.IndexOf("  ", Math.Max(i1, 0));
-            int i3 = _readed.IndexOf(':', Math.Max(i1, 0));
+            int dot = _readed.IndexOf('.');
+            int spaces = _readed.IndexOf("  ", Math.Max(dot, 0));
+            int colon = _readed.IndexOf(':', Math.Max(dot, 0));
 
-            if ((i1 <= 0) || (i2 <= i1) || (i3 <= i2))
+            if ((dot <= 0) || (spaces <= dot) || (colon <= spaces))
                 return null;
 
-            string name = _readed.Substring(0, i1).Trim();
-            string dimension = _readed.Substring(i1 + 1, i2 - i1 - 1).Trim();
-            string value = _readed.Substring(i2 + 1, i3 - i2 - 1).Trim();
-            string comment = _readed.Substring(i3 + 1, _readed.Length - i3 - 1).Trim();
+            string name = _readed.Substring(0, dot).Trim();
+            string dimension = _readed.Substring(dot + 1, spaces - dot - 1).Trim();
+            string value = _readed.Substring(spaces + 1, colon - spaces - 1).Trim();
+            string comment = _readed.Substring(colon + 1, _readed.Length - colon - 1).Trim();
 
             return new Las.Property(name, value, dimension, comment);
         }

@@ -38,12 +38,12 @@ namespace melteNor.HE2.IO
             // Pads so the value ends near column Las.PropertyPad, always with at least one space.
             // For example, with a pad of 20, "STEP.M  " (8 chars) and "0.1" (3 chars) get 9
             // spaces.
-            int i = Las.PropertyPad - (sb.Length + pr.Value.Length);
+            int spaces = Las.PropertyPad - (sb.Length + pr.Value.Length);
 
-            if (i <= 0)
-                i = 1;
+            if (spaces <= 0)
+                spaces = 1;
 
-            sb.Append(new string(' ', i));
+            sb.Append(new string(' ', spaces));
             sb.AppendFormat("{0}:{1}", pr.Value, pr.Comment);
 
             Write(sb.ToString());
