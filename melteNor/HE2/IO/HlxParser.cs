@@ -77,14 +77,14 @@ namespace melteNor.HE2.IO
 
             foreach (SimpleXml node in xml.Nodes("Mark"))
             {
-                UserMark mar = new UserMark(
+                UserMark mark = new UserMark(
                     node.AttributeDouble("Value", double.NaN),
                     node.AttributeText("Name", ""),
                     node.AttributeColor("Color", System.Drawing.Color.Red));
 
-                mar.Fixed = node.AttributeBool("Fixed", false);
+                mark.Fixed = node.AttributeBool("Fixed", false);
 
-                marks.Add(mar);
+                marks.Add(mark);
             }
         }
 
@@ -160,16 +160,16 @@ namespace melteNor.HE2.IO
             SimpleXml xml = SimpleXml.Load(stream);
             // The 0.001 margin keeps a file saved by this same version from raising the
             // newer-version message.
-            double VERS = HEdit2.Version + 0.001;
+            double programVersion = HEdit2.Version + 0.001;
 
             // Every Message node in the file is shown to the user before the version check.
             foreach (SimpleXml node in xml.Nodes("Message"))
                 MessageBox.Show(node.Text);
 
             // Версия файла
-            double vers = xml.InnerDouble("Version", VERS);
-            if (VERS < vers)
-                MessageBox.Show(string.Format("Файл создан в более новой версии программы {0} вы используете версию {1}. Пожалуйста зайдите на сайт meltenor.example, чтобы скачать новую версию", vers, HEdit2.Version));
+            double fileVersion = xml.InnerDouble("Version", programVersion);
+            if (programVersion < fileVersion)
+                MessageBox.Show(string.Format("Файл создан в более новой версии программы {0} вы используете версию {1}. Пожалуйста зайдите на сайт meltenor.example, чтобы скачать новую версию", fileVersion, HEdit2.Version));
         }
 
         public static void WriteVersion(Stream stream)
