@@ -103,11 +103,11 @@ namespace melteNor.HE2.IO
             {
                 // Streams are named by curve position, e.g. the third curve becomes "DATA2"; the
                 // Curve node records this name so reading can find the samples.
-                string curveName = string.Format("DATA{0}", i);
+                string dataStreamName = string.Format("DATA{0}", i);
                 SimpleXml section = curveList.AddNode("Curve");
                 HlxParser.ReadWriteCurveMeta(section, doc.Curves[i]);
-                section.InnerText("Data", curveName);
-                HlxParser.WriteCurveData(list.CreateStream(curveName), doc.Curves[i].Data);
+                section.InnerText("Data", dataStreamName);
+                HlxParser.WriteCurveData(list.CreateStream(dataStreamName), doc.Curves[i].Data);
             }
             curveList.Save(list.CreateStream(IDCurves));
 
@@ -118,9 +118,9 @@ namespace melteNor.HE2.IO
                 for (int i = 0; i < doc.Pages.Count; i++)
                 {
                     // The page streams are numbered by position, e.g. "PAGE0", "PAGE1".
-                    string iPage = string.Format("PAGE{0}", i);
-                    pageList.AddTextNode("Page", iPage);
-                    GlyphXmlWriter.Write(list.CreateStream(iPage), doc.Pages[i]);
+                    string pageStreamName = string.Format("PAGE{0}", i);
+                    pageList.AddTextNode("Page", pageStreamName);
+                    GlyphXmlWriter.Write(list.CreateStream(pageStreamName), doc.Pages[i]);
                 }
                 pageList.Save(list.CreateStream(IDPrint));
             }
