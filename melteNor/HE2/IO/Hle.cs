@@ -372,11 +372,9 @@ namespace melteNor.HE2.IO
             private void WriteData(Stream stm)
             {
                 BinaryWriter writer = new BinaryWriter(stm);
-                double v;
                 foreach (double o in Data)
                 {
-                    v = o;
-                    writer.Write(v);
+                    writer.Write(o);
                 }
                 writer.Flush();
             }
@@ -404,14 +402,14 @@ namespace melteNor.HE2.IO
             {
                 // The count is always written, even when it is 0, because Read relies on it to
                 // skip the zone stream.
-                cs.ValueInt(ID_INVISIBLECOUNT, (int)InvisibleZones.Count);
+                cs.ValueInt(ID_INVISIBLECOUNT, InvisibleZones.Count);
                 if (InvisibleZones.Count == 0)
                     return;
                 BinaryWriter writer = new BinaryWriter(new MemoryStream());
                 foreach (Range o in InvisibleZones)
                 {
-                    writer.Write((double)o.Min);
-                    writer.Write((double)o.Max);
+                    writer.Write(o.Min);
+                    writer.Write(o.Max);
                 }
                 writer.Flush();
                 // The position is rewound before the stream is handed over; the marks and data
@@ -438,7 +436,7 @@ namespace melteNor.HE2.IO
             public void Read(CompoundStream32 cs)
             {
                 // The type key must equal 1, the depth-mark code that Write stores.
-                if (cs.ValueInt(0, 0) != 1)
+                if (cs.ValueInt(ID_OBJECT, 0) != CSOBJ_DEEPMARKS)
                     throw new Exception("Marks stream is invalid");
                 this.Step = cs.ValueDouble(ID_STEP, this.Step);
                 this.FirstMarkDepth = cs.ValueDouble(ID_MARKDEEP, FirstMarkDepth);
