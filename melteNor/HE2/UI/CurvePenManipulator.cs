@@ -41,13 +41,13 @@ namespace melteNor.HE2.UI
 	}
 
 	/// <summary>
-	/// Правка значений кривой в интервале _range; _temp хранит исходные значения для Cancel.
+	/// Правка значений кривой в интервале _range; _original хранит исходные значения для Cancel.
 	/// Общее у карандаша, растяжения и сдвига (CurveShifter).
 	/// </summary>
 	internal abstract class CurveDataEditor : Selector
 	{
 		protected Curve _curve;
-		protected CurveData _temp;
+		protected CurveData _original;
 		protected Range _range;
 
 		protected CurveDataEditor(Curve c, Range r, string undo)
@@ -55,8 +55,8 @@ namespace melteNor.HE2.UI
 			_curve = c;
 			_range = r;
 			// The copy must be taken before CreateFullUndo and before any drag writes to the curve.
-			_temp = new CurveData(c.Data.Step, r);
-			_temp.CopyFrom(c.Data, r);
+			_original = new CurveData(c.Data.Step, r);
+			_original.CopyFrom(c.Data, r);
 			HEdit2.Undo.CreateFullUndo(undo);
 		}
 
@@ -68,7 +68,7 @@ namespace melteNor.HE2.UI
 
 		public override void Cancel()
 		{
-			_curve.Data.CopyFrom(_temp, _range);
+			_curve.Data.CopyFrom(_original, _range);
 		}
 	}
 

@@ -47,7 +47,7 @@ namespace melteNor.HE2.UI
 
 	/// <summary>
 	/// Растягивает/сжимает кривую по глубине в интервале _range: глубина _start переносится в
-	/// _end; каждое перетаскивание считается от исходных значений (_temp).
+	/// _end; каждое перетаскивание считается от исходных значений (_original).
 	/// </summary>
 	internal class CurveStretcher : CurveDataEditor
 	{
@@ -62,13 +62,13 @@ namespace melteNor.HE2.UI
 		public override void Drag(CurveViewSurface s, Point pos)
 		{
 			double end = _range.Clamp(s.Y2Depth(pos.Y));
-			_curve.Data.CopyFrom(_temp, new Range(_range.Min, _start), new Range(_range.Min, end));
-			_curve.Data.CopyFrom(_temp, new Range(_start, _range.Max), new Range(end, _range.Max));
+			_curve.Data.CopyFrom(_original, new Range(_range.Min, _start), new Range(_range.Min, end));
+			_curve.Data.CopyFrom(_original, new Range(_start, _range.Max), new Range(end, _range.Max));
 		}
 
 		public override void Draw(CurveGraphics g)
 		{
-			g.DrawCurveSegment(_temp, _range, _curve.ValueRange, g.BoldPen(_curve.Pen));
+			g.DrawCurveSegment(_original, _range, _curve.ValueRange, g.BoldPen(_curve.Pen));
 		}
 	}
 }

@@ -192,7 +192,7 @@ internal class UserRangeMover : Selector
 
 
 /// <summary>
-/// Shifts the values of one curve over a depth range; _temp keeps the original values so every drag
+/// Shifts the values of one curve over a depth range; _original keeps the original values so every drag
 /// recomputes from them, and Cancel restores them.
 /// </summary>
 internal class CurveShifter : CurveDataEditor
@@ -214,13 +214,13 @@ internal class CurveShifter : CurveDataEditor
     public override void Drag(CurveViewSurface s, Point pos)
     {
         _end = s.X2Value(pos.X, _curve.ValueRange);
-        MoveCurve(_temp, _curve.Data);
+        MoveCurve(_original, _curve.Data);
     }
 
     public override void Draw(CurveGraphics g)
     {
         System.Drawing.Pen p = g.BoldPen(_curve.Pen);
-        g.DrawCurveSegment(_temp, _range, _curve.ValueRange, p);
+        g.DrawCurveSegment(_original, _range, _curve.ValueRange, p);
     }
 
     // static
