@@ -35,9 +35,8 @@ namespace melteNor.HE2.UI
         public void DrawCurveMarks(DepthMarks marks, Pen pen)
         {
             Brush b = new SolidBrush(pen.Color);
-            foreach (double mark in marks.GetMarks(s.VisibleDepth))
+            foreach (double m in marks.GetMarks(s.VisibleDepth))
             {
-                double m = (double)mark;
                 int y = s.Depth2Y(m);
                 String str = Str.ToString(m);
 
@@ -288,9 +287,8 @@ namespace melteNor.HE2.UI
             List<Point> points = new List<Point>();
             bool empty = true;
 
-            foreach (double depthValue in crv.GetDepths(depth))
+            foreach (double d in crv.GetDepths(depth))
             {
-                double d = (double)depthValue;
                 float v = crv.GetValue(d);
                 if (float.IsNaN(v))
                 {

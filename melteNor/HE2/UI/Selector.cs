@@ -277,10 +277,8 @@ internal class CurveShifter : CurveDataEditor
 
     private void MoveCurve(CurveData src, CurveData dst, float s)
     {
-        double depth;
-        foreach(double i in src.GetDepths(_range))
+        foreach(double depth in src.GetDepths(_range))
         {
-            depth = (double)i;
             dst.SetValue(depth, src.GetValue(depth) + s, false);
         }
     }
@@ -291,11 +289,10 @@ internal class CurveShifter : CurveDataEditor
     /// </summary>
     private void MoveCurve(CurveData src, CurveData dst, float top, float bottom)
     {
-        double depth, coef;
+        double coef;
         float val, shif;
-        foreach(double i in src.GetDepths(_range))
+        foreach(double depth in src.GetDepths(_range))
         {
-            depth = (double)i;
             coef = (depth - _range.Min) / _range.Size;
             val = src.GetValue(depth);
             if(float.IsNaN(val)) continue;
