@@ -34,7 +34,6 @@ namespace melteNor.HE2.UI
 
         public void DrawCurveMarks(DepthMarks marks, Pen pen)
         {
-            Brush b = new SolidBrush(pen.Color);
             foreach (double m in marks.GetMarks(s.VisibleDepth))
             {
                 int y = s.Depth2Y(m);
@@ -43,7 +42,6 @@ namespace melteNor.HE2.UI
                 DrawHorzLine(y, pen);
                 DrawHorzText(y, str, s.Font, HAlign.Right, VAlign.Center, pen.Color, Color.White, true);
             }
-            b.Dispose();
         }
 
         /// <summary>
@@ -311,7 +309,7 @@ namespace melteNor.HE2.UI
             // the same curve draws them all again.
             if (crv.Marks != null && HEdit2.Options.View.DepthMarkValues)
             {
-                Pen p2 = new Pen(pen.Color, 1); ;
+                Pen p2 = new Pen(pen.Color, 1);
                 p2.DashStyle = DashStyle.Dot;
 
                 DrawCurveMarks(crv.Marks, p2);
@@ -554,8 +552,7 @@ namespace melteNor.HE2.UI
                 cr.Add(HEdit2.Selected.Depth, Color.Black);
                 foreach (UserRange ur in HEdit2.Document.Ranges)
                     cr.Add(ur.Range, ur.Color);
-                IEnumerable<ColorRange> rs = cr.GetRanges();
-                foreach (ColorRange r in rs)
+                foreach (ColorRange r in cr.GetRanges())
                     FillBackGroundRange(r.Range, ColorMix(Color.White, r.Color, HEdit2.Options.View.RangeBrightness));
             }
             else

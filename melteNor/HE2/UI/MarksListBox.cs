@@ -32,8 +32,7 @@ namespace melteNor.HE2.UI
                 {
                     // Each depth is added to the list as a boxed double, so list items are
                     // numbers, not formatted strings.
-                    double dd = d;
-                    Items.Add(dd);
+                    Items.Add(d);
                 }
             EndUpdate();
         }

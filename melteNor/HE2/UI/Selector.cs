@@ -219,8 +219,7 @@ internal class CurveShifter : CurveDataEditor
 
     public override void Draw(CurveGraphics g)
     {
-        System.Drawing.Pen p = g.BoldPen(_curve.Pen);
-        g.DrawCurveSegment(_original, _range, _curve.ValueRange, p);
+        g.DrawCurveSegment(_original, _range, _curve.ValueRange, g.BoldPen(_curve.Pen));
     }
 
     // static
