@@ -236,17 +236,17 @@ namespace melteNor.HE2.UI
 
 		public Curve GetCurve(Point pos)
 		{
-			double vd = Surface.Y2Depth(pos.Y);
+			double depth = Surface.Y2Depth(pos.Y);
 			// A point outside the active depth never catches a curve; otherwise the first curve in
 			// order that catches wins.
-			if (!ActiveDepth.Contains(vd))
+			if (!ActiveDepth.Contains(depth))
 				return null;
 
-			float vv;
+			float value;
 			foreach (Curve crv in Surface.Curves)
 			{
-				vv = Surface.X2Value(pos.X, crv.ValueRange);
-				if (Surface.CurveCatch(crv, vd, vv))
+				value = Surface.X2Value(pos.X, crv.ValueRange);
+				if (Surface.CurveCatch(crv, depth, value))
 					return crv;
 			}
 			return null;

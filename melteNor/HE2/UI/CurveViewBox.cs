@@ -393,8 +393,8 @@ namespace melteNor.HE2.UI
 			value = Math.Round( value, HEdit2.Options.View.RoundValue);
 
 			UserMark newmark = new UserMark(value, "", Color.Green);
-			UserMarkDialog ump = new UserMarkDialog(newmark);
-			if (DialogResult.OK == ump.ShowDialog())
+			UserMarkDialog dlg = new UserMarkDialog(newmark);
+			if (DialogResult.OK == dlg.ShowDialog())
 			{
 				HEdit2.Undo.CreateFullUndo("Добавление метки");
 				foreach (Curve crv in this.Curves)
@@ -403,7 +403,7 @@ namespace melteNor.HE2.UI
 				HEdit2.Undo.Commit();
 				viewCurves.Invalidate();
 			}
-			ump.Dispose();
+			dlg.Dispose();
 		}
 
 		#endregion

@@ -43,16 +43,16 @@ namespace melteNor.HE2.UI
             var depth = s.Y2Depth(pos.Y);
             depth = Math.Round(depth, HEdit2.Options.View.RoundDepth);
 
-            var len = new Range();
+            var range = new Range();
             // Ordered so the range always has Min at or below Max, whichever way the mouse moves.
             if (depth > _start)
-                len = new Range(_start, depth);
+                range = new Range(_start, depth);
             else
-                len = new Range(depth, _start);
+                range = new Range(depth, _start);
 
             // Ranges no larger than one depth step are treated as a click and leave no selection.
-            if (len.Size > s.DepthDensity)
-                HEdit2.Selected.Depth = len;
+            if (range.Size > s.DepthDensity)
+                HEdit2.Selected.Depth = range;
             else
                 HEdit2.Selected.Depth = Range.Null;
         }
