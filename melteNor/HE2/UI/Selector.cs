@@ -192,7 +192,7 @@ internal class UserRangeMover : Selector
 
 
 /// <summary>
-/// Shifts the values of one curve over a depth range; _temp keeps the original values so every drag
+/// Shifts the values of one curve over a depth range; _original keeps the original values so every drag
 /// recomputes from them, and Cancel restores them.
 /// </summary>
 internal class CurveShifter : CurveDataEditor
@@ -214,13 +214,12 @@ internal class CurveShifter : CurveDataEditor
     public override void Drag(CurveViewSurface s, Point pos)
     {
         _end = s.X2Value(pos.X, _curve.ValueRange);
-        MoveCurve(_temp, _curve.Data);
+        MoveCurve(_original, _curve.Data);
     }
 
     public override void Draw(CurveGraphics g)
     {
-        System.Drawing.Pen p = g.BoldPen(_curve.Pen);
-        g.DrawCurveSegment(_temp, _range, _curve.ValueRange, p);
+        g.DrawCurveSegment(_original, _range, _curve.ValueRange, g.BoldPen(_curve.Pen));
     }
 
     // static
@@ -277,10 +276,8 @@ internal class CurveShifter : CurveDataEditor
 
     private void MoveCurve(CurveData src, CurveData dst, float s)
     {
-        double depth;
-        foreach(double i in src.GetDepths(_range))
+        foreach(double depth in src.GetDepths(_range))
         {
-            depth = (double)i;
             dst.SetValue(depth, src.GetValue(depth) + s, false);
         }
     }
@@ -291,11 +288,10 @@ internal class CurveShifter : CurveDataEditor
     /// </summary>
     private void MoveCurve(CurveData src, CurveData dst, float top, float bottom)
     {
-        double depth, coef;
+        double coef;
         float val, shif;
-        foreach(double i in src.GetDepths(_range))
+        foreach(double depth in src.GetDepths(_range))
         {
-            depth = (double)i;
             coef = (depth - _range.Min) / _range.Size;
             val = src.GetValue(depth);
             if(float.IsNaN(val)) continue;
