@@ -266,18 +266,18 @@ namespace melteNor.HE2.Action
             if (HEdit2.LicOwner == "") return false;
             string filename = IOManager.SaveDialog(AdapterCaps.Curves, HEdit2.Options.Path.ExportFolder, HEdit2.Document.FileName);
             if (filename == null) return false;
-            ConvertCurvesForm frm1 = new ConvertCurvesForm();
-            frm1.SourceCurves = HEdit2.Selected.Curves;
+            ConvertCurvesForm frm = new ConvertCurvesForm();
+            frm.SourceCurves = HEdit2.Selected.Curves;
             // Negative depths are clipped to start at zero.
-            if (frm1.Range.Min < 0) frm1.Range = new Range(0, frm1.Range.Max);
-            frm1.Step = HEdit2.Options.Export.DepthStep;
-            frm1.Smooth = HEdit2.Options.Export.Smooth;
-            if (frm1.Execute())
+            if (frm.Range.Min < 0) frm.Range = new Range(0, frm.Range.Max);
+            frm.Step = HEdit2.Options.Export.DepthStep;
+            frm.Smooth = HEdit2.Options.Export.Smooth;
+            if (frm.Execute())
             {
                 Document doc = new Document();
-                doc.Curves.AddRange(frm1.ConvertedCurves);
-                HEdit2.Options.Export.DepthStep = frm1.Step;
-                HEdit2.Options.Export.Smooth = frm1.Smooth;
+                doc.Curves.AddRange(frm.ConvertedCurves);
+                HEdit2.Options.Export.DepthStep = frm.Step;
+                HEdit2.Options.Export.Smooth = frm.Smooth;
                 // The export folder is remembered even if SaveFile reports failure.
                 IOManager.SaveFile(filename, doc);
                 HEdit2.Options.Path.ExportFolder = Path.GetDirectoryName(filename);
