@@ -113,13 +113,13 @@ namespace melteNor.HE2
 				return;
 
 			AddValue( "Контрольных кривых " + crv.Name, crvs.Length - 1 );
-			foreach ( Curve crv1 in crvs )
+			foreach ( Curve other in crvs )
 			{
-				if ( crv1 == crv )	// Пропуск текущей кривой
+				if ( other == crv )	// Пропуск текущей кривой
 					continue;
 
-				AddValue( "-Интервал", crv1.Data.Range );
-				foreach ( ErrorCalc calc in HEdit2.Options.RMS.GetErrorCalculators( crv1, crv ) )
+				AddValue( "-Интервал", other.Data.Range );
+				foreach ( ErrorCalc calc in HEdit2.Options.RMS.GetErrorCalculators( other, crv ) )
 					AddValue( "-" + calc.ToString() );
 
 				AddValue( "" );
