@@ -118,7 +118,7 @@ namespace melteNor.HE2.Action
 		{
 			Glyph item = PanelPage.Instance.SelectedItem;
 			Glyph page = HEdit2.Selected.Page;
-			Glyph n = null;
+			Glyph newItem = null;
 
 			if ( _type == typeof( PrintTextBox ) )
 			{
@@ -130,27 +130,27 @@ namespace melteNor.HE2.Action
 
 				PrintTextBox entry = new PrintTextBox();
 				entry.AutoSize = true;
-				n = item.Add( entry );
-				n.Pos = pt;
+				newItem = item.Add( entry );
+				newItem.Pos = pt;
 			}
 			else if ( _type == typeof( PrintHead ) )
 			{
-				n = page.Add( new PrintHead() );
+				newItem = page.Add( new PrintHead() );
 			}
 			else if ( _type == typeof( PrintCurveList ) )
 			{
-				n = page.Add( new PrintCurveList() );
+				newItem = page.Add( new PrintCurveList() );
 			}
 
-			if ( n != null )
+			if ( newItem != null )
 			{
-				PanelPage.Instance.SelectedItem = n;
-				if ( PrintGlyphForm.Execute( n ) )
+				PanelPage.Instance.SelectedItem = newItem;
+				if ( PrintGlyphForm.Execute( newItem ) )
 					HEdit2.Selected.UpdatePage();
 				else
 				{
 					// Отмена - удалим блок
-					Action_PageItemRemove.Remove( n );
+					Action_PageItemRemove.Remove( newItem );
 					PanelPage.Instance.SelectedItem = null;
 				}
 				return true;
