@@ -150,9 +150,7 @@ namespace melteNor.HE2.Action
 
 			// Создаем параметры шрифта
 			XPdfFontOptions options = new XPdfFontOptions( PdfFontEncoding.Unicode );
-			XFont xFont = new XFont( font.FontFamily.Name, size, (XFontStyleEx)font.Style, options );
-
-			return xFont;
+			return new XFont( font.FontFamily.Name, size, (XFontStyleEx)font.Style, options );
 		}
 
 		XBrush MakeXBrush( Color color )
