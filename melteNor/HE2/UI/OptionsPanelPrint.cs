@@ -75,7 +75,7 @@ public class OptionsPanelPrint : System.Windows.Forms.UserControl, melteNor.UI.I
         opt.CurveStepSize = Str.ToFloat(textCurveStepSize.Text, opt.CurveStepSize);
         opt.CurveStepStyle = cCurveStepStyle.SelectedDashStyle;
         opt.CurveStepWidth = Str.ToFloat(textCurveStepWidth.Text, opt.CurveStepWidth);
-        // An empty line means the built-in head (ActionView loads DefaultHeadTemplate then).
+        // An empty line means the built-in head (Action_PageAdd loads DefaultHeadTemplate then).
         opt.HeadTemplate = textHeadTemplate.Text.Trim();
     }
 
