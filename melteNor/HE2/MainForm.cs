@@ -227,8 +227,7 @@ namespace melteNor.HE2
 
 		void MainForm_DragOver(object sender, DragEventArgs e)
 		{
-			string[] formats = e.Data.GetFormats();
-			foreach (string t in formats) {
+			foreach (string t in e.Data.GetFormats()) {
 				if (t == DataFormats.FileDrop) {
 					// Only file drops are accepted; with no such format the effect stays unchanged
 					// and the drop is refused.
@@ -240,11 +239,9 @@ namespace melteNor.HE2
 		//Обработчик при перемещении файла на форму
 		void MainForm_DragDrop(object sender, DragEventArgs e)
 		{
-			string[] formats = e.Data.GetFormats();
-			foreach (string t in formats) {
+			foreach (string t in e.Data.GetFormats()) {
 				if (t == DataFormats.FileDrop) {
-					string[] s = (string[])(e.Data.GetData(t));
-					Action_FileAdd.Add(s);
+					Action_FileAdd.Add((string[])(e.Data.GetData(t)));
 				}
 			}
 		}
