@@ -160,13 +160,11 @@ namespace melteNor.UI
 
 		private IEnumerable<double> EnumerateMarks(double step)
 		{
-			double n;
 			// Starts at the multiple of step nearest Range.Min, which can lie just below Min and
 			// so paint at a negative pixel, clipped by the control.
 			for (double d = Math.Round(Range.Min / step) * step; d < Range.Max; d += step)
 			{
-				n = d;
-				yield return n;
+				yield return d;
 			}
 		}
 
