@@ -221,14 +221,14 @@ namespace melteNor.IO
 				if (sig != IDSTREAM)
 					throw new Exception("Stream ID='" + sig + "' invalid");
 				this.Name = rdr.ReadLine();
-				int len = (int)rdr.ReadIntAsString();
+				int len = rdr.ReadIntAsString();
 				if (len < 0 || len > stm.Length - stm.Position)
 					throw new Exception("Stream '" + this.Name + "' length=" + len + " invalid");
 				this.SetLength(len);
 				stm.Read(this.GetBuffer(), 0, (int)this.Length);
-				int bl = (int)rdr.ReadIntAsString();
-				if (bl > 0)
-					stm.Seek(bl, SeekOrigin.Current);
+				int blanklen = rdr.ReadIntAsString();
+				if (blanklen > 0)
+					stm.Seek(blanklen, SeekOrigin.Current);
 			}
 			else
 			{
