@@ -66,10 +66,10 @@ namespace melteNor.IO
 		}
 
 		/// <summary>
-		/// Возвращает XEL документ
+		/// Возвращает XML документ
 		/// </summary>
 		/// <param name="name">имя потока</param>
-		/// <returns>XEL документ</returns>
+		/// <returns>XML документ</returns>
 		public SimpleXml GetXmlStream(string name)
 		{
 			return SimpleXml.Load(GetStream(name));
