@@ -22,8 +22,8 @@ namespace melteNor.IO
     {
       string str = "";
 
-      bool eof = true;
-      while (eof)
+      bool inLine = true;
+      while (inLine)
       {
         int read = Read();
         if (read == -1)
@@ -32,7 +32,7 @@ namespace melteNor.IO
         if (chr != '\r' && chr != '\n')
           str += chr;
         
-        eof = chr != '\n';
+        inLine = chr != '\n';
       }
 
       return str;
