@@ -345,9 +345,9 @@ namespace melteNor.IO
             // reusing an existing one, which is what list entries need.
             if (Mode == XmlMode.Read)
                 throw new Exception("Попытка создания узла в режиме чтения");
-            XmlNode inp = Node.OwnerDocument.CreateElement(name);
-            this.Node.AppendChild(inp);
-            return new SimpleXml(inp, Mode);
+            XmlNode node = Node.OwnerDocument.CreateElement(name);
+            this.Node.AppendChild(node);
+            return new SimpleXml(node, Mode);
         }
         /// <summary>
         /// This appends without checking Mode, and a repeated name adds a further sibling.
