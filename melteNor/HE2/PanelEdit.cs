@@ -138,7 +138,7 @@ namespace melteNor.HE2
 
         /// <summary>
         /// On attach, the view takes the current curve selection, because changes made while
-        /// detached were ignored. On detach, the mode is reset to Range so the panel reopens in
+        /// detached were ignored. On detach, the mode is reset to Selection so the panel reopens in
         /// that mode.
         /// </summary>
         protected override void OnParentChanged(EventArgs e)
